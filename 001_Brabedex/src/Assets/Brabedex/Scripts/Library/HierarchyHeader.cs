@@ -1,0 +1,11 @@
+using Assets.Telriren.UnityUtils.UI;
+
+namespace Assets.Brabedex.Scripts.Library
+{
+    /// <summary>
+    /// Marker behaviour with no members of its own.
+    /// </summary>
+    public class HierarchyHeader : RectTransformBehaviour
+    {
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using Mokus.Utils;
+
+namespace Brabedex.Scripts.Utils
+{
+	public static class SnappingUtil
+	{
+		public static T Previous<T>(this IList<T> list, int index, Predicate<T> predicate)
+		{
+			return GetFollowingItem(list, index, -1, predicate);
+		}
+		
+		public static T Next<T>(this IList<T> list, int index, Predicate<T> predicate)
+		{
+			return GetFollowingItem(list, index, 1, predicate);
+		}
+
+		/// <summary>
+		/// Returns the nearer of a and b to value, b on a tie, and value when neither is set.
+		/// </summary>
+		public static float GetClosest(float value, float? a, float? b)
+		{
+			if (!a.HasValue && !b.HasValue)
+			{
+				return value;
+			}
+			if (a.HasValue && b.HasValue)
+			{
+				return (a.Value - value).Abs() < (b.Value - value).Abs() ? a.Value : b.Value;
+			}
+
+			return a ?? b.Value;
+		}
+		
+		/// <summary>
+		/// Walks from the item next to index in the given direction; returns default(T) if nothing
+		/// matches before the list ends.
+		/// </summary>
+		private static T GetFollowingItem<T>(IList<T> list, int index, int direction, Predicate<T> predicate)
+		{
+			T result = default(T);
+			index += direction;
+			for (; MathExtensions.IsBetween(index, 0, list.Count - 1); index += direction)
+			{
+				var previousItem = list[index];
+				if (predicate(previousItem))
+				{
+					result = previousItem;
+					break;
+				}
+			}
+
+			return result;
+		}
+	}
+}
