@@ -1,5 +1,5 @@
 using Assets.Brabedex.Scripts.Constants;
-using Mokus2D.Effects.Tweening;
+using Telriren2D.Effects.Tweening;
 using UnityEngine;
 
 namespace Brabedex.Scripts.Extensions

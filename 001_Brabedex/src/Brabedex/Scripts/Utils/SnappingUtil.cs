@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Mokus.Utils;
+using Telriren.Utils;
 
 namespace Brabedex.Scripts.Utils
 {

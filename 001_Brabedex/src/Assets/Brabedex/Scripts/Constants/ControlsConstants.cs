@@ -54,8 +54,8 @@ namespace Assets.Brabedex.Scripts.Constants
 		public static readonly KeyCode EndEditSoloKey = UnityEngine.KeyCode.Escape;
 		public static readonly System.Collections.Generic.List<UnityEngine.KeyCode> MeasurementKeys = System.Linq.Enumerable.ToList<UnityEngine.KeyCode>(new UnityEngine.KeyCode[]{UnityEngine.KeyCode.LeftAlt, UnityEngine.KeyCode.RightAlt});
 		public static readonly System.Collections.Generic.List<UnityEngine.KeyCode> LongMoveKeys = System.Linq.Enumerable.ToList<UnityEngine.KeyCode>(new UnityEngine.KeyCode[]{UnityEngine.KeyCode.LeftShift, UnityEngine.KeyCode.RightShift});
-		public static readonly KeyCode YesKey = Externals.Brabedex.Common.Scripts.Constants.CommonControlsConstants.YesKey;
-		public static readonly KeyCode CancelKey = Externals.Brabedex.Common.Scripts.Constants.CommonControlsConstants.CancelKey;
+		public static readonly KeyCode YesKey = global::Externals.Brabedex.Common.Scripts.Constants.CommonControlsConstants.YesKey;
+		public static readonly KeyCode CancelKey = global::Externals.Brabedex.Common.Scripts.Constants.CommonControlsConstants.CancelKey;
 		public static readonly KeyCode CreateText = UnityEngine.KeyCode.T;
 		public static readonly KeyCode CreateRectangle = UnityEngine.KeyCode.R;
 		public static readonly KeyCode CreateArtboard = UnityEngine.KeyCode.A;

@@ -1,7 +1,7 @@
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Externals.Telriren.UnityUtils.UnityExtensions;
 using Brabedex.Scripts.TextWorkspaceItem;
-using Mokus.Utils;
+using Telriren.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Telriren.UnityUtils.UnityExtensions;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Telriren.UnityUtils.Extensions;
 using Externals.Telriren.UnityUtils.Extensions;
-using Brabedex.Scripts.Constants;
 
 namespace Brabedex.Scripts.Database.Updates
 {

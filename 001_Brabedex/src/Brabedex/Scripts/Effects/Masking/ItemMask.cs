@@ -4,7 +4,7 @@ using Assets.Telriren.UnityTools.Util;
 using Assets.Telriren.UnityUtils.UI;
 using Assets.Telriren.UnityUtils.UI.FixedComponents;
 using Assets.Telriren.UnityUtils.UnityExtensions;
-using Mokus.Utils;
+using Telriren.Utils;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -4,7 +4,7 @@ using Assets.Brabedex.Scripts.WorkspaceItems;
 using Assets.Telriren.UnityTools.UnityExtensions;
 using Assets.Telriren.UnityUtils.Architecture;
 using Assets.Telriren.UnityUtils.UnityExtensions;
-using Mokus.Utils;
+using Telriren.Utils;
 using UnityEngine;
 using Transform = UnityEngine.Transform;
 

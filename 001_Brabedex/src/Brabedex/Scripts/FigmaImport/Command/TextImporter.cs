@@ -2,7 +2,7 @@ using Assets.Brabedex.Scripts.TextWorkspaceItem;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Assets.Telriren.UnityUtils.UnityUtils;
 using Brabedex.Scripts.FigmaImport.Data.DataObjects;
-using Mokus.Utils;
+using Telriren.Utils;
 using UnityEngine;
 
 namespace Brabedex.Scripts.FigmaImport.Command

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Assets.Telriren.UnityTools.UnityExtensions;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 namespace Externals.Telriren.UnityUtils.Threading
 {
@@ -76,8 +77,6 @@ namespace Externals.Telriren.UnityUtils.Threading
             if (_isCanceled)
                 return;
 
-            _process.Close();
-
             if (outputRead != null && !outputRead.Result.IsEmpty())
                 Debug.Log(outputRead.Result);
 
@@ -91,6 +90,7 @@ namespace Externals.Telriren.UnityUtils.Threading
                     Debug.LogError(errorRead.Result);
             }
 
+            _process.Close();
             _completion.SetResult(true);
         }
     }

@@ -38,9 +38,14 @@ namespace Externals.Telriren.UnityUtils.Threading
             // the completion is canceled.
             while (_task.IsRunning() && _completion.Task.IsRunning())
                 Thread.Sleep(1);
-            // TrySetResult does nothing if the completion was already canceled. Reading Result
-            // rethrows a failure of the wrapped task on this pool thread.
-            _completion.TrySetResult(_task.Result);
+            // The Try calls do nothing if the completion was already canceled. A failure of the
+            // wrapped task is handed to the awaiting caller.
+            if (_task.IsFaulted)
+                _completion.TrySetException(_task.Exception.InnerExceptions);
+            else if (_task.IsCanceled)
+                _completion.TrySetCanceled();
+            else
+                _completion.TrySetResult(_task.Result);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Linq;
 using Brabedex.Scripts.Commands;
 using Assets.Brabedex.Scripts.UI;
 using UnityEngine;
-using Assets.Telriren.UnityUtils;
+using UnityUtils = Assets.Telriren.UnityUtils.UnityUtils;
 
 namespace Assets.Brabedex.Scripts.TextWorkspaceItem.Commands
 {

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using Assets.Telriren.UnityUtils.UnityConstants;
+using UnityEngine;
+
+namespace Assets.Telriren.UnityUtils.UnityExtensions
+{
+	public static class InputExtensions
+	{
+		/// <summary>
+		/// Whether the key went down in this frame.
+		/// </summary>
+		public static bool IsDown(this KeyCode key)
+		{
+			return Input.GetKeyDown(key);
+		}
+
+		/// <summary>
+		/// Whether the button went down in this frame.
+		/// </summary>
+		public static bool IsDown(this MouseButton button)
+		{
+			return Input.GetMouseButtonDown((int) button);
+		}
+
+		/// <summary>
+		/// Whether any of the keys is held.
+		/// </summary>
+		public static bool IsAnyKey(this IEnumerable<KeyCode> keys)
+		{
+			foreach (var key in keys)
+			{
+				if (Input.GetKey(key))
+				{
+					return true;
+				}
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// Whether any of the keys went down in this frame.
+		/// </summary>
+		public static bool IsAnyKeyDown(this IEnumerable<KeyCode> keys)
+		{
+			foreach (var key in keys)
+			{
+				if (key.IsDown())
+				{
+					return true;
+				}
+			}
+
+			return false;
+		}
+	}
+}

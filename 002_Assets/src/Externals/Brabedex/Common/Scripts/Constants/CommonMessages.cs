@@ -1,0 +1,7 @@
+namespace Externals.Brabedex.Common.Scripts.Constants
+{
+	public static class CommonMessages
+	{
+		public static readonly string Cancel = "Cancel";
+	}
+}

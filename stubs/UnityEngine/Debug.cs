@@ -1,0 +1,61 @@
+// Stand-in for Unity's Debug: log messages written to the console and raised as Application log events; nothing is drawn.
+using System;
+
+namespace UnityEngine
+{
+	public enum LogType
+	{
+		Error = 0,
+		Assert = 1,
+		Warning = 2,
+		Log = 3,
+		Exception = 4,
+	}
+
+	public static class Debug
+	{
+		private static readonly object Lock = new object();
+
+		public static bool isDebugBuild => true;
+
+		public static void Log(object message) => Write(LogType.Log, Text(message), "");
+		public static void LogWarning(object message) => Write(LogType.Warning, Text(message), "");
+		public static void LogError(object message) => Write(LogType.Error, Text(message), Environment.StackTrace);
+		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+
+		public static void LogException(Exception exception)
+		{
+			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
+		}
+
+		public static void DrawLine(Vector3 start, Vector3 end)
+		{
+		}
+
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true)
+		{
+		}
+
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f)
+		{
+		}
+
+		private static string Text(object message) => message == null ? "Null" : message.ToString();
+
+		private static void Write(LogType type, string condition, string stackTrace)
+		{
+			var label = type == LogType.Log ? "Log" : type == LogType.Assert ? "Error" : type.ToString();
+			lock (Lock)
+			{
+				Console.Out.WriteLine("[" + label + "] " + condition);
+				if (type == LogType.Exception && stackTrace.Length > 0)
+				{
+					Console.Out.WriteLine(stackTrace);
+				}
+				Console.Out.Flush();
+			}
+			Application.RaiseLog(condition, stackTrace, type);
+		}
+	}
+}

@@ -1,0 +1,28 @@
+// Stand-in for Unity's Graphic, MaskableGraphic and Image: colour and raycast state on a RectTransform; nothing is drawn.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public abstract class Graphic : UIBehaviour
+	{
+		public Color color = Color.white;
+		public bool raycastTarget = true;
+
+		public RectTransform rectTransform => transform as RectTransform;
+		public Canvas canvas => GetComponentInParent<Canvas>();
+
+		public virtual void SetAllDirty() { }
+		public virtual void SetVerticesDirty() { }
+		public virtual void SetMaterialDirty() { }
+	}
+
+	public abstract class MaskableGraphic : Graphic
+	{
+		public bool maskable = true;
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite;
+	}
+}

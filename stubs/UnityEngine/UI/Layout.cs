@@ -1,0 +1,146 @@
+// Stand-in for Unity's Mask, RectMask2D, LayoutElement, ContentSizeFitter and ScrollRect. Masks clip raycasts to their
+// rect (GraphicRaycaster); a ContentSizeFitter sizes its rect to the preferred size (a LayoutElement's preferred size
+// when set, else a Text's) when enabled and at every LateUpdate; a ScrollRect maps normalized positions to its
+// content's position inside the viewport (no scrolling by wheel or drag).
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class Mask : UIBehaviour
+	{
+		public bool showMaskGraphic = true;
+	}
+
+	public class RectMask2D : UIBehaviour
+	{
+	}
+
+	public class LayoutElement : UIBehaviour
+	{
+		public bool ignoreLayout;
+		public float minWidth = -1;
+		public float minHeight = -1;
+		public float preferredWidth = -1;
+		public float preferredHeight = -1;
+		public float flexibleWidth = -1;
+		public float flexibleHeight = -1;
+	}
+
+	public class ContentSizeFitter : UIBehaviour
+	{
+		public enum FitMode
+		{
+			Unconstrained,
+			MinSize,
+			PreferredSize
+		}
+
+		public FitMode horizontalFit;
+		public FitMode verticalFit;
+
+		protected override void OnEnable()
+		{
+			base.OnEnable();
+			Fit();
+		}
+
+		protected virtual void LateUpdate() => Fit();
+
+		private void Fit()
+		{
+			if (!(transform is RectTransform rt))
+				return;
+			Fit(rt, horizontalFit, RectTransform.Axis.Horizontal);
+			Fit(rt, verticalFit, RectTransform.Axis.Vertical);
+		}
+
+		private void Fit(RectTransform rt, FitMode mode, RectTransform.Axis axis)
+		{
+			if (mode == FitMode.Unconstrained)
+				return;
+			var horizontal = axis == RectTransform.Axis.Horizontal;
+			var size = 0f;
+			var element = GetComponent<LayoutElement>();
+			var own = element == null || element.ignoreLayout ? -1
+				: mode == FitMode.MinSize ? (horizontal ? element.minWidth : element.minHeight)
+				: (horizontal ? element.preferredWidth : element.preferredHeight);
+			var text = GetComponent<Text>();
+			if (own >= 0)
+				size = own;
+			else if (text != null && mode == FitMode.PreferredSize)
+				size = horizontal ? text.preferredWidth : text.preferredHeight;
+			if (rt.rect.size[(int)axis] != size)
+				rt.SetSizeWithCurrentAnchors(axis, size);
+		}
+	}
+
+	public class ScrollRect : UIBehaviour
+	{
+		public RectTransform content;
+		public RectTransform viewport;
+		public Vector2 velocity;
+		public UnityEvent<Vector2> onValueChanged = new UnityEvent<Vector2>();
+
+		private RectTransform View => viewport != null ? viewport : transform as RectTransform;
+
+		public Vector2 normalizedPosition
+		{
+			get => new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition);
+			set
+			{
+				SetNormalized(value.x, 0);
+				SetNormalized(value.y, 1);
+			}
+		}
+
+		public float horizontalNormalizedPosition
+		{
+			get => GetNormalized(0);
+			set => SetNormalized(value, 0);
+		}
+
+		public float verticalNormalizedPosition
+		{
+			get => GetNormalized(1);
+			set => SetNormalized(value, 1);
+		}
+
+		// The content's min and max corner in the view's space.
+		private (Vector2 min, Vector2 max) ContentBounds()
+		{
+			var rect = content.rect;
+			Vector2 a = View.InverseTransformPoint(content.TransformPoint(rect.min));
+			Vector2 b = View.InverseTransformPoint(content.TransformPoint(rect.max));
+			return (Vector2.Min(a, b), Vector2.Max(a, b));
+		}
+
+		private float GetNormalized(int axis)
+		{
+			if (content == null)
+				return 0;
+			var (min, max) = ContentBounds();
+			var view = View.rect;
+			var range = max[axis] - min[axis] - view.size[axis];
+			if (range <= 0)
+				return view.min[axis] > min[axis] ? 1 : 0;
+			return (view.min[axis] - min[axis]) / range;
+		}
+
+		private void SetNormalized(float value, int axis)
+		{
+			if (content == null)
+				return;
+			var (min, max) = ContentBounds();
+			var view = View.rect;
+			var range = max[axis] - min[axis] - view.size[axis];
+			var offset = view.min[axis] - value * range - min[axis];
+			if (offset == 0)
+				return;
+			var position = content.anchoredPosition;
+			position[axis] += offset;
+			content.anchoredPosition = position;
+			onValueChanged.Invoke(normalizedPosition);
+		}
+	}
+}
