@@ -1,0 +1,11 @@
+namespace Assets.Brabedex.Scripts.Hierarchy
+{
+	public enum ItemType
+	{
+		Artboard,
+		Rectangle,
+		Text,
+		Symbol,
+		ArtboardsRoot
+	}
+}

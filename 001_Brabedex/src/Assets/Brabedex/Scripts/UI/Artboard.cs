@@ -1,0 +1,108 @@
+using Assets.Brabedex.Scripts.Constants;
+using Assets.Brabedex.Scripts.Hierarchy;
+using Assets.Brabedex.Scripts.WorkspaceItems;
+using Assets.Telriren.UnityUtils.Architecture;
+using Brabedex.Scripts.WorkspaceParts;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Brabedex.Scripts.UI
+{
+	/// <summary>
+	/// A screen of a symbol. X and Y place it among the symbol's artboards, growing to the right
+	/// and downward; its items sit in ChildrenContainer, moved by ChildrenOffset.
+	/// </summary>
+	[ResourcesPath("Prefabs/WorkspaceItems/Artboard", false)]
+	public class Artboard : ItemBase
+	{
+		[SerializeField] private Image _background;
+		private bool _isHome;
+
+		public static Artboard Instantiate(WorkspaceBase workspace, Transform parent)
+		{
+			var artboard = ResourcesSingleton<Artboard>.Instantiate(parent);
+			artboard.Workspace = workspace;
+			return artboard;
+		}
+
+		public override ItemType ItemType => ItemType.Artboard;
+
+		protected override Graphic GraphicContent => _background;
+
+		public ItemNames Names => new ItemNames(this);
+
+		public Vector2 ArtboardPosition
+		{
+			get { return RectTransform.anchoredPosition; }
+			set
+			{
+				RectTransform.anchoredPosition = value;
+				DispatchPropertyChange(ItemProperty.X);
+				DispatchPropertyChange(ItemProperty.Y);
+			}
+		}
+
+		[ItemProperty(false)]
+		public float X
+		{
+			get { return ArtboardPosition.x; }
+			set { ArtboardPosition = new Vector2(value, ArtboardPosition.y); }
+		}
+
+		[ItemProperty(false)]
+		public float Y
+		{
+			get { return ArtboardPosition.y * WorkspaceConstants.AxisDirection.y; }
+			set { ArtboardPosition = new Vector2(ArtboardPosition.x, value * WorkspaceConstants.AxisDirection.y); }
+		}
+
+		public Vector2 Size
+		{
+			get { return RectTransform.sizeDelta; }
+			set
+			{
+				RectTransform.sizeDelta = Vector2.Max(value, WorkspaceConstants.MinArtboardSize);
+				DispatchPropertyChange(ItemProperty.Width);
+				DispatchPropertyChange(ItemProperty.Height);
+			}
+		}
+
+		[ItemProperty(false)]
+		public float Width
+		{
+			get { return Size.x; }
+			set { Size = new Vector2(value, Size.y); }
+		}
+
+		[ItemProperty(false)]
+		public float Height
+		{
+			get { return Size.y; }
+			set { Size = new Vector2(Size.x, value); }
+		}
+
+		public Vector2 ChildrenOffset
+		{
+			get { return new Vector2(ChildrenOffsetX, ChildrenOffsetY); }
+			set
+			{
+				ChildrenOffsetX = value.x;
+				ChildrenOffsetY = value.y;
+			}
+		}
+
+		/// <summary>
+		/// The artboard a prototype of the symbol starts on.
+		/// </summary>
+		[ItemProperty(false)]
+		public bool IsHome
+		{
+			get { return _isHome; }
+			set
+			{
+				_isHome = value;
+				DispatchPropertyChange(ItemProperty.IsHome);
+			}
+		}
+	}
+}

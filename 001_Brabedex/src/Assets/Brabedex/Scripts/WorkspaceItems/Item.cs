@@ -1,0 +1,137 @@
+using Assets.Brabedex.Scripts.Constants;
+using Assets.Telriren.UnityUtils.UnityExtensions;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Brabedex.Scripts.WorkspaceItems
+{
+	/// <summary>
+	/// An item placed in an artboard: a rect whose pivot is the Anchor. X and Y grow to the right
+	/// and downward from the parent's top-left corner; a negative signed size flips the item.
+	/// </summary>
+	public abstract class Item : ItemBase
+	{
+		[SerializeField] private Transform _content;
+		[SerializeField] private Image _image;
+		[SerializeField] private CanvasGroup _canvasGroup;
+
+		public Transform Content => _content;
+		public Image Image => _image;
+
+		protected override Graphic GraphicContent => _image;
+
+		public Vector2 LocalPosition
+		{
+			get { return RectTransform.anchoredPosition; }
+			set
+			{
+				RectTransform.anchoredPosition = value;
+				DispatchPropertyChange(ItemProperty.X);
+				DispatchPropertyChange(ItemProperty.Y);
+			}
+		}
+
+		[ItemProperty]
+		public float X
+		{
+			get { return LocalPosition.x; }
+			set { LocalPosition = new Vector2(value, LocalPosition.y); }
+		}
+
+		[ItemProperty]
+		public float Y
+		{
+			get { return LocalPosition.y * WorkspaceConstants.AxisDirection.y; }
+			set { LocalPosition = new Vector2(LocalPosition.x, value * WorkspaceConstants.AxisDirection.y); }
+		}
+
+		public Vector2 SizeAbs => RectTransform.sizeDelta;
+
+		public Vector2 SignedSize
+		{
+			get
+			{
+				var scale = RectTransform.localScale;
+				return new Vector2(scale.x < 0 ? -SizeAbs.x : SizeAbs.x, scale.y < 0 ? -SizeAbs.y : SizeAbs.y);
+			}
+		}
+
+		[ItemProperty]
+		public float Width
+		{
+			get { return SizeAbs.x; }
+			set { Resize(new Vector2(value, SignedSize.y)); }
+		}
+
+		[ItemProperty]
+		public float Height
+		{
+			get { return SizeAbs.y; }
+			set { Resize(new Vector2(SignedSize.x, value)); }
+		}
+
+		/// <summary>
+		/// Sets the signed size: the signs flip the item.
+		/// </summary>
+		public void Resize(Vector2 signedSize)
+		{
+			RectTransform.sizeDelta = new Vector2(Mathf.Abs(signedSize.x), Mathf.Abs(signedSize.y));
+			var scale = RectTransform.localScale;
+			RectTransform.localScale = new Vector3(Sign(signedSize.x) * Mathf.Abs(scale.x), Sign(signedSize.y) * Mathf.Abs(scale.y), scale.z);
+			OnResize();
+			DispatchPropertyChange(ItemProperty.Width);
+			DispatchPropertyChange(ItemProperty.Height);
+		}
+
+		private static float Sign(float value)
+		{
+			return value < 0 ? -1 : 1;
+		}
+
+		public virtual void OnResize()
+		{
+		}
+
+		/// <summary>
+		/// Degrees, counter-clockwise.
+		/// </summary>
+		[ItemProperty]
+		public float Rotation
+		{
+			get { return RectTransform.localEulerAngles.z; }
+			set
+			{
+				RectTransform.localEulerAngles = new Vector3(0, 0, value);
+				DispatchPropertyChange(ItemProperty.Rotation);
+			}
+		}
+
+		/// <summary>
+		/// From 0 to WorkspaceConstants.MaxOpacity.
+		/// </summary>
+		[ItemProperty]
+		public float Opacity
+		{
+			get { return _canvasGroup.alpha * WorkspaceConstants.MaxOpacity; }
+			set
+			{
+				_canvasGroup.alpha = Mathf.Clamp01(value / WorkspaceConstants.MaxOpacity);
+				DispatchPropertyChange(ItemProperty.Opacity);
+			}
+		}
+
+		/// <summary>
+		/// The pivot, in parts of the size from the bottom-left corner.
+		/// </summary>
+		[ItemProperty(false)]
+		public Vector2 Anchor
+		{
+			get { return RectTransform.pivot; }
+			set
+			{
+				RectTransform.pivot = value;
+				DispatchPropertyChange(ItemProperty.Anchor);
+			}
+		}
+	}
+}

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using Assets.Brabedex.Scripts.Bindings.Data;
+
+namespace Assets.Brabedex.Scripts.WorkspaceItems
+{
+	/// <summary>
+	/// Names of the [ItemProperty] members; a name's string is the key of the property.
+	/// </summary>
+	public enum ItemProperty
+	{
+		ItemName, IsHidden, SketchId, Color,
+		X, Y, Width, Height, Rotation, Opacity, Anchor,
+		Radius, StrokeColor, StrokeWidth, MediaFile, MaskChildren,
+		IsShadowEnabled, ShadowX, ShadowY, ShadowBlur, ShadowColor,
+		IsHome, SelectedArtboard, SelectedArtboardReference,
+		Text, Font, FontSize, FontStyle, LineSpacing, AlignByGeometry
+	}
+
+	/// <summary>
+	/// Marks an item member kept in the document and listed in ItemBase.Properties.
+	/// isAnimated: the value is animated by transitions; discretityType: how it is animated.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property)]
+	public class ItemPropertyAttribute : Attribute
+	{
+		public readonly bool IsAnimated;
+		public readonly object Editor;
+		public readonly bool IsShared;
+		public readonly BindingType DiscretityType;
+
+		public ItemPropertyAttribute(bool isAnimated = true, object editor = null, bool isShared = true,
+			BindingType discretityType = BindingType.Continuous)
+		{
+			IsAnimated = isAnimated;
+			Editor = editor;
+			IsShared = isShared;
+			DiscretityType = discretityType;
+		}
+	}
+
+	/// <summary>
+	/// One [ItemProperty] member of an item type, read and written by reflection.
+	/// </summary>
+	public class ItemPropertyInfo
+	{
+		private static readonly Dictionary<Type, Dictionary<string, ItemPropertyInfo>> Cache =
+			new Dictionary<Type, Dictionary<string, ItemPropertyInfo>>();
+
+		private readonly PropertyInfo _property;
+		public readonly ItemPropertyAttribute Attribute;
+
+		private ItemPropertyInfo(PropertyInfo property, ItemPropertyAttribute attribute)
+		{
+			_property = property;
+			Attribute = attribute;
+		}
+
+		public string Name => _property.Name;
+		public Type Type => _property.PropertyType;
+
+		public object GetValue(ItemBase item)
+		{
+			return _property.GetValue(item);
+		}
+
+		/// <summary>
+		/// Numbers of another type (as read from a document) are converted to the property's type.
+		/// </summary>
+		public void SetValue(ItemBase item, object value)
+		{
+			if (value != null && !Type.IsInstanceOfType(value) && value is IConvertible)
+			{
+				value = Type.IsEnum
+					? Enum.ToObject(Type, value)
+					: Convert.ChangeType(value, Type, CultureInfo.InvariantCulture);
+			}
+			_property.SetValue(item, value);
+		}
+
+		public static Dictionary<string, ItemPropertyInfo> Get(Type type)
+		{
+			if (!Cache.TryGetValue(type, out var properties))
+			{
+				properties = new Dictionary<string, ItemPropertyInfo>();
+				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+				for (var t = type; t != null; t = t.BaseType)
+				{
+					foreach (var property in t.GetProperties(flags | BindingFlags.DeclaredOnly))
+					{
+						var attribute = property.GetCustomAttribute<ItemPropertyAttribute>(true);
+						if (attribute != null && !properties.ContainsKey(property.Name))
+						{
+							properties.Add(property.Name, new ItemPropertyInfo(property, attribute));
+						}
+					}
+				}
+				Cache.Add(type, properties);
+			}
+			return properties;
+		}
+	}
+}

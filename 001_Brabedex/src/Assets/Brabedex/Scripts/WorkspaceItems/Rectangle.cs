@@ -1,0 +1,64 @@
+using Assets.Brabedex.Scripts.Constants;
+using Assets.Brabedex.Scripts.Hierarchy;
+using Assets.Brabedex.Scripts.Serialization;
+using Assets.Telriren.UnityUtils.Architecture;
+using Brabedex.Scripts.WorkspaceParts;
+using UnityEngine;
+
+namespace Assets.Brabedex.Scripts.WorkspaceItems
+{
+	/// <summary>
+	/// A filled rectangle; the stroke, corner radius and shadow are values the effects read.
+	/// </summary>
+	[ResourcesPath("Prefabs/WorkspaceItems/Rectangle", false)]
+	public class Rectangle : Item
+	{
+		private float _radius;
+		private SerializableColor _strokeColor = InitialPropertyValues.StrokeColor;
+		private float _strokeWidth = InitialPropertyValues.StrokeWidth;
+		private bool _isShadowEnabled;
+		private float _shadowX;
+		private float _shadowY;
+		private float _shadowBlur;
+		private SerializableColor _shadowColor = UnityEngine.Color.black;
+
+		public static Rectangle Instantiate(WorkspaceBase workspace, Transform parent)
+		{
+			var rectangle = ResourcesSingleton<Rectangle>.Instantiate(parent);
+			rectangle.Workspace = workspace;
+			return rectangle;
+		}
+
+		public override ItemType ItemType => ItemType.Rectangle;
+
+		[ItemProperty]
+		public float Radius { get { return _radius; } set { Set(ref _radius, value, ItemProperty.Radius); } }
+
+		[ItemProperty]
+		public SerializableColor StrokeColor { get { return _strokeColor; } set { Set(ref _strokeColor, value, ItemProperty.StrokeColor); } }
+
+		[ItemProperty]
+		public float StrokeWidth { get { return _strokeWidth; } set { Set(ref _strokeWidth, value, ItemProperty.StrokeWidth); } }
+
+		[ItemProperty(false)]
+		public bool IsShadowEnabled { get { return _isShadowEnabled; } set { Set(ref _isShadowEnabled, value, ItemProperty.IsShadowEnabled); } }
+
+		[ItemProperty]
+		public float ShadowX { get { return _shadowX; } set { Set(ref _shadowX, value, ItemProperty.ShadowX); } }
+
+		[ItemProperty]
+		public float ShadowY { get { return _shadowY; } set { Set(ref _shadowY, value, ItemProperty.ShadowY); } }
+
+		[ItemProperty]
+		public float ShadowBlur { get { return _shadowBlur; } set { Set(ref _shadowBlur, value, ItemProperty.ShadowBlur); } }
+
+		[ItemProperty]
+		public SerializableColor ShadowColor { get { return _shadowColor; } set { Set(ref _shadowColor, value, ItemProperty.ShadowColor); } }
+
+		private void Set<T>(ref T field, T value, ItemProperty property)
+		{
+			field = value;
+			DispatchPropertyChange(property);
+		}
+	}
+}
