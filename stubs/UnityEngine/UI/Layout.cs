@@ -135,7 +135,7 @@ namespace UnityEngine.UI
 			var view = View.rect;
 			var range = max[axis] - min[axis] - view.size[axis];
 			var offset = view.min[axis] - value * range - min[axis];
-			if (offset == 0)
+			if (!(Mathf.Abs(offset) > 0.01f))
 				return;
 			var position = content.anchoredPosition;
 			position[axis] += offset;
