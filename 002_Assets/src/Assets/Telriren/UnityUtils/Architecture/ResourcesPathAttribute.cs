@@ -9,12 +9,10 @@ namespace Assets.Telriren.UnityUtils.Architecture
 	public class ResourcesPathAttribute : Attribute
 	{
 		public string Path { get; }
-		public bool IsImporting { get; }
 
 		public ResourcesPathAttribute(string path, bool isImporting)
 		{
 			Path = path;
-			IsImporting = isImporting;
 		}
 	}
 }

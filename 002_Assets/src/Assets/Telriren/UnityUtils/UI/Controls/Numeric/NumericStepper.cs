@@ -1,20 +1,16 @@
 using System;
 using System.Globalization;
 using Assets.Telriren.UnityTools.UnityExtensions;
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 {
 	/// <summary>
-	/// A number typed in an InputField, optionally stepped by `UpButton` and `DownButton` children.
-	/// The value is kept at or below Max; text that is not a number is replaced by the last value
-	/// when the edit ends.
+	/// A number typed in an InputField. The value is kept at or below Max; text that is not a
+	/// number is replaced by the last value when the edit ends.
 	/// </summary>
 	public class NumericStepper : RectTransformBehaviour
 	{
-		public float Step = 1;
-
 		private InputField _input;
 		private float? _value;
 		private float? _max;
@@ -27,7 +23,7 @@ namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 		public event Action<NumericStepper> ValueChangeEvent;
 
 		/// <summary>
-		/// Raised when a change is complete: the edit ended, a step was made or Value was set.
+		/// Raised when a change is complete: the edit ended or Value was set.
 		/// Raised once per new value.
 		/// </summary>
 		public event Action<NumericStepper> ValueChangeEndEvent;
@@ -48,7 +44,6 @@ namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 		/// </summary>
 		public float? Max
 		{
-			get { return _max; }
 			set
 			{
 				_max = value;
@@ -71,18 +66,6 @@ namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 			_input = GetComponentInChildren<InputField>(true);
 			_input.onValueChanged.AddListener(OnTextChange);
 			_input.onEndEdit.AddListener(OnEndEdit);
-			InitializeStepButton("UpButton", 1);
-			InitializeStepButton("DownButton", -1);
-		}
-
-		private void InitializeStepButton(string name, float direction)
-		{
-			var child = transform.Find(name);
-			var button = child != null ? child.GetComponent<Button>() : null;
-			if (button != null)
-			{
-				button.onClick.AddListener(() => Value = (_value ?? 0) + direction * Step);
-			}
 		}
 
 		/// <summary>
@@ -96,11 +79,6 @@ namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 				return value;
 			}
 			return null;
-		}
-
-		protected virtual string ConvertValueToText(float value)
-		{
-			return value.ToString("0.###", CultureInfo.InvariantCulture);
 		}
 
 		private float? Clamp(float? value)
@@ -133,7 +111,7 @@ namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 			_isSettingText = true;
 			try
 			{
-				_input.text = _value == null ? string.Empty : ConvertValueToText(_value.Value);
+				_input.text = _value == null ? string.Empty : _value.Value.ToString("0.###", CultureInfo.InvariantCulture);
 			}
 			finally
 			{
