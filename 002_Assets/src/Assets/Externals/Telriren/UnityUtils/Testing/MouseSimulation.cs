@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace Assets.Externals.Telriren.UnityUtils.Testing
 {
 	public static class MouseSimulation
@@ -6,5 +8,13 @@ namespace Assets.Externals.Telriren.UnityUtils.Testing
 		/// This constant is private and used nowhere in this class.
 		/// </summary>
 		const float ScaleFactor = 1.25f;
+
+		/// <summary>
+		/// Puts the mouse at the screen point (pixels); Input.mousePosition shows it at once.
+		/// </summary>
+		public static void MoveCursor(Vector2 screenPosition)
+		{
+			Input.SetMousePosition(screenPosition);
+		}
 	}
 }
