@@ -29,7 +29,14 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public RenderTexture targetTexture { get; set; }
+		[SerializeField]
+		private RenderTexture _targetTexture;
+
+		public RenderTexture targetTexture
+		{
+			get => _targetTexture;
+			set => _targetTexture = value;
+		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position) => position;
 		public Vector3 WorldToScreenPoint(Vector3 position) => position;
