@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using Assets.Brabedex.Scripts.CopyPaste.Items;
 using Assets.Brabedex.Scripts.Serialization;
 using Assets.Brabedex.Scripts.Serialization.Items;
 using Assets.Brabedex.Scripts.Serialization.Json;

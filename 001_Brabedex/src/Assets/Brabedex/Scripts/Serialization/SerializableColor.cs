@@ -1,27 +1,41 @@
 using System;
 using UnityEngine;
+using Assets.Brabedex.Scripts.Serialization.Json;
 
 namespace Assets.Brabedex.Scripts.Serialization
 {
 	/// <summary>
-	/// A colour as kept in documents.
+	/// A colour as kept in documents: 0-255 channels packed red first, written as "#rrggbbaa".
 	/// </summary>
 	[Serializable]
+	[JsonTypeName("Color")]
 	public struct SerializableColor
 	{
-		public float r;
-		public float g;
-		public float b;
-		public float a;
+		public uint Rgba;
+
+		public SerializableColor(byte r, byte g, byte b, byte a)
+		{
+			Rgba = (uint) r << 24 | (uint) g << 16 | (uint) b << 8 | a;
+		}
+
+		private float Channel(int shift)
+		{
+			return (Rgba >> shift & 255) / 255f;
+		}
+
+		private static byte ToByte(float value)
+		{
+			return (byte) Mathf.RoundToInt(Mathf.Clamp01(value) * 255);
+		}
 
 		public static implicit operator SerializableColor(Color color)
 		{
-			return new SerializableColor {r = color.r, g = color.g, b = color.b, a = color.a};
+			return new SerializableColor(ToByte(color.r), ToByte(color.g), ToByte(color.b), ToByte(color.a));
 		}
 
 		public static implicit operator Color(SerializableColor color)
 		{
-			return new Color(color.r, color.g, color.b, color.a);
+			return new Color(color.Channel(24), color.Channel(16), color.Channel(8), color.Channel(0));
 		}
 	}
 }

@@ -5,6 +5,8 @@ using Assets.Telriren.UnityUtils.Architecture;
 using Brabedex.Scripts.WorkspaceParts;
 using UnityEngine;
 using UnityEngine.UI;
+using Assets.Brabedex.Scripts.Serialization;
+using Assets.Brabedex.Scripts.Serialization.Items;
 
 namespace Assets.Brabedex.Scripts.UI
 {
@@ -26,6 +28,11 @@ namespace Assets.Brabedex.Scripts.UI
 		}
 
 		public override ItemType ItemType => ItemType.Artboard;
+
+		protected override ISerializedItemData DoSerialize(ISerializationConfig config = null)
+		{
+			return new ArtboardData(this, config);
+		}
 
 		protected override Graphic GraphicContent => _background;
 

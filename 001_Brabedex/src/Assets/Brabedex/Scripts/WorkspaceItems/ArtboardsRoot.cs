@@ -1,6 +1,8 @@
 using Assets.Brabedex.Scripts.Hierarchy;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Telriren.UnityUtils.Architecture;
+using Assets.Brabedex.Scripts.Serialization;
+using Assets.Brabedex.Scripts.Serialization.Items;
 
 namespace Assets.Brabedex.Scripts.WorkspaceItems
 {
@@ -11,6 +13,11 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 	public class ArtboardsRoot : ItemBase
 	{
 		public override ItemType ItemType => ItemType.ArtboardsRoot;
+
+		protected override ISerializedItemData DoSerialize(ISerializationConfig config = null)
+		{
+			return new ArtboardsRootData(this, config);
+		}
 
 		public override bool CanBeParent(ItemBase item)
 		{

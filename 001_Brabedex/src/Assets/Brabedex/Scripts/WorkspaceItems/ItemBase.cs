@@ -19,7 +19,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 	/// An item of the document tree. Child items are the children of ChildrenContainer, in layer
 	/// order (index 0 at the back). Enumerating an item yields it, then its descendants depth-first.
 	/// </summary>
-	public abstract class ItemBase : RectTransformBehaviour, IEnumerable<ItemBase>
+	public abstract class ItemBase : RectTransformBehaviour, IEnumerable<ItemBase>, ISerializable
 	{
 		private static readonly EditorType[] ItemEditors = {EditorType.Item};
 
@@ -104,6 +104,25 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		public void SetPropertyValue(string property, object value)
 		{
 			Properties[property].SetValue(this, value);
+		}
+
+		/// <summary>
+		/// The item's data with its children's; config may be null.
+		/// </summary>
+		public ISerializedItemData Serialize(ISerializationConfig config)
+		{
+			var data = DoSerialize(config);
+			config?.OnSerialize(this, data);
+			return data;
+		}
+
+		protected abstract ISerializedItemData DoSerialize(ISerializationConfig config = null);
+
+		/// <summary>
+		/// Called once the item's properties are set from its data.
+		/// </summary>
+		public virtual void OnPropertiesRestored()
+		{
 		}
 
 		protected void DispatchPropertyChange(ItemProperty property)

@@ -74,7 +74,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 			if (value != null && !Type.IsInstanceOfType(value) && value is IConvertible)
 			{
 				value = Type.IsEnum
-					? Enum.ToObject(Type, value)
+					? value is string name ? Enum.Parse(Type, name) : Enum.ToObject(Type, value)
 					: Convert.ChangeType(value, Type, CultureInfo.InvariantCulture);
 			}
 			_property.SetValue(item, value);

@@ -4,6 +4,7 @@ using Assets.Brabedex.Scripts.Serialization;
 using Assets.Telriren.UnityUtils.Architecture;
 using Brabedex.Scripts.WorkspaceParts;
 using UnityEngine;
+using Assets.Brabedex.Scripts.Serialization.Items;
 
 namespace Assets.Brabedex.Scripts.WorkspaceItems
 {
@@ -30,6 +31,11 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		}
 
 		public override ItemType ItemType => ItemType.Rectangle;
+
+		protected override ISerializedItemData DoSerialize(ISerializationConfig config = null)
+		{
+			return new RectangleData(this, config);
+		}
 
 		[ItemProperty]
 		public float Radius { get { return _radius; } set { Set(ref _radius, value, ItemProperty.Radius); } }

@@ -1,6 +1,8 @@
 using System;
+using Assets.Brabedex.Scripts.Serialization.Items;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Externals.Telriren.UnityUtils.Symbols;
+using Brabedex.Scripts.Serialization;
 
 namespace Assets.Brabedex.Scripts.Serialization.Symbols
 {
@@ -13,6 +15,7 @@ namespace Assets.Brabedex.Scripts.Serialization.Symbols
 		public string Name;
 		public int Version;
 		public SymbolProperties Properties = new SymbolProperties();
+		public ArtboardsRootData Artboards { get; set; }
 
 		[NonSerialized] private Symbol _symbol;
 
@@ -28,7 +31,8 @@ namespace Assets.Brabedex.Scripts.Serialization.Symbols
 		}
 
 		/// <summary>
-		/// Builds the symbol with one empty artboard; runs once.
+		/// Builds the symbol from its artboards' data, or with one empty artboard when it has none;
+		/// runs once. The symbols its artboards show must be in the workspace already.
 		/// </summary>
 		public void Initialize(Workspace workspace)
 		{
@@ -37,7 +41,14 @@ namespace Assets.Brabedex.Scripts.Serialization.Symbols
 				return;
 			}
 			_symbol = new Symbol(workspace, this);
-			_symbol.Root.AddChild(_symbol.CreateArtboard(), false);
+			if (Artboards == null)
+			{
+				_symbol.Root.AddChild(_symbol.CreateArtboard(), false);
+				return;
+			}
+			var config = new DeserializationConfig();
+			Artboards.PasteChildren(_symbol, _symbol.Root, config);
+			Artboards.RestoreItemsDependent(_symbol, _symbol.Root, config);
 		}
 	}
 }

@@ -3,6 +3,7 @@ using Assets.Brabedex.Scripts.Serialization.Symbols;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Assets.Telriren.UnityUtils.Architecture;
+using Assets.Brabedex.Scripts.Serialization;
 
 namespace Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem
 {
@@ -25,6 +26,11 @@ namespace Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem
 		}
 
 		public override ItemType ItemType => ItemType.Symbol;
+
+		protected override ISerializedItemData DoSerialize(ISerializationConfig config = null)
+		{
+			return new SymbolItemData(this, config);
+		}
 
 		public override bool CanBeParent(ItemBase item)
 		{

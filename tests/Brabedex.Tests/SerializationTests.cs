@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Brabedex.Scripts.Commands.RectangleCommands;
+using Assets.Brabedex.Scripts.Constants;
+using Assets.Brabedex.Scripts.CopyPaste.TransferObjects;
+using Assets.Brabedex.Scripts.EditPath;
+using Assets.Brabedex.Scripts.Easing;
+using Assets.Brabedex.Scripts.Serialization;
+using Assets.Brabedex.Scripts.Serialization.Items;
+using Assets.Brabedex.Scripts.Serialization.Json;
+using Assets.Brabedex.Scripts.Serialization.Symbols;
+using Assets.Brabedex.Scripts.UI;
+using Assets.Brabedex.Scripts.WorkspaceItems;
+using Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem;
+using Brabedex.Scripts.Serialization;
+using Brabedex.Scripts.Serialization.Path;
+using Brabedex.Scripts.WorkspaceParts;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Brabedex.Tests
+{
+	public class SerializationTests : PlayerTest
+	{
+		private static readonly Color Blue = new Color(0.2f, 0.4f, 0.6f, 1);
+
+		private Workspace _workspace;
+
+		public SerializationTests()
+		{
+			_workspace = OpenMain();
+		}
+
+		private static Workspace OpenMain()
+		{
+			SceneManager.LoadScene(BrabedexConstants.MainScene);
+			PlayerLoop.RunFrame();
+			return UnityEngine.Object.FindObjectOfType<Workspace>();
+		}
+
+		private Workspace NewWorkspace()
+		{
+			PlayerLoop.Reset();
+			return _workspace = OpenMain();
+		}
+
+		private Artboard AddArtboard()
+		{
+			var artboard = _workspace.Current.CreateArtboard();
+			_workspace.Current.Root.AddChild(artboard, false);
+			return artboard;
+		}
+
+		private Item AddRectangle(Artboard artboard, float x = 0)
+		{
+			var command = new AddRectangleCommand(_workspace, artboard, new Vector2(x, 0));
+			_workspace.ExecuteCommand(command);
+			return command.Item;
+		}
+
+		private ArtboardsRootData Serialize(SymbolData symbol)
+		{
+			return (ArtboardsRootData) symbol.GetSymbol().Root.Serialize(new WorkspaceSerializationConfig(_workspace));
+		}
+
+		private static T RoundTrip<T>(T data)
+		{
+			return BrabedexJsonUtil.DeserializeFromText<T>(BrabedexJsonUtil.SerializeToText(data));
+		}
+
+		private string CardDocument()
+		{
+			var main = _workspace.Current.Data;
+			_workspace.Symbols.AddSymbol(new SymbolData {Name = "Button"}, out var button);
+			var pressed = button.CreateArtboard();
+			button.Root.AddChild(pressed, false);
+			AddArtboard();
+			var card = AddRectangle(_workspace.Current.GetArtboard(0), 30);
+			card.ItemName = "Card";
+			card.Color = Blue;
+			card.Width = 120;
+			var instance = SymbolItem.Instantiate(_workspace, button.Data);
+			_workspace.Current.GetArtboard(1).AddChild(instance, false);
+			instance.ForceLoadArtboard(pressed);
+			instance.Resize(new Vector2(80, 40));
+			main.Artboards = Serialize(main);
+			button.Data.Artboards = Serialize(button.Data);
+			var data = new WorkspaceData {Root = main};
+			data.Symbols.Add(button.Data);
+			return BrabedexJsonUtil.SerializeToText(data);
+		}
+
+		[Fact]
+		public void DocumentIsRestoredFromItsJsonIntoANewWorkspace()
+		{
+			var text = CardDocument();
+			Assert.Contains("\"#336699ff\"", text);
+
+			var data = BrabedexJsonUtil.DeserializeFromText<WorkspaceData>(text);
+			var workspace = NewWorkspace();
+			workspace.Symbols.AddSymbol(data.Symbols.Single(), out var button);
+			var existing = workspace.Current.GetArtboard(0);
+			var config = new DeserializationConfig(new Dictionary<string, ItemBase> {{"Artboard", existing}});
+			var artboards = data.Root.Artboards.Children;
+			for (var i = 0; i < artboards.Count; i++)
+			{
+				artboards[i].Paste(workspace.Current, workspace.Current.Root, i, config);
+				artboards[i].RestoreItemsDependent(workspace.Current, workspace.Current.GetArtboard(i), config);
+			}
+
+			Assert.Equal(2, button.ArtboardsCount);
+			Assert.Equal(2, workspace.Current.ArtboardsCount);
+			Assert.Same(existing, workspace.Current.GetArtboard(0));
+			Assert.Equal(new[] {"Artboard", "Artboard 2"}, config.DeserializedArtboards.Keys);
+			var card = (Item) workspace.Current.GetArtboard(0).GetChild(0);
+			Assert.Equal("Card", card.ItemName);
+			Assert.Equal(Blue, (Color) card.Color);
+			Assert.Equal(new Vector2(120, 100), card.SizeAbs);
+			Assert.Equal(0, card.X);
+			var instance = (SymbolItem) workspace.Current.GetArtboard(1).GetChild(0);
+			Assert.Same(button.Data, instance.SymbolData);
+			Assert.Same(button.GetArtboard(1), instance.Artboard);
+			Assert.Equal(new Vector2(80, 40), instance.SizeAbs);
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void ColourWithoutHashIsReportedAsAFailure()
+		{
+			var text = CardDocument().Replace("\"#336699ff\"", "\"336699ff\"");
+			var error = Assert.Throws<FormatException>(() => BrabedexJsonUtil.DeserializeFromText<WorkspaceData>(text));
+			Assert.Contains("Color has to start with \"#\"", error.Message);
+		}
+
+		[Fact]
+		public void SerializationTestScreenShowsTheJsonOfASampleDocument()
+		{
+			SceneManager.LoadScene("SerializationTest");
+			PlayerLoop.RunFrame();
+			var text = UnityEngine.Object.FindObjectOfType<InputField>().text;
+
+			var data = BrabedexJsonUtil.DeserializeFromText<WorkspaceData>(text);
+			foreach (var symbol in data.Symbols.Append(data.Root))
+			{
+				var rectangle = symbol.Artboards.Children.Single().Children.Single();
+				Assert.IsType<RectangleData>(rectangle);
+				Assert.Equal(317L, rectangle.PropertyValues["Width"]);
+				Assert.Equal((Color) new SerializableColor(255, 255, 255, 255), (Color) (SerializableColor) rectangle.PropertyValues["Color"]);
+			}
+			Assert.Single(data.Symbols);
+			Assert.Contains("\"#ffffffff\"", text);
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void WorkspaceViewStateIsSavedAndRestored()
+		{
+			_workspace.ScrollableContainer.ContentPosition = new Vector2(10, -20);
+			_workspace.ScrollableContainer.Zoom = 0.5f;
+			_workspace.TopPanel.IsTransitionsOn = true;
+			var text = BrabedexJsonUtil.SerializeToText(new ClipboardData(new WorkspaceProperties(_workspace)));
+			Assert.Contains("\"$type\": \"WorkspaceProperties\"", text);
+
+			var workspace = NewWorkspace();
+			var properties = (WorkspaceProperties) BrabedexJsonUtil.DeserializeFromText<ClipboardData>(text).Data;
+			properties.Load(workspace);
+			Assert.Equal(new Vector2(10, -20), workspace.ScrollableContainer.ContentPosition);
+			Assert.Equal(0.5f, workspace.ScrollableContainer.Zoom);
+			Assert.True(workspace.TopPanel.IsTransitionsOn);
+		}
+
+		[Fact]
+		public void PathKeepsTheSelectedArtboardAndFallsBackToTheDefaultOne()
+		{
+			var second = AddArtboard();
+			AddRectangle(second);
+			var scroll = new ScrollPosition {Zoom = 2};
+			var path = new List<PathItem> {new PathItem(_workspace, _workspace.Current.Data, second, scroll)};
+
+			var data = RoundTrip(new PathData(_workspace, path));
+			Assert.Equal("Artboard 2", data.SelectedArtboard);
+			var item = data.Items.Single().Deserialize(_workspace);
+			Assert.Same(second, item.SelectedArtboard);
+			Assert.Equal(2, item.ScrollPosition.Zoom);
+			data.Items[0].Artboard = "Gone";
+			Assert.Same(_workspace.Current.DefaultArtboard, data.Items[0].Deserialize(_workspace).SelectedArtboard);
+		}
+
+		[Fact]
+		public void PasteSkipsIgnoredPropertiesAndKeepsThePositionUnlessAsked()
+		{
+			var artboard = _workspace.Current.GetArtboard(0);
+			var rectangle = AddRectangle(artboard, 30);
+			rectangle.SketchId = "layer-1";
+			var data = RoundTrip((ItemBaseData) rectangle.Serialize(null));
+			var config = new DeserializationConfig();
+			config.IgnoreProperty(ItemProperty.SketchId);
+
+			var pasted = (Item) data.Paste(_workspace.Current, artboard, 0, config);
+			Assert.Same(pasted, artboard.GetChild(0));
+			Assert.Null(pasted.SketchId);
+			Assert.Equal(0, pasted.X);
+			config.RestorePositionInArtboard = true;
+			Assert.Equal(30, ((Item) data.Paste(_workspace.Current, artboard, 2, config)).X);
+		}
+
+		[Fact]
+		public void PropertyValuesComeBackAsPlainValuesAndSharedEasings()
+		{
+			var data = new RectangleData();
+			data.PropertyValues.Add("Width", 317);
+			data.PropertyValues.Add("Opacity", 50f);
+			data.PropertyValues.Add("IsHidden", true);
+			data.PropertyValues.Add("SketchId", null);
+			data.PropertyValues.Add("Easing", Easings.GetEasing(EasingPreset.EaseIn));
+
+			var values = RoundTrip(data).PropertyValues;
+			Assert.Equal(317L, values["Width"]);
+			Assert.Equal(50.0, values["Opacity"]);
+			Assert.Equal(true, values["IsHidden"]);
+			Assert.Null(values["SketchId"]);
+			Assert.Same(Easings.GetEasing(EasingPreset.EaseIn), values["Easing"]);
+		}
+
+		[Fact]
+		public void DataEnumeratesItselfAndItsDescendants()
+		{
+			var root = new ArtboardsRootData();
+			var artboard = new ArtboardData();
+			var symbol = new SymbolItemData {SymbolName = "Button"};
+			root.Children.Add(artboard);
+			artboard.Children.Add(symbol);
+			// Data enumerates itself, so the sequence is compared by reference.
+			Assert.True(root.SequenceEqual(new ItemBaseData[] {root, artboard, symbol}));
+			Assert.Equal("Button", RoundTrip<ItemBaseData>(root).OfType<SymbolItemData>().Single().SymbolName);
+		}
+	}
+}
