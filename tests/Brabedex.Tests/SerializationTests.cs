@@ -105,10 +105,10 @@ namespace Brabedex.Tests
 			var existing = workspace.Current.GetArtboard(0);
 			var config = new DeserializationConfig(new Dictionary<string, ItemBase> {{"Artboard", existing}});
 			var artboards = data.Root.Artboards.Children;
+			var pasted = artboards.Select((a, i) => (ItemBase) a.Paste(workspace.Current, workspace.Current.Root, i, config)).ToList();
 			for (var i = 0; i < artboards.Count; i++)
 			{
-				artboards[i].Paste(workspace.Current, workspace.Current.Root, i, config);
-				artboards[i].RestoreItemsDependent(workspace.Current, workspace.Current.GetArtboard(i), config);
+				artboards[i].RestoreItemsDependent(workspace.Current, pasted[i], config);
 			}
 
 			Assert.Equal(2, button.ArtboardsCount);
