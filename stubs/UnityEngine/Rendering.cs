@@ -15,6 +15,14 @@ namespace UnityEngine
 	{
 		public Vector3 ScreenToWorldPoint(Vector3 position) => position;
 		public Vector3 WorldToScreenPoint(Vector3 position) => position;
+		public float nearClipPlane { get; set; } = 0.3f;
+		public float farClipPlane { get; set; } = 1000f;
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		public int sortingLayerID { get; set; }
+		public int sortingOrder { get; set; }
 	}
 
 	public class Texture : Object

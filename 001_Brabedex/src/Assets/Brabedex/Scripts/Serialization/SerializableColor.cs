@@ -14,6 +14,8 @@ namespace Assets.Brabedex.Scripts.Serialization
 		public float b;
 		public float a;
 
+		public float A => a;
+
 		public static implicit operator SerializableColor(Color color)
 		{
 			return new SerializableColor {r = color.r, g = color.g, b = color.b, a = color.a};

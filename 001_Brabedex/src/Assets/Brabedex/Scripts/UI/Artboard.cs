@@ -2,6 +2,7 @@ using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Hierarchy;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Assets.Telriren.UnityUtils.Architecture;
+using Brabedex.Scripts.Effects.Masking;
 using Brabedex.Scripts.WorkspaceParts;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,10 +14,11 @@ namespace Assets.Brabedex.Scripts.UI
 	/// and downward; its items sit in ChildrenContainer, moved by ChildrenOffset.
 	/// </summary>
 	[ResourcesPath("Prefabs/WorkspaceItems/Artboard", false)]
-	public class Artboard : ItemBase
+	public class Artboard : ItemBase, IMaskItem
 	{
 		[SerializeField] private Image _background;
 		private bool _isHome;
+		private bool _maskChildren = true;
 
 		public static Artboard Instantiate(WorkspaceBase workspace, Transform parent)
 		{
@@ -28,6 +30,26 @@ namespace Assets.Brabedex.Scripts.UI
 		public override ItemType ItemType => ItemType.Artboard;
 
 		protected override Graphic GraphicContent => _background;
+
+		public Transform Content => _background.transform;
+		public Image MaskImage => _background;
+		public bool IsMaskEnabled => MaskChildren;
+		public bool IsNonRectMask => false;
+
+		/// <summary>
+		/// Whether the artboard clips its items to its rect.
+		/// </summary>
+		[ItemProperty(false)]
+		public bool MaskChildren
+		{
+			get { return _maskChildren; }
+			set
+			{
+				_maskChildren = value;
+				GetComponent<ArtboardMask>().RefreshMask();
+				DispatchPropertyChange(ItemProperty.MaskChildren);
+			}
+		}
 
 		public ItemNames Names => new ItemNames(this);
 

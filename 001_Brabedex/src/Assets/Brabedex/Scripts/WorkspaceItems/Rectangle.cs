@@ -2,6 +2,7 @@ using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Hierarchy;
 using Assets.Brabedex.Scripts.Serialization;
 using Assets.Telriren.UnityUtils.Architecture;
+using Brabedex.Scripts.Effects.Shadow;
 using Brabedex.Scripts.WorkspaceParts;
 using UnityEngine;
 
@@ -21,6 +22,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		private float _shadowY;
 		private float _shadowBlur;
 		private SerializableColor _shadowColor = UnityEngine.Color.black;
+		private RectangleShadow _shadow;
 
 		public static Rectangle Instantiate(WorkspaceBase workspace, Transform parent)
 		{
@@ -30,6 +32,43 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		}
 
 		public override ItemType ItemType => ItemType.Rectangle;
+
+		protected override void Awake()
+		{
+			base.Awake();
+			PropertyChangeEvent += (item, property) => RefreshShadow();
+		}
+
+		public override void OnResize()
+		{
+			base.OnResize();
+			if (_shadow != null)
+			{
+				_shadow.OnResize();
+			}
+		}
+
+		/// <summary>
+		/// The shadow is made when first enabled and then follows the shadow values.
+		/// </summary>
+		private void RefreshShadow()
+		{
+			if (_shadow == null)
+			{
+				if (!IsShadowEnabled)
+				{
+					return;
+				}
+				_shadow = RectangleShadow.AddShadow(this);
+			}
+			_shadow.IsVisible = IsShadowEnabled;
+			_shadow.Radius = Radius;
+			_shadow.Color = ShadowColor;
+			_shadow.X = ShadowX;
+			_shadow.Y = ShadowY;
+			_shadow.Anchor = Anchor;
+			_shadow.Blur = ShadowBlur;
+		}
 
 		[ItemProperty]
 		public float Radius { get { return _radius; } set { Set(ref _radius, value, ItemProperty.Radius); } }

@@ -1,5 +1,4 @@
 using Assets.Brabedex.Scripts.Constants;
-using Assets.Brabedex.Scripts.UI.Sizing;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Assets.Telriren.UnityTools.UnityExtensions;
 using Assets.Telriren.UnityUtils.Architecture;

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Brabedex.Scripts.Movement.Scrolling
+{
+	public interface IWheelScroller
+	{
+		void ScrollByWheel(Vector2 offset);
+	}
+}
