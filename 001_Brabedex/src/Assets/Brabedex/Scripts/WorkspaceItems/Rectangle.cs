@@ -37,6 +37,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		{
 			base.Awake();
 			PropertyChangeEvent += (item, property) => RefreshShadow();
+			RefreshShadow();
 		}
 
 		public override void OnResize()
