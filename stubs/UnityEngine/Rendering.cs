@@ -43,6 +43,8 @@ namespace UnityEngine
 
 		/// <summary>Draws nothing; the camera's scripts get OnPostRender.</summary>
 		public void Render() => Messages.SendToObject(gameObject, "OnPostRender");
+		public float nearClipPlane { get; set; } = 0.3f;
+		public float farClipPlane { get; set; } = 1000f;
 	}
 
 	public static class Graphics
@@ -56,6 +58,12 @@ namespace UnityEngine
 			}
 			src.Pixels.CopyTo(dst.Pixels, 0);
 		}
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		public int sortingLayerID { get; set; }
+		public int sortingOrder { get; set; }
 	}
 
 	public class Texture : Object

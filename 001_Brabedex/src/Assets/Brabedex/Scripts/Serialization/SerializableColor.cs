@@ -28,6 +28,8 @@ namespace Assets.Brabedex.Scripts.Serialization
 			return (byte) Mathf.RoundToInt(Mathf.Clamp01(value) * 255);
 		}
 
+		public float A => Channel(0);
+
 		public static implicit operator SerializableColor(Color color)
 		{
 			return new SerializableColor(ToByte(color.r), ToByte(color.g), ToByte(color.b), ToByte(color.a));
