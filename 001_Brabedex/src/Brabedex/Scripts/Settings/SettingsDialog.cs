@@ -22,12 +22,12 @@ namespace Brabedex.Scripts.Settings
         protected override void Awake()
         {
             base.Awake();
-            _interfaceScaleNumericStepper = GetComponent<PercentsNumericStepper>("InterfaceScaleNumericStepper");
+            _interfaceScaleNumericStepper = this.GetComponent<PercentsNumericStepper>("InterfaceScaleNumericStepper");
             // Scale is applied on every value change, so the interface rescales live while the
             // stepper moves.
             _interfaceScaleNumericStepper.ValueChangeEvent += OnScaleChange;
             _dpiAdjuster = FindObjectOfType<BrabedexDPIAdjuster>();
-            _videoResolutionNumericStepper = GetComponent<NumericStepper>("VideoResolutionNumericStepper");
+            _videoResolutionNumericStepper = this.GetComponent<NumericStepper>("VideoResolutionNumericStepper");
             // Resolution is saved only when the change ends, not on each intermediate step.
             _videoResolutionNumericStepper.ValueChangeEndEvent += OnVideoResolutionChange;
         }

@@ -1,0 +1,276 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Assets.Brabedex.Scripts.Commands.RectangleCommands;
+using Assets.Brabedex.Scripts.Constants;
+using Assets.Brabedex.Scripts.UI;
+using Assets.Externals.Telriren.UnityUtils.Dialogs;
+using Brabedex.Scripts.Database.Updates;
+using Brabedex.Scripts.Notification;
+using Brabedex.Scripts.Payment;
+using Brabedex.Scripts.Settings;
+using Brabedex.Scripts.WorkspaceParts;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Messages = Assets.Brabedex.Scripts.Texts.Messages;
+using Object = UnityEngine.Object;
+
+namespace Brabedex.Tests
+{
+	public class DialogTests : PlayerTest
+	{
+		// The settings file's path is read once: every test of the run keeps its data in a fresh folder.
+		[ModuleInitializer]
+		internal static void UseTemporaryDataFolder()
+		{
+			Environment.SetEnvironmentVariable("BRABEDEX_DATA", Path.Combine(Path.GetTempPath(), "brabedex-tests-" + Guid.NewGuid().ToString("N")));
+		}
+
+		private static readonly float DpiFactor = Screen.dpi / BrabedexConstants.DefaultDPI;
+
+		public DialogTests()
+		{
+			Restart();
+		}
+
+		public override void Dispose()
+		{
+			File.Delete(BrabedexFileConstants.ConfigFilePath);
+			ForgetSettings();
+			base.Dispose();
+		}
+
+		private static ModalDialogs Dialogs => Object.FindObjectOfType<ModalDialogs>();
+
+		private static bool BackgroundShown => Dialogs.transform.Find("Background").gameObject.activeSelf;
+
+		private static NotificationView Notice => Object.FindObjectOfType<NotificationPanel>().NotificationView;
+
+		// A new process reads the settings file again: the settings in memory are dropped.
+		private static void ForgetSettings()
+		{
+			typeof(BrabedexData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		private static void Restart()
+		{
+			PlayerLoop.Reset();
+			ForgetSettings();
+			SceneManager.LoadScene(BrabedexConstants.MainScene);
+			PlayerLoop.RunFrame();
+		}
+
+		private static void MoveMouseTo(Transform target)
+		{
+			var rect = (RectTransform)target;
+			Input.SetMousePosition(rect.TransformPoint(rect.rect.center));
+			PlayerLoop.RunFrame();
+		}
+
+		private static void Click(Component dialog, string path)
+		{
+			MoveMouseTo(dialog.transform.Find(path));
+			Input.SetMouseButton(0, true);
+			PlayerLoop.RunFrame();
+			Input.SetMouseButton(0, false);
+			PlayerLoop.RunFrame();
+		}
+
+		private static string TextOf(Component dialog, string path)
+		{
+			var child = dialog.transform.Find(path);
+			return child.GetComponent<InputField>()?.text ?? child.GetComponent<Text>().text;
+		}
+
+		private static bool Enabled(Component dialog, string path) => dialog.transform.Find(path).GetComponent<Button>().interactable;
+
+		private static SettingsDialog OpenSettings()
+		{
+			var dialog = Dialogs.GetComponentInChildren<SettingsDialog>(true);
+			dialog.Show();
+			PlayerLoop.RunFrame();
+			return dialog;
+		}
+
+		[Fact]
+		public void UpdatesHistoryPagesThroughTheEntriesAndClosesOnce()
+		{
+			var dialog = Dialogs.GetComponentInChildren<UpdateInstalledDialog>(true);
+			var closed = dialog.ShowLast();
+			PlayerLoop.RunFrame();
+			Assert.Equal("Update 0.764\nNew in this version:", TextOf(dialog, "TitleText"));
+			Assert.Equal("Bug fixing build.", TextOf(dialog, "UpdateDetailsText"));
+			Assert.True(Enabled(dialog, "ButtonsBackground/PreviousButton"));
+			Assert.False(Enabled(dialog, "ButtonsBackground/NextButton"));
+			Assert.True(BackgroundShown);
+
+			Click(dialog, "ButtonsBackground/PreviousButton");
+			Click(dialog, "ButtonsBackground/PreviousButton");
+			Assert.Equal("Update 0.762\nNew in this version:", TextOf(dialog, "TitleText"));
+			Assert.True(Enabled(dialog, "ButtonsBackground/NextButton"));
+			Click(dialog, "ButtonsBackground/NextButton");
+			Assert.Equal("Update 0.763\nNew in this version:", TextOf(dialog, "TitleText"));
+			Assert.True(Enabled(dialog, "ButtonsBackground/PreviousButton"));
+			Assert.True(Enabled(dialog, "ButtonsBackground/NextButton"));
+			Assert.False(closed.IsCompleted);
+
+			Assert.Equal(Messages.Dialogs.Close, TextOf(dialog, "ButtonsBackground/CancelButton/Label"));
+			Click(dialog, "ButtonsBackground/CancelButton");
+			Assert.True(closed.IsCompleted);
+			Assert.False(dialog.gameObject.activeSelf);
+			Assert.False(BackgroundShown);
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void OldestUpdateHasNoPrevious()
+		{
+			var dialog = Dialogs.GetComponentInChildren<UpdateInstalledDialog>(true);
+			dialog.Show(new UpdateDetails(0.668f, "Import from Sketch (Mac only).\nVarious bug fixes."));
+			Assert.Equal("Update 0.668\nNew in this version:", TextOf(dialog, "TitleText"));
+			Assert.False(Enabled(dialog, "ButtonsBackground/PreviousButton"));
+			Assert.True(Enabled(dialog, "ButtonsBackground/NextButton"));
+		}
+
+		[Fact]
+		public void InterfaceScaleIsAppliedAtOnceAndKeptAfterARestart()
+		{
+			var scaler = Object.FindObjectOfType<CanvasScaler>();
+			Assert.Equal(DpiFactor, scaler.scaleFactor, 4);
+			var dialog = OpenSettings();
+			Assert.Equal("100%", TextOf(dialog, "InterfaceScaleNumericStepper/Input"));
+			Assert.Equal("1280", TextOf(dialog, "VideoResolutionNumericStepper/Input"));
+
+			Click(dialog, "InterfaceScaleNumericStepper/UpButton");
+			Assert.Equal("125%", TextOf(dialog, "InterfaceScaleNumericStepper/Input"));
+			Assert.Equal(DpiFactor * 1.25f, scaler.scaleFactor, 4);
+
+			Restart();
+			Assert.Equal(DpiFactor * 1.25f, Object.FindObjectOfType<CanvasScaler>().scaleFactor, 4);
+			Assert.Equal("125%", TextOf(OpenSettings(), "InterfaceScaleNumericStepper/Input"));
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void VideoResolutionIsSavedWhenItsEditEnds()
+		{
+			var dialog = OpenSettings();
+			Click(dialog, "VideoResolutionNumericStepper/Input");
+			Input.SetInputString("1920");
+			PlayerLoop.RunFrame();
+			Assert.Equal(1280, BrabedexData.Instance.MaxVideoResolution);
+
+			Input.SetInputString("\n");
+			PlayerLoop.RunFrame();
+			Assert.Equal(1920, BrabedexData.Instance.MaxVideoResolution);
+			Restart();
+			Assert.Equal("1920", TextOf(OpenSettings(), "VideoResolutionNumericStepper/Input"));
+		}
+
+		[Fact]
+		public void ErrorDialogShowsItsMessageUntilOk()
+		{
+			var dialog = Dialogs.ErrorDialog;
+			dialog.Show(Messages.Dialogs.SketchIsNotFound);
+			Assert.Equal(Messages.Dialogs.SketchIsNotFound, TextOf(dialog, "Message"));
+			Assert.Equal(Messages.OK, TextOf(dialog, "ButtonsBackground/CancelButton/Label"));
+			Assert.True(BackgroundShown);
+
+			Click(dialog, "ButtonsBackground/CancelButton");
+			Assert.False(dialog.gameObject.activeSelf);
+			Assert.False(BackgroundShown);
+		}
+
+		[Fact]
+		public void UndoOnTheNoticeUndoesTheAddedRectangle()
+		{
+			var workspace = Object.FindObjectOfType<Workspace>();
+			var artboard = workspace.Current.GetArtboard(0);
+			workspace.ExecuteCommand(new AddRectangleCommand(workspace, workspace.SelectedArtboard, null));
+			Notice.Show("Rectangle added", true);
+			PlayerLoop.RunFrames(30);
+			Assert.Equal(1, artboard.ChildrenCount);
+			Assert.Equal("Rectangle added", TextOf(Notice, "Text"));
+
+			Click(Notice, "UndoButton");
+			Assert.Equal(0, artboard.ChildrenCount);
+			PlayerLoop.RunFrames(30);
+			Assert.False(Notice.gameObject.activeSelf);
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void NoticeStaysWhilePointedAtAndLeavesAfterFiveSeconds()
+		{
+			Notice.ShowCantChangeLayers();
+			Assert.Equal(Messages.Notifications.CantChangeLayersOrderInBindingMode, TextOf(Notice, "Text"));
+			Assert.False(Notice.transform.Find("UndoButton").gameObject.activeSelf);
+			PlayerLoop.RunFrames(30);
+			MoveMouseTo(Notice.transform);
+			PlayerLoop.RunFrames(360);
+			Assert.True(Notice.IsOpen);
+
+			Input.SetMousePosition(Vector3.zero);
+			PlayerLoop.RunFrame();
+			Assert.False(Notice.IsOpen);
+		}
+
+		[Fact]
+		public void LaterCommandClosesTheNoticeButNotTheOneThatOpenedIt()
+		{
+			var workspace = Object.FindObjectOfType<Workspace>();
+			Notice.Show("Rectangle added", true);
+			workspace.ExecuteCommand(new AddRectangleCommand(workspace, workspace.SelectedArtboard, null));
+			Assert.True(Notice.IsOpen);
+			PlayerLoop.RunFrame();
+			workspace.ExecuteCommand(new AddRectangleCommand(workspace, workspace.SelectedArtboard, null));
+			Assert.False(Notice.IsOpen);
+		}
+
+		[Fact]
+		public void NoticeMovesDownWhileTheSymbolPathShows()
+		{
+			var panel = Object.FindObjectOfType<NotificationPanel>().transform;
+			var path = Object.FindObjectOfType<Workspace>().SymbolsContoller.Path;
+			var top = panel.localPosition.y;
+			var main = path.Symbols.ToList();
+			path.Set(main.Concat(main).ToList());
+			Assert.Equal(top - path.RectTransform.rect.height, panel.localPosition.y);
+			path.Set(main);
+			Assert.Equal(top, panel.localPosition.y);
+		}
+
+		[Fact]
+		public void KeyViewMakesANewPairEachTime()
+		{
+			string[] OpenKeys()
+			{
+				SceneManager.LoadScene("GenerateKeys");
+				PlayerLoop.RunFrame();
+				var view = Object.FindObjectOfType<GenerateKeysView>();
+				return new[] { TextOf(view, "PrivateKey"), TextOf(view, "PublicKey") };
+			}
+
+			var first = OpenKeys();
+			var second = OpenKeys();
+			Assert.StartsWith("<RSAKeyValue><Modulus>", first[1]);
+			Assert.Contains("<D>", first[0]);
+			Assert.DoesNotContain("<D>", first[1]);
+			Assert.NotEqual(first[0], second[0]);
+			Assert.NotEqual(first[1], second[1]);
+		}
+
+		[Fact]
+		public void PaymentViewLoadsThePublicKey()
+		{
+			SceneManager.LoadScene("Payment");
+			PlayerLoop.RunFrame();
+			Assert.NotNull(Object.FindObjectOfType<PaymentView>());
+			Assert.Empty(Errors);
+		}
+	}
+}
