@@ -27,7 +27,13 @@ namespace Brabedex.Tests
 		[ModuleInitializer]
 		internal static void UseTemporaryDataFolder()
 		{
-			Environment.SetEnvironmentVariable("BRABEDEX_DATA", Path.Combine(Path.GetTempPath(), "brabedex-tests-" + Guid.NewGuid().ToString("N")));
+			var folder = Path.Combine(Path.GetTempPath(), "brabedex-tests-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("BRABEDEX_DATA", folder);
+			AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+			{
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
+			};
 		}
 
 		private static readonly float DpiFactor = Screen.dpi / BrabedexConstants.DefaultDPI;
