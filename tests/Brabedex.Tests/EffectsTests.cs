@@ -136,11 +136,12 @@ namespace Brabedex.Tests
 		{
 			var scroller = AddScroller(out var content);
 			Vector2 start = Input.mousePosition;
+			var scale = content.lossyScale.y;
 			Input.SetMouseButton(0, true);
 			PlayerLoop.RunFrame();
 			for (var i = 1; i <= 15; i++)
 			{
-				Input.SetMousePosition(start + new Vector2(0, 10 * i));
+				Input.SetMousePosition(start + new Vector2(0, 10 * i * scale));
 				PlayerLoop.RunFrame();
 			}
 			Assert.True(scroller.IsDragging);
