@@ -1,6 +1,6 @@
 // Stand-in for Unity's rendering objects: renderers, cameras, textures, sprites and fonts keep state; nothing is drawn.
 // A camera maps screen to world one to one (a pixel is a unit, origin at the screen's bottom left), as overlay canvases do.
-// Rendering leaves pixels as they are (a new texture is blank, transparent black); PNG encoding writes them out.
+// Rendering leaves pixels as they are (a new texture is blank, transparent black); PNG encoding writes them out, LoadImage reads PNG/JPEG.
 using System.IO;
 using StbImageWriteSharp;
 
@@ -119,6 +119,28 @@ namespace UnityEngine
 
 		public void Apply()
 		{
+		}
+
+		/// <summary>Decodes PNG or JPEG bytes (through StbImageSharp) into this texture, resizing it; false when they are not an image.</summary>
+		public bool LoadImage(byte[] data)
+		{
+			StbImageSharp.ImageResult image;
+			try
+			{
+				image = StbImageSharp.ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+			}
+			catch (System.Exception)
+			{
+				return false;
+			}
+			width = image.Width;
+			height = image.Height;
+			var stride = width * 4;
+			for (var row = 0; row < height; row++)
+			{
+				System.Array.Copy(image.Data, row * stride, Pixels, (height - 1 - row) * stride, stride);
+			}
+			return true;
 		}
 
 		public byte[] EncodeToPNG()

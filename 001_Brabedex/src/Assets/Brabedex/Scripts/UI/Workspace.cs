@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
 using Assets.Brabedex.Scripts.UndoRedo;
 using Assets.Externals.Telriren.UnityUtils.Symbols;
@@ -36,6 +37,7 @@ namespace Assets.Brabedex.Scripts.UI
 		public PropertiesChanger PropertiesChanger { get; } = new PropertiesChanger();
 		public SymbolsCollection Symbols { get; private set; }
 		public SymbolsController SymbolsContoller { get; private set; }
+		public MediaManager MediaManager { get; } = new MediaManager();
 		public Symbol Current { get; private set; }
 
 		public bool CanUndo => _commands.CanUndo;

@@ -1,4 +1,5 @@
 using Assets.Brabedex.Scripts.Constants;
+using Assets.Brabedex.Scripts.Media;
 using Assets.Telriren.UnityUtils.UnityExtensions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,11 +15,52 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		[SerializeField] private Transform _content;
 		[SerializeField] private Image _image;
 		[SerializeField] private CanvasGroup _canvasGroup;
+		private string _mediaFile;
 
 		public Transform Content => _content;
 		public Image Image => _image;
 
 		protected override Graphic GraphicContent => _image;
+
+		public ItemMedia Media { get; private set; }
+
+		/// <summary>
+		/// The file name of the media resource the item shows (an image shows in its Image), or null.
+		/// </summary>
+		public virtual string MediaFile
+		{
+			get { return _mediaFile; }
+			set
+			{
+				ReleaseMedia();
+				_mediaFile = value;
+				var resource = Workspace is UI.Workspace workspace ? workspace.MediaManager.GetResourceById(value) : null;
+				Media = resource != null ? new ItemMedia(resource) : null;
+				if (resource != null)
+				{
+					resource.UseCount++;
+				}
+				if (_image != null)
+				{
+					_image.sprite = (resource as ImageResource)?.GetSprite();
+				}
+				DispatchPropertyChange(ItemProperty.MediaFile);
+			}
+		}
+
+		private void ReleaseMedia()
+		{
+			if (Media != null)
+			{
+				Media.Resource.UseCount--;
+			}
+		}
+
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			ReleaseMedia();
+		}
 
 		public Vector2 LocalPosition
 		{

@@ -77,6 +77,14 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 			_shadow.Blur = ShadowBlur;
 		}
 
+		[ItemProperty(false)]
+		public override string MediaFile { get { return base.MediaFile; } set { base.MediaFile = value; } }
+
+		public void SetMedia(string file)
+		{
+			MediaFile = file;
+		}
+
 		[ItemProperty]
 		public float Radius { get { return _radius; } set { Set(ref _radius, value, ItemProperty.Radius); } }
 

@@ -1,0 +1,31 @@
+using System.IO;
+using Brabedex.Scripts.Serialization.Media;
+using UnityEngine;
+
+namespace Assets.Brabedex.Scripts.Media
+{
+	/// <summary>
+	/// A PNG or JPEG file, decoded once when first needed.
+	/// </summary>
+	public class ImageResource : MediaResource
+	{
+		private Sprite _sprite;
+
+		public ImageResource(MediaManager manager, MediaResourceData data) : base(manager, data)
+		{
+		}
+
+		public override Vector2 Size => new Vector2(GetSprite().texture.width, GetSprite().texture.height);
+
+		public Sprite GetSprite()
+		{
+			if (_sprite == null)
+			{
+				var texture = new Texture2D(2, 2);
+				texture.LoadImage(File.ReadAllBytes(FullPath));
+				_sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+			}
+			return _sprite;
+		}
+	}
+}
