@@ -84,6 +84,17 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
+		private static Texture2D _white;
+
+		public static Texture2D whiteTexture => _white != null ? _white : _white = White();
+
+		private static Texture2D White()
+		{
+			var texture = new Texture2D(4, 4);
+			System.Array.Fill(texture.Pixels, (byte)255);
+			return texture;
+		}
+
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
@@ -143,6 +154,15 @@ namespace UnityEngine
 
 	public class Font : Object
 	{
+		/// <summary>The OS fonts it draws with, the first one installed first.</summary>
+		public string[] fontNames { get; set; }
+
+		/// <summary>Named after the first of fontnames; every name counts as installed (glyphs are plain).</summary>
+		public static Font CreateDynamicFontFromOSFont(string[] fontnames, int size)
+		{
+			return new Font { name = fontnames[0], fontNames = fontnames };
+		}
+
 		/// <summary>A font file (.ttf, .otf) under Resources; its glyphs are not read.</summary>
 		private static Font LoadFromResources(string pathWithoutExtension)
 		{

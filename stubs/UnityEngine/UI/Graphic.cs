@@ -1,4 +1,5 @@
-// Stand-in for Unity's Graphic, MaskableGraphic and Image: colour and raycast state on a RectTransform; nothing is drawn.
+// Stand-in for Unity's Graphic, MaskableGraphic and Image: colour and raycast state on a RectTransform; nothing is drawn
+// (no pixel-perfect snapping, no material modifiers).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -10,6 +11,12 @@ namespace UnityEngine.UI
 
 		public RectTransform rectTransform => transform as RectTransform;
 		public Canvas canvas => GetComponentInParent<Canvas>();
+
+		public static Material defaultGraphicMaterial { get; } = new Material();
+
+		public virtual Material GetModifiedMaterial(Material baseMaterial) => baseMaterial;
+
+		public Vector2 PixelAdjustPoint(Vector2 point) => point;
 
 		public virtual void SetAllDirty() { }
 		public virtual void SetVerticesDirty() { }

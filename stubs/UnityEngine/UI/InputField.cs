@@ -1,7 +1,8 @@
 // Stand-in for Unity's InputField: text shown in textComponent (placeholder while empty), focus follows selection,
 // and while focused it takes Input.inputString each frame ('\b' or Backspace deletes, '\n'/'\r' or Return ends a
 // single line edit or adds a line) and Delete; Escape restores the text and ends the edit. The caret stays where
-// typing left it (no arrow keys); focusing selects the whole text, so typing replaces it, as in Unity.
+// typing left it (no arrow keys); focusing selects the whole text, so typing replaces it, as in Unity. The caret
+// does not blink; a focused field, and one in the frame it loses focus, gets Rebuild(LatePreRender) in LateUpdate.
 using System;
 using System.Text;
 using UnityEngine.Events;
@@ -52,6 +53,11 @@ namespace UnityEngine.UI
 		// The caret and the other end of the selection, as indices into text.
 		protected int caretPositionInternal;
 		protected int caretSelectPositionInternal;
+		protected int m_DrawStart;
+		protected bool m_CaretVisible;
+		protected UIVertex[] m_CursorVerts;
+		private Mesh _mesh;
+		private bool _rebuiltFocused;
 
 		private bool _awoken;
 		private bool _focused;
@@ -75,6 +81,21 @@ namespace UnityEngine.UI
 		}
 
 		public bool isFocused => _focused;
+
+		protected Mesh mesh => _mesh = _mesh ?? new Mesh();
+
+		public virtual void Rebuild(CanvasUpdate update)
+		{
+		}
+
+		protected virtual void LateUpdate()
+		{
+			if (_focused || _rebuiltFocused)
+			{
+				_rebuiltFocused = _focused;
+				Rebuild(CanvasUpdate.LatePreRender);
+			}
+		}
 
 		protected override void Awake()
 		{
@@ -152,6 +173,7 @@ namespace UnityEngine.UI
 			if (_focused || !IsActive() || !IsInteractable())
 				return;
 			_focused = true;
+			m_CaretVisible = true;
 			_original = _text;
 			caretPositionInternal = _text.Length;
 			caretSelectPositionInternal = 0;

@@ -1,17 +1,11 @@
 using System.Linq;
-using Assets.Brabedex.Scripts.TextCharacters.Commands;
-using Assets.Brabedex.Scripts.TextWorkspaceItem.Selection;
-using Assets.Brabedex.Scripts.UI.Selection;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Externals.Telriren.UnityUtils.UnityExtensions;
-using Brabedex.Scripts.TextCharacters;
 using Assets.Telriren.UnityUtils.UI;
 using Assets.Telriren.UnityUtils.UnityExtensions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Brabedex.Scripts.WorkspaceItems.Commands;
-using Brabedex.Scripts.Workspace;
 
 namespace Assets.Brabedex.Scripts.TextWorkspaceItem
 {

@@ -1,5 +1,4 @@
 using Brabedex.Scripts.TextWorkspaceItem;
-using Brabedex.Scripts.WorkspaceItems;
 using Assets.Telriren.UnityTools.Behaviour;
 using UnityEngine;
 using Assets.Telriren.UnityUtils.UnityExtensions;

@@ -1,4 +1,6 @@
+using System;
 using Assets.Brabedex.Scripts.Constants;
+using Assets.Brabedex.Scripts.UI.Sizing;
 using Assets.Telriren.UnityUtils.UnityExtensions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,7 +11,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 	/// An item placed in an artboard: a rect whose pivot is the Anchor. X and Y grow to the right
 	/// and downward from the parent's top-left corner; a negative signed size flips the item.
 	/// </summary>
-	public abstract class Item : ItemBase
+	public abstract class Item : ItemBase, ISelectable
 	{
 		[SerializeField] private Transform _content;
 		[SerializeField] private Image _image;
@@ -20,14 +22,38 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 		protected override Graphic GraphicContent => _image;
 
+		/// <summary>
+		/// The graphic that takes the clicks on the item.
+		/// </summary>
+		public Graphic RaycastContent { get; set; }
+
+		public ISelectable Selectable => this;
+
+		/// <summary>
+		/// The type of the context menu the item opens; null for none.
+		/// </summary>
+		public virtual Type ContextMenuType => null;
+
+		public virtual bool IsScrollEnabled => false;
+
+		public virtual ItemTransform GetItemTransform()
+		{
+			return new ItemTransform(this);
+		}
+
+		public virtual void DispatchPositionChange()
+		{
+			DispatchPropertyChange(ItemProperty.X);
+			DispatchPropertyChange(ItemProperty.Y);
+		}
+
 		public Vector2 LocalPosition
 		{
 			get { return RectTransform.anchoredPosition; }
 			set
 			{
 				RectTransform.anchoredPosition = value;
-				DispatchPropertyChange(ItemProperty.X);
-				DispatchPropertyChange(ItemProperty.Y);
+				DispatchPositionChange();
 			}
 		}
 

@@ -121,5 +121,17 @@ namespace Assets.Telriren.UnityUtils.UnityExtensions
 		{
 			return new Vector2(text.preferredWidth, text.preferredHeight);
 		}
+
+		/// <summary>
+		/// The size of value laid out unwrapped with the text's settings at scaleFactor pixels per
+		/// unit, in units.
+		/// </summary>
+		public static Vector2 GetTextSizeWithScaleFactor(this Text text, string value, float scaleFactor)
+		{
+			var settings = text.GetGenerationSettings(Vector2.zero);
+			settings.scaleFactor = scaleFactor;
+			var generator = text.cachedTextGeneratorForLayout;
+			return new Vector2(generator.GetPreferredWidth(value, settings), generator.GetPreferredHeight(value, settings)) / scaleFactor;
+		}
 	}
 }

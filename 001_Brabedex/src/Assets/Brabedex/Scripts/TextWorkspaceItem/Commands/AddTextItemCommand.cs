@@ -4,8 +4,6 @@ using Brabedex.Scripts.TextWorkspaceItem;
 using UnityEngine;
 using Assets.Brabedex.Scripts.Commands.RectangleCommands;
 using Assets.Brabedex.Scripts.Constants;
-using Brabedex.Scripts.Commands.WorkspaceCommands;
-using Brabedex.Scripts.WorkspaceItems;
 using AddItemCommand = Assets.Brabedex.Scripts.Commands.RectangleCommands.AddItemCommand;
 
 namespace Assets.Brabedex.Scripts.TextWorkspaceItem.Commands
