@@ -99,6 +99,15 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 			}
 		}
 
+		/// <summary>
+		/// The position from the top-left corner of its artboard's items, as LocalPosition counts.
+		/// </summary>
+		public Vector2 PositionInArtboard
+		{
+			get { return GetPositionIn(ParentArtboard); }
+			set { LocalPosition += value - PositionInArtboard; }
+		}
+
 		[ItemProperty]
 		public float X
 		{

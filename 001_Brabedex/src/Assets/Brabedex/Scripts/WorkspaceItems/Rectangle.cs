@@ -2,10 +2,12 @@ using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Hierarchy;
 using Assets.Brabedex.Scripts.Serialization;
 using Assets.Telriren.UnityUtils.Architecture;
+using Brabedex.Scripts.Effects.Masking;
 using Brabedex.Scripts.Effects.Shadow;
 using Brabedex.Scripts.WorkspaceParts;
 using UnityEngine;
 using Assets.Brabedex.Scripts.Serialization.Items;
+using UnityEngine.UI;
 
 namespace Assets.Brabedex.Scripts.WorkspaceItems
 {
@@ -13,7 +15,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 	/// A filled rectangle; the stroke, corner radius and shadow are values the effects read.
 	/// </summary>
 	[ResourcesPath("Prefabs/WorkspaceItems/Rectangle", false)]
-	public class Rectangle : Item
+	public class Rectangle : Item, IMaskItem
 	{
 		private float _radius;
 		private SerializableColor _strokeColor = InitialPropertyValues.StrokeColor;
@@ -24,6 +26,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		private float _shadowBlur;
 		private SerializableColor _shadowColor = UnityEngine.Color.black;
 		private RectangleShadow _shadow;
+		private bool _maskChildren;
 
 		public static Rectangle Instantiate(WorkspaceBase workspace, Transform parent)
 		{
@@ -108,6 +111,24 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 		[ItemProperty]
 		public SerializableColor ShadowColor { get { return _shadowColor; } set { Set(ref _shadowColor, value, ItemProperty.ShadowColor); } }
+
+		/// <summary>
+		/// Whether the rectangle clips its children to its shape.
+		/// </summary>
+		[ItemProperty(false)]
+		public bool MaskChildren
+		{
+			get { return _maskChildren; }
+			set
+			{
+				Set(ref _maskChildren, value, ItemProperty.MaskChildren);
+				GetComponent<RectangleMask>().RefreshMask();
+			}
+		}
+
+		public Image MaskImage => Image;
+		public bool IsMaskEnabled => MaskChildren;
+		public bool IsNonRectMask => Radius > 0;
 
 		private void Set<T>(ref T field, T value, ItemProperty property)
 		{
