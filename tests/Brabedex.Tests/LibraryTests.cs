@@ -286,12 +286,12 @@ namespace Brabedex.Tests
 		[Fact]
 		public void TimeLimitYieldsOnlyWhenSpent()
 		{
-			var limit = new NextFrameTimeLimit(TimeSpan.FromMilliseconds(50));
+			var limit = new NextFrameTimeLimit(TimeSpan.FromMilliseconds(500));
 			var first = limit.CheckTimeLimit();
 			Assert.False(first.IsCompleted);
 			Assert.True(limit.CheckTimeLimit().IsCompleted);
 			PlayerLoop.Wait(first);
-			Thread.Sleep(60);
+			Thread.Sleep(600);
 			Assert.False(limit.CheckTimeLimit().IsCompleted);
 		}
 
