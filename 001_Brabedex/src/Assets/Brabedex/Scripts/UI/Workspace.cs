@@ -39,6 +39,7 @@ namespace Assets.Brabedex.Scripts.UI
 		public SymbolsController SymbolsContoller { get; private set; }
 		public MediaManager MediaManager { get; } = new MediaManager();
 		public Symbol Current { get; private set; }
+		public WorkspaceCopyPaste CopyPaste => new WorkspaceCopyPaste(this);
 
 		public bool CanUndo => _commands.CanUndo;
 		public bool CanRedo => _commands.CanRedo;

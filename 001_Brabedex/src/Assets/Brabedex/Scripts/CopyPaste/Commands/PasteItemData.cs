@@ -3,7 +3,6 @@ using Assets.Brabedex.Scripts.Commands.ArtboardCommands;
 using Assets.Brabedex.Scripts.Serialization;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
-using Assets.Brabedex.Scripts.WorkspaceItems.Transitions;
 using Telriren2D.Util.Resources;
 
 namespace Assets.Brabedex.Scripts.CopyPaste.Commands

@@ -13,7 +13,7 @@ namespace Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem
 	[ResourcesPath("Prefabs/WorkspaceItems/SymbolItem", false)]
 	public class SymbolItem : Item
 	{
-		public SymbolData SymbolData { get; private set; }
+		public SymbolData SymbolData { get; set; }
 		public Artboard Artboard { get; private set; }
 
 		public static SymbolItem Instantiate(Workspace workspace, SymbolData symbolData)
