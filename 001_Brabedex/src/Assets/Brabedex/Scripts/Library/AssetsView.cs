@@ -5,7 +5,6 @@ using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.NewUIWidgetsAdditions.SearchTree;
 using Assets.Brabedex.Scripts.UI;
-using Brabedex.Scripts.UI.Layers;
 using Assets.Telriren.UnityUtils.UI;
 using Assets.Telriren.UnityUtils.Extensions;
 using Assets.Telriren.UnityUtils.UnityExtensions;

@@ -17,6 +17,11 @@ namespace Assets.Brabedex.Scripts.Media
 
 		public override Vector2 Size => new Vector2(GetSprite().texture.width, GetSprite().texture.height);
 
+		protected override void OnReload()
+		{
+			_sprite = null;
+		}
+
 		public Sprite GetSprite()
 		{
 			if (_sprite == null)

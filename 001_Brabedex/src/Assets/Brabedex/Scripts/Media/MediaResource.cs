@@ -71,6 +71,24 @@ namespace Assets.Brabedex.Scripts.Media
 		/// </summary>
 		public TreeNode<TreeViewItem> Node => _node ?? (_node = new TreeNode<TreeViewItem>(new TreeViewItem(DisplayName) {Tag = this}));
 
+		/// <summary>
+		/// Puts the original file's content, or the given state (for undo), in place of the resource's file; returns the
+		/// state it had.
+		/// </summary>
+		public (byte[] Bytes, DateTime? Time) Reload((byte[] Bytes, DateTime? Time)? state = null)
+		{
+			var old = (File.ReadAllBytes(FullPath), _data.LastWriteTimeUTC);
+			var now = state ?? (File.ReadAllBytes(_data.OriginalPath), File.GetLastWriteTimeUtc(_data.OriginalPath));
+			File.WriteAllBytes(FullPath, now.Bytes);
+			_data.LastWriteTimeUTC = now.Time;
+			OnReload();
+			return old;
+		}
+
+		protected virtual void OnReload()
+		{
+		}
+
 		public MediaResourceData Serialize()
 		{
 			return new MediaResourceData

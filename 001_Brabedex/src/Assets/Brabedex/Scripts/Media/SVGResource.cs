@@ -18,6 +18,11 @@ namespace Assets.Brabedex.Scripts.Media
 
 		public override Vector2 Size => GetAsset().bounds.size;
 
+		protected override void OnReload()
+		{
+			_asset = null;
+		}
+
 		public SVGAsset GetAsset()
 		{
 			return _asset != null ? _asset : _asset = SVGAsset.Load(File.ReadAllText(FullPath));

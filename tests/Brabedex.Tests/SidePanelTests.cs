@@ -1,0 +1,252 @@
+using System.IO;
+using System.Linq;
+using Assets.Brabedex.Scripts.Commands.RectangleCommands;
+using Assets.Brabedex.Scripts.Constants;
+using Assets.Brabedex.Scripts.Library;
+using Assets.Brabedex.Scripts.Media;
+using Assets.Brabedex.Scripts.Serialization.Symbols;
+using Assets.Brabedex.Scripts.UI;
+using Assets.Externals.Telriren.UnityUtils.Symbols.List;
+using Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem;
+using Brabedex.Scripts.Serialization.Media;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Brabedex.Tests
+{
+	public class SidePanelTests : PlayerTest
+	{
+		private readonly Workspace _workspace;
+
+		public SidePanelTests()
+		{
+			SceneManager.LoadScene(BrabedexConstants.MainScene);
+			PlayerLoop.RunFrame();
+			_workspace = Object.FindObjectOfType<Workspace>();
+		}
+
+		public override void Dispose()
+		{
+			Directory.Delete(_workspace.MediaManager.ResourcesPath, true);
+			base.Dispose();
+		}
+
+		private Transform Find(string path) => Object.FindObjectOfType<HierarchyAndLibrary>().transform.Find(path);
+
+		private bool Shown(string view) => Find("ViewStack/" + view).gameObject.activeSelf;
+
+		private string[] Rows(string list) =>
+			Find(list).Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Text").GetComponent<Text>().text).ToArray();
+
+		private Transform Row(string list, string text) => Find(list).Cast<Transform>().First(t => t.gameObject.activeSelf && t.Find("Text").GetComponent<Text>().text == text);
+
+		private static Vector3 Corner(Transform target, int corner)
+		{
+			var corners = new Vector3[4];
+			((RectTransform) target).GetWorldCorners(corners);
+			return corner < 4 ? corners[corner] : (corners[0] + corners[2]) / 2;
+		}
+
+		private static void Click(Transform target, int clicks = 1)
+		{
+			Input.SetMousePosition(Corner(target, 4));
+			PlayerLoop.RunFrame();
+			for (var i = 0; i < clicks; i++)
+			{
+				Input.SetMouseButton(0, true);
+				PlayerLoop.RunFrame();
+				Input.SetMouseButton(0, false);
+				PlayerLoop.RunFrame();
+			}
+			PlayerLoop.RunFrame();
+		}
+
+		private static void Press(KeyCode key)
+		{
+			Input.SetKey(key, true);
+			PlayerLoop.RunFrame();
+			Input.SetKey(key, false);
+			PlayerLoop.RunFrame();
+		}
+
+		private static void Drag(Vector3 from, Vector3 to)
+		{
+			Input.SetMousePosition(from);
+			PlayerLoop.RunFrame();
+			Input.SetMouseButton(0, true);
+			PlayerLoop.RunFrame();
+			Input.SetMousePosition(to);
+			PlayerLoop.RunFrame();
+			Input.SetMouseButton(0, false);
+			PlayerLoop.RunFrame();
+		}
+
+		private ImageResource AddImage(string original)
+		{
+			File.WriteAllBytes(original, new Texture2D(2, 2).EncodeToPNG());
+			var manager = _workspace.MediaManager;
+			var image = new ImageResource(manager, MediaResourceData.NewResource(manager, original));
+			manager.AddResource(image);
+			Click(Find("Header/AssetsToggle"));
+			return image;
+		}
+
+		private void AddSymbols(params string[] names)
+		{
+			foreach (var name in names)
+			{
+				_workspace.Symbols.AddSymbol(new SymbolData {Name = name}, out _);
+			}
+			Click(Find("Header/LibraryToggle"));
+		}
+
+		[Fact]
+		public void TheTogglesSwitchBetweenDocumentLibraryAndAssets()
+		{
+			Assert.True(Shown("Hierarchy"));
+			Assert.False(Shown("Library") || Shown("Assets"));
+			Click(Find("Header/LibraryToggle"));
+			Assert.True(Shown("Library"));
+			Assert.False(Shown("Hierarchy") || Shown("Assets"));
+			Click(Find("Header/AssetsToggle"));
+			Assert.True(Shown("Assets"));
+			Assert.False(Shown("Library"));
+			Click(Find("Header/DocumentToggle"));
+			Assert.True(Shown("Hierarchy"));
+			Assert.False(Shown("Assets"));
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void TheLibraryListsSymbolsByNameSearchesAndDeletesThemWithUndo()
+		{
+			AddSymbols("Card", "Button", "Avatar");
+			Assert.Equal(new[] {"Avatar", "Button", "Card", "Main"}, Rows("ViewStack/Library/List"));
+			var search = Find("ViewStack/Library/Search").GetComponent<InputField>();
+			search.text = "TTO";
+			Assert.Equal(new[] {"Button"}, Rows("ViewStack/Library/List"));
+			search.text = "";
+
+			Click(Row("ViewStack/Library/List", "Card"));
+			Press(KeyCode.Delete);
+			Assert.Equal(new[] {"Avatar", "Button", "Main"}, Rows("ViewStack/Library/List"));
+			_workspace.Undo();
+			Assert.Equal(new[] {"Avatar", "Button", "Card", "Main"}, Rows("ViewStack/Library/List"));
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void EscapeClearsTheLibrarySelection()
+		{
+			AddSymbols("Card");
+			var list = Find("ViewStack/Library/List").GetComponent<SymbolsListView>();
+			Click(Row("ViewStack/Library/List", "Card"));
+			Assert.Equal("Card", list.SelectedItems.Single().Name);
+			Press(KeyCode.Escape);
+			Assert.Empty(list.SelectedItems);
+		}
+
+		[Fact]
+		public void ADoubleClickOpensASymbolUnlessItIsOpen()
+		{
+			AddSymbols("Card");
+			var commands = 0;
+			_workspace.CommandsChangeEvent += _ => commands++;
+			Click(Row("ViewStack/Library/List", "Card"), 2);
+			Assert.Equal("Card", _workspace.Current.Data.Name);
+			Click(Row("ViewStack/Library/List", "Card"), 2);
+			Assert.Equal(1, commands);
+		}
+
+		[Fact]
+		public void DraggingALibraryRowIntoAnArtboardPlacesAnInstanceShowingItsDefaultArtboard()
+		{
+			_workspace.Symbols.AddSymbol(new SymbolData {Name = "Card"}, out var card);
+			AddSymbols();
+			var artboard = _workspace.Current.DefaultArtboard;
+			var row = Corner(Row("ViewStack/Library/List", "Card"), 4);
+			Drag(row, row + new Vector3(0, -40));
+			Assert.Equal(0, artboard.ChildrenCount);
+			Assert.False(_workspace.CanUndo);
+			var drop = Corner(artboard.transform, 1) + new Vector3(30, -20);
+			Drag(row, drop);
+
+			var instance = (SymbolItem) artboard.GetChild(0);
+			Assert.Same(card.DefaultArtboard, instance.Artboard);
+			Assert.Equal(card.DefaultArtboard.Size, instance.SizeAbs);
+			Assert.True(Vector3.Distance(drop, instance.transform.position) < 0.01f);
+			_workspace.Undo();
+			Assert.Equal(0, artboard.ChildrenCount);
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void AnImageHasARowWithItsUseCountAndNameAndIsDeletedWithTheDeleteKey()
+		{
+			var image = AddImage(Path.Combine(_workspace.MediaManager.ResourcesPath, "photo.png"));
+			var command = new AddRectangleCommand(_workspace, _workspace.SelectedArtboard, null);
+			_workspace.ExecuteCommand(command);
+			command.Item.MediaFile = image.ResourceFileName;
+
+			var row = Find("ViewStack/Assets/SearchTree").Cast<Transform>().Single(t => t.gameObject.activeSelf);
+			var name = row.Find("InputField").GetComponent<InputField>();
+			Assert.Equal("photo.png", name.text);
+			Assert.Equal("1", row.Find("UseCountText").GetComponent<Text>().text);
+			image.DisplayName = "Photo";
+			Assert.Equal("Photo", name.text);
+
+			var view = Find("ViewStack/Assets").GetComponent<AssetsView>();
+			Click(row);
+			Assert.Same(image.Node, view.SelectedNodes.Single());
+			Click(_workspace.Current.DefaultArtboard.transform);
+			Assert.Empty(view.SelectedNodes);
+			Click(row);
+			Press(KeyCode.Escape);
+			Assert.Empty(view.SelectedNodes);
+
+			Click(row);
+			Press(KeyCode.Delete);
+			Assert.False(row.gameObject.activeSelf);
+			Assert.Null(_workspace.MediaManager.GetResourceById(image.ResourceFileName));
+			_workspace.Undo();
+			Assert.True(row.gameObject.activeSelf);
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void UpdatingRereadsTheSelectedChangedImageAndUndoPutsItBack()
+		{
+			var original = Path.Combine(_workspace.MediaManager.ResourcesPath, "photo.png");
+			var image = AddImage(original);
+			Assert.Equal(new Vector2(2, 2), image.Size);
+			File.WriteAllBytes(original, new Texture2D(4, 4).EncodeToPNG());
+			File.SetLastWriteTimeUtc(original, System.DateTime.UtcNow.AddMinutes(1));
+			var view = Find("ViewStack/Assets").GetComponent<AssetsView>();
+			view.SelectNode(image.Node);
+			view.UpdateSelectedAssets();
+			Assert.Equal(new Vector2(4, 4), image.Size);
+			Assert.False(image.IsOriginalFileChanged);
+			_workspace.Undo();
+			Assert.Equal(new Vector2(2, 2), image.Size);
+			Assert.True(image.IsOriginalFileChanged);
+		}
+
+		[Fact]
+		public void AltWhileExpandingALayerExpandsItsDescendants()
+		{
+			var add = new AddRectangleCommand(_workspace, _workspace.SelectedArtboard, null);
+			_workspace.ExecuteCommand(add);
+			_workspace.ExecuteCommand(new AddRectangleCommand(_workspace, add.Item, null, Vector2.zero));
+			var toggle = Row("ViewStack/Hierarchy", "Artboard").Find("Toggle");
+			Assert.Single(Rows("ViewStack/Hierarchy"));
+			Click(toggle);
+			Assert.Equal(2, Rows("ViewStack/Hierarchy").Length);
+			Click(toggle);
+			Input.SetKey(KeyCode.LeftAlt, true);
+			Click(toggle);
+			Assert.Equal(3, Rows("ViewStack/Hierarchy").Length);
+		}
+	}
+}
