@@ -89,8 +89,7 @@ namespace Brabedex.Scripts.SketchImport
         private void RunImportCommand(SketchContext settings, SketchLayer data)
         {
             var command = new ImportFromSketchCommand(_workspace, data, settings.ResizeArtboards, settings.Path, settings.ScaleFactor);
-            // The command is not persistent, so it is passed with persistentExecute set to false.
-            _workspace.ExecuteCommand(command, persistentExecute: false);
+            _workspace.ExecuteCommand(command);
         }
 
         private SketchLayer RunSketchPlugin(string pluginPath, SketchContext settings)

@@ -4,6 +4,7 @@ using System.Linq;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
 using Assets.Brabedex.Scripts.UndoRedo;
+using Assets.Externals.Telriren.UnityUtils.Dialogs;
 using Assets.Externals.Telriren.UnityUtils.Symbols;
 using Assets.Telriren.UnityTools.UnityExtensions;
 using Brabedex.Scripts.Commands;
@@ -39,6 +40,8 @@ namespace Assets.Brabedex.Scripts.UI
 		public SymbolsController SymbolsContoller { get; private set; }
 		public MediaManager MediaManager { get; } = new MediaManager();
 		public Symbol Current { get; private set; }
+		public ModalDialogs Dialogs => transform.root.GetComponentInChildren<ModalDialogs>(true);
+		public global::Brabedex.Scripts.SketchImport.SketchImport SketchImport => GetComponent<global::Brabedex.Scripts.SketchImport.SketchImport>();
 
 		public bool CanUndo => _commands.CanUndo;
 		public bool CanRedo => _commands.CanRedo;

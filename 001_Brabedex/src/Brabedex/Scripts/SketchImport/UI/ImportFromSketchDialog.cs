@@ -51,7 +51,8 @@ namespace Brabedex.Scripts.SketchImport.UI
 
         protected override void OnYes()
         {
-            _viewStack.CurrentView = _progressView.gameObject;
+            if (SyncButton.interactable)
+                Sync();
         }
     }
 }

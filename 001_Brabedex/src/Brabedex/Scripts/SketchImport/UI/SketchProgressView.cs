@@ -63,7 +63,8 @@ namespace Brabedex.Scripts.SketchImport.UI
 				_context = context;
 
 				await ProcessImport(context);
-				Workspace.Dialogs.Hide();
+				if (isActiveAndEnabled)
+					Workspace.Dialogs.Hide();
 			}
 			catch(Exception)
 			{
