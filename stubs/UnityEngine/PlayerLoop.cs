@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
 	/// <summary>Unity messages (Awake, Update, OnDestroy...): methods found by name on the type hierarchy, any visibility.</summary>
-	public static class Messages
+	internal static class Messages
 	{
 		private static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
 

@@ -39,6 +39,8 @@ namespace Assets.Brabedex.Scripts.UI
 		public SymbolsController SymbolsContoller { get; private set; }
 		public MediaManager MediaManager { get; } = new MediaManager();
 		public Symbol Current { get; private set; }
+		public Preview Preview { get; private set; }
+		public FileManager FileManager { get; } = new FileManager();
 
 		public bool CanUndo => _commands.CanUndo;
 		public bool CanRedo => _commands.CanRedo;
@@ -59,6 +61,7 @@ namespace Assets.Brabedex.Scripts.UI
 		{
 			base.Awake();
 			Symbols = new SymbolsCollection(this);
+			Preview = new Preview(this);
 			SymbolsContoller = new SymbolsController(this, _symbolPath);
 			_commands.ChangeEvent += command => CommandsChangeEvent.Dispatch(command);
 			NewDocument();
