@@ -43,6 +43,8 @@ namespace Assets.Brabedex.Scripts.UI
 		public WorkspaceCopyPaste CopyPaste => new WorkspaceCopyPaste(this);
 		public ModalDialogs Dialogs => transform.root.GetComponentInChildren<ModalDialogs>(true);
 		public global::Brabedex.Scripts.SketchImport.SketchImport SketchImport => GetComponent<global::Brabedex.Scripts.SketchImport.SketchImport>();
+		public Preview Preview { get; private set; }
+		public FileManager FileManager { get; } = new FileManager();
 
 		public bool CanUndo => _commands.CanUndo;
 		public bool CanRedo => _commands.CanRedo;
@@ -63,6 +65,7 @@ namespace Assets.Brabedex.Scripts.UI
 		{
 			base.Awake();
 			Symbols = new SymbolsCollection(this);
+			Preview = new Preview(this);
 			SymbolsContoller = new SymbolsController(this, _symbolPath);
 			_commands.ChangeEvent += command => CommandsChangeEvent.Dispatch(command);
 			NewDocument();
