@@ -9,20 +9,10 @@ namespace FullSerializer
 	{
 	}
 
-	/// <summary>Serializes a member that is not serialized by default (private field, non-auto property), optionally under another name.</summary>
+	/// <summary>Serializes a member that is not serialized by default (private field, non-auto property).</summary>
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public sealed class fsPropertyAttribute : Attribute
 	{
-		public string Name;
-
-		public fsPropertyAttribute()
-		{
-		}
-
-		public fsPropertyAttribute(string name)
-		{
-			Name = name;
-		}
 	}
 
 	/// <summary>Marks a serialized class; it changes nothing.</summary>

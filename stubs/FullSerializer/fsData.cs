@@ -71,11 +71,6 @@ namespace FullSerializer
 			return new fsData(new Dictionary<string, fsData>());
 		}
 
-		public static fsData CreateList()
-		{
-			return new fsData(new List<fsData>());
-		}
-
 		public static fsData CreateList(int capacity)
 		{
 			return new fsData(new List<fsData>(capacity));

@@ -1,5 +1,4 @@
 // Replacement of FullSerializer's fsResult: success or failure of a step, with its warnings and errors.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -24,15 +23,9 @@ namespace FullSerializer
 
 		public bool Failed => _failed;
 		public bool Succeeded => !_failed;
-		public bool HasWarnings => !_failed && _messages != null;
 
 		public IEnumerable<string> RawMessages => _messages ?? Enumerable.Empty<string>();
 		public string FormattedMessages => string.Join(",\n", RawMessages);
-
-		public void AddMessage(string message)
-		{
-			_messages = new List<string>(RawMessages) { message };
-		}
 
 		/// <summary>Failed if either failed; the messages of both.</summary>
 		public static fsResult operator +(fsResult a, fsResult b)
@@ -42,24 +35,6 @@ namespace FullSerializer
 				_failed = a._failed || b._failed,
 				_messages = a._messages == null ? b._messages : b._messages == null ? a._messages : a._messages.Concat(b._messages).ToList()
 			};
-		}
-
-		public fsResult AssertSuccess()
-		{
-			if (_failed)
-			{
-				throw new Exception(FormattedMessages);
-			}
-			return this;
-		}
-
-		public fsResult AssertSuccessWithoutWarnings()
-		{
-			if (_failed || _messages != null)
-			{
-				throw new Exception(FormattedMessages);
-			}
-			return this;
 		}
 
 		public override string ToString()

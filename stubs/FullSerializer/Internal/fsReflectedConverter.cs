@@ -11,7 +11,7 @@ namespace FullSerializer.Internal
 	/// <summary>
 	/// Serialized: public fields (readonly too) and public auto-properties with a setter, unless [fsIgnore] or
 	/// [NonSerialized]; any other field or property with getter and setter only with [fsProperty]. The key is the
-	/// member name (or the [fsProperty] name); a key missing from the data leaves its member as it is.
+	/// member name; a key missing from the data leaves its member as it is.
 	/// </summary>
 	public class fsReflectedConverter : fsConverter
 	{
@@ -114,7 +114,7 @@ namespace FullSerializer.Internal
 
 			public Member(MemberInfo info, Type type, Func<object, object> get, Action<object, object> set)
 			{
-				Key = info.GetCustomAttribute<fsPropertyAttribute>()?.Name ?? info.Name;
+				Key = info.Name;
 				Type = type;
 				Get = get;
 				Set = set;
