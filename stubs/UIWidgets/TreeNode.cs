@@ -1,5 +1,5 @@
 // Stand-in for the UI widgets asset's TreeNode and TreeViewItem. A node added to a node's Nodes gets it as Parent;
-// a change of a node (its Nodes list, IsExpanded, IsVisible) is passed up to the tree.
+// a change of a node (its Nodes list, IsExpanded) is passed up to the tree.
 using System;
 
 namespace UIWidgets
@@ -9,15 +9,13 @@ namespace UIWidgets
 		private ObservableList<TreeNode<T>> _nodes;
 		private TreeNode<T> _parent;
 		private bool _isExpanded;
-		private bool _isVisible;
 
 		internal event Action OnChange;
 
-		public TreeNode(T item, ObservableList<TreeNode<T>> nodes = null, bool isExpanded = false, bool isVisible = true)
+		public TreeNode(T item, ObservableList<TreeNode<T>> nodes = null, bool isExpanded = false)
 		{
 			Item = item;
 			_isExpanded = isExpanded;
-			_isVisible = isVisible;
 			Nodes = nodes;
 		}
 
@@ -57,20 +55,6 @@ namespace UIWidgets
 				if (_isExpanded != value)
 				{
 					_isExpanded = value;
-					Changed();
-				}
-			}
-		}
-
-		/// <summary>A hidden node has no row, nor have its descendants.</summary>
-		public bool IsVisible
-		{
-			get => _isVisible;
-			set
-			{
-				if (_isVisible != value)
-				{
-					_isVisible = value;
 					Changed();
 				}
 			}

@@ -1,4 +1,4 @@
-// Stand-in for the UI widgets asset's TreeView: a row per visible node (expanded nodes show their children).
+// Stand-in for the UI widgets asset's TreeView: a row per node (expanded nodes show their children).
 // Layout: `+ UIWidgets.TreeView DefaultItem=@<path to the row template> Container=@<path under which rows are made>`.
 // The template carries a TreeViewComponent (or a subclass) and a raycast-target Image (a click selects); its Toggle,
 // if any, is a TreeNodeToggle with an Image (a click expands or collapses). Rows as in ListViewCustom.cs.
@@ -60,8 +60,6 @@ namespace UIWidgets
 				return;
 			foreach (var node in nodes)
 			{
-				if (!node.IsVisible)
-					continue;
 				_visible.Add(node);
 				_depths.Add(depth);
 				if (node.IsExpanded)

@@ -3,19 +3,13 @@ using UnityEngine;
 namespace Telriren2D.Effects.Tweening.Properties
 {
 	/// <summary>
-	/// Properties of the transform of a target component or game object.
+	/// Properties of the transform of a target component.
 	/// </summary>
 	public static class TransformProperties
 	{
 		public static readonly TweenProperty<Vector3> LocalPosition = new TweenProperty<Vector3>(
-			target => GetTransform(target).localPosition,
-			(target, value) => GetTransform(target).localPosition = value,
+			target => ((Component) target).transform.localPosition,
+			(target, value) => ((Component) target).transform.localPosition = value,
 			(from, to, progress) => from + (to - from) * progress);
-
-		private static Transform GetTransform(object target)
-		{
-			var component = target as Component;
-			return component != null ? component.transform : ((GameObject) target).transform;
-		}
 	}
 }
