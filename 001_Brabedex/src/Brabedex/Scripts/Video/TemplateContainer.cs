@@ -63,7 +63,7 @@ namespace Brabedex.Scripts.Video
 					var texture = new Texture2D(2, 2);
 					if (!texture.LoadImage(File.ReadAllBytes(frame)))
 						throw new TemplateException(frame + " is not an image.");
-					sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+					sprite = Sprite.Create(texture, texture.Rect(), Vector2.zero);
 				}
 				else
 				{

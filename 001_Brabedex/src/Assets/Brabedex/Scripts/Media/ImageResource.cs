@@ -1,4 +1,5 @@
 using System.IO;
+using Assets.Telriren.UnityUtils.UnityExtensions;
 using Brabedex.Scripts.Serialization.Media;
 using UnityEngine;
 
@@ -15,7 +16,7 @@ namespace Assets.Brabedex.Scripts.Media
 		{
 		}
 
-		public override Vector2 Size => new Vector2(GetSprite().texture.width, GetSprite().texture.height);
+		public override Vector2 Size => GetSprite().texture.Size();
 
 		protected override void OnReload()
 		{
@@ -28,7 +29,7 @@ namespace Assets.Brabedex.Scripts.Media
 			{
 				var texture = new Texture2D(2, 2);
 				texture.LoadImage(File.ReadAllBytes(FullPath));
-				_sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+				_sprite = Sprite.Create(texture, texture.Rect(), new Vector2(0.5f, 0.5f));
 			}
 			return _sprite;
 		}
