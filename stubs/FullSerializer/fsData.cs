@@ -1,7 +1,6 @@
 // Replacement of FullSerializer's fsData: one JSON value (null, bool, Int64, double, string, list or object).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace FullSerializer
 {
@@ -104,30 +103,6 @@ namespace FullSerializer
 				throw new InvalidCastException($"fsData is {Type}, not {type}");
 			}
 			return (T) _value;
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (!(obj is fsData other) || other.Type != Type)
-			{
-				return false;
-			}
-			switch (Type)
-			{
-				case fsDataType.Array:
-					return AsList.SequenceEqual(other.AsList);
-				case fsDataType.Object:
-					var a = AsDictionary;
-					var b = other.AsDictionary;
-					return a.Count == b.Count && a.All(p => b.TryGetValue(p.Key, out var v) && Equals(p.Value, v));
-				default:
-					return Equals(_value, other._value);
-			}
-		}
-
-		public override int GetHashCode()
-		{
-			return Type == fsDataType.Array || Type == fsDataType.Object ? (int) Type : _value?.GetHashCode() ?? 0;
 		}
 
 		public override string ToString()
