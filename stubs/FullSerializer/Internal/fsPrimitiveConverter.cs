@@ -1,4 +1,4 @@
-// Replacement of FullSerializer's fsPrimitiveConverter: bool, numbers, char, string; also enums (by name) and DateTime (ISO 8601 text).
+// Replacement of FullSerializer's fsPrimitiveConverter: bool, numbers, string; also enums (by name) and DateTime (ISO 8601 text).
 using System;
 using System.Globalization;
 
@@ -8,7 +8,7 @@ namespace FullSerializer.Internal
 	{
 		public override bool CanProcess(Type type)
 		{
-			return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime);
+			return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime);
 		}
 
 		public override fsResult TrySerialize(object instance, out fsData serialized, Type storageType)
@@ -22,9 +22,6 @@ namespace FullSerializer.Internal
 				case string s:
 					serialized = new fsData(s);
 					break;
-				case char c:
-					serialized = new fsData(c.ToString());
-					break;
 				case Enum e:
 					serialized = new fsData(e.ToString());
 					break;
@@ -35,12 +32,8 @@ namespace FullSerializer.Internal
 				case float f:
 					serialized = new fsData(double.Parse(f.ToString("R", inv), inv));
 					break;
-				case double _:
-				case decimal _:
-					serialized = new fsData(Convert.ToDouble(instance, inv));
-					break;
-				case ulong u when u > long.MaxValue:
-					serialized = new fsData((double) u);
+				case double d:
+					serialized = new fsData(d);
 					break;
 				default:
 					serialized = new fsData(Convert.ToInt64(instance, inv));
@@ -54,7 +47,7 @@ namespace FullSerializer.Internal
 		{
 			var inv = CultureInfo.InvariantCulture;
 			var type = Nullable.GetUnderlyingType(storageType) ?? storageType;
-			if (type == typeof(string) || type == typeof(char) || type.IsEnum || type == typeof(DateTime))
+			if (type == typeof(string) || type.IsEnum || type == typeof(DateTime))
 			{
 				if (!data.IsString)
 				{
@@ -64,11 +57,10 @@ namespace FullSerializer.Internal
 				try
 				{
 					return Set(ref instance, type == typeof(string) ? s
-						: type == typeof(char) ? s[0]
 						: type.IsEnum ? Enum.Parse(type, s)
 						: (object) DateTime.Parse(s, inv, DateTimeStyles.RoundtripKind));
 				}
-				catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+				catch (Exception e) when (e is FormatException || e is ArgumentException)
 				{
 					return fsResult.Fail($"Cannot read \"{s}\" as {type}: {e.Message}");
 				}
