@@ -14,9 +14,7 @@ namespace UIWidgets
 		/// <summary>Where rows are made; the row template's parent when null.</summary>
 		public Transform Container;
 		public bool Multiple;
-		public Color DefaultColor = Color.black;
 		public Color DefaultBackgroundColor = Color.white;
-		public Color SelectedColor = Color.black;
 		public Color SelectedBackgroundColor = new Color(0.6f, 0.8f, 1f);
 
 		private readonly List<ListViewItem> _rows = new List<ListViewItem>();
@@ -92,7 +90,7 @@ namespace UIWidgets
 			for (var i = 0; i < items.Count && i < _rows.Count; i++)
 			{
 				var selected = _selected.Contains(items[i]);
-				_rows[i].Paint(selected ? SelectedColor : DefaultColor, selected ? SelectedBackgroundColor : DefaultBackgroundColor);
+				_rows[i].Paint(Color.black, selected ? SelectedBackgroundColor : DefaultBackgroundColor);
 			}
 		}
 	}
