@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
 using Assets.Brabedex.Scripts.UI;
