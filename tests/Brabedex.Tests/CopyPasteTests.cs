@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Assets.Brabedex.Scripts.Commands.ArtboardCommands;
 using Assets.Brabedex.Scripts.Commands.RectangleCommands;
-using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.CopyPaste.Commands;
 using Assets.Brabedex.Scripts.DragAndDrop;
 using Assets.Brabedex.Scripts.Media;
@@ -16,23 +14,15 @@ using Assets.Brabedex.Scripts.UndoRedo.Actions;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem;
 using Brabedex.Scripts.DragAndDrop;
-using StbImageWriteSharp;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Brabedex.Tests
 {
-	public class CopyPasteTests : PlayerTest
+	public class CopyPasteTests : MainWindowTest
 	{
 		private static readonly string Originals = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		private readonly List<string> _folders = new List<string> {Directory.CreateDirectory(Originals).FullName};
-		private Workspace _workspace;
-
-		public CopyPasteTests()
-		{
-			OpenMain();
-		}
 
 		public override void Dispose()
 		{
@@ -40,17 +30,12 @@ namespace Brabedex.Tests
 			base.Dispose();
 		}
 
-		private Workspace OpenMain()
+		private Workspace Reopen()
 		{
-			PlayerLoop.Reset();
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			_workspace = Object.FindObjectOfType<Workspace>();
 			_folders.Add(_workspace.MediaManager.ResourcesPath);
-			return _workspace;
+			PlayerLoop.Reset();
+			return _workspace = OpenMain();
 		}
-
-		private Artboard Artboard => _workspace.Current.GetArtboard(0);
 
 		private Item AddRectangle(ItemBase parent, string name, float x = 0, float y = 0)
 		{
@@ -60,28 +45,7 @@ namespace Brabedex.Tests
 			return command.Item;
 		}
 
-		private Artboard AddArtboard()
-		{
-			var artboard = _workspace.Current.CreateArtboard();
-			_workspace.Current.Root.AddChild(artboard, false);
-			ArtboardUtil.SetNewArtboardPosition(artboard, _workspace);
-			return artboard;
-		}
-
-		private void Select(params ItemBase[] items)
-		{
-			_workspace.Selection.SelectItems(items.ToList());
-		}
-
-		private string WritePng(int width, int height)
-		{
-			var path = Path.Combine(Originals, Path.GetRandomFileName() + ".png");
-			using (var stream = File.Create(path))
-			{
-				new ImageWriter().WritePng(new byte[width * height * 4], width, height, ColorComponents.RedGreenBlueAlpha, stream);
-			}
-			return path;
-		}
+		private static string NewPng(int width, int height) => WritePng(Path.Combine(Originals, Path.GetRandomFileName() + ".png"), width, height);
 
 		private SymbolItem AddInstance(SymbolData symbol)
 		{
@@ -102,7 +66,7 @@ namespace Brabedex.Tests
 			Select(card, AddInstance(button.Data));
 			var text = _workspace.CopyPaste.Copy();
 
-			OpenMain().Symbols.AddSymbol(new SymbolData {Name = "Button", Version = 1}, out var old);
+			Reopen().Symbols.AddSymbol(new SymbolData {Name = "Button", Version = 1}, out var old);
 			var oldInstance = AddInstance(old.Data);
 			var pasted = _workspace.CopyPaste.Paste(text, action).GetPastedItems();
 
@@ -134,7 +98,7 @@ namespace Brabedex.Tests
 			Assert.Equal("Hello", text.Text);
 			Assert.Equal(text.GetAdjustedSize(), text.SizeAbs);
 
-			var image = (Item) _workspace.CopyPaste.PasteImage(WritePng(640, 480)).GetPastedItems().Single();
+			var image = (Item) _workspace.CopyPaste.PasteImage(NewPng(640, 480)).GetPastedItems().Single();
 			Assert.Equal(new Vector2(640, 480), image.SizeAbs);
 			Assert.Equal(Color.white, (Color) image.Color);
 			Assert.NotNull(image.Image.sprite);
@@ -148,10 +112,10 @@ namespace Brabedex.Tests
 		[Fact]
 		public void PastedRectangleBringsItsImageIntoTheOtherDocument()
 		{
-			var image = (Item) _workspace.CopyPaste.PasteImage(WritePng(64, 32)).GetPastedItems().Single();
+			var image = (Item) _workspace.CopyPaste.PasteImage(NewPng(64, 32)).GetPastedItems().Single();
 			var text = _workspace.CopyPaste.Copy();
 
-			var pasted = (Item) OpenMain().CopyPaste.Paste(text, ConflictingSymbolsAction.Rename).GetPastedItems().Single();
+			var pasted = (Item) Reopen().CopyPaste.Paste(text, ConflictingSymbolsAction.Rename).GetPastedItems().Single();
 			Assert.IsType<ImageResource>(pasted.Media.Resource);
 			Assert.Same(pasted.Media.Resource, _workspace.MediaManager.GetResourceById(image.MediaFile));
 			Assert.Equal(new Vector2(64, 32), pasted.Media.Size);

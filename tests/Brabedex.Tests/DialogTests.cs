@@ -3,9 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using Assets.Brabedex.Scripts.Commands.RectangleCommands;
 using Assets.Brabedex.Scripts.Constants;
-using Assets.Brabedex.Scripts.UI;
 using Assets.Externals.Telriren.UnityUtils.Dialogs;
 using Brabedex.Scripts.Database.Updates;
 using Brabedex.Scripts.Notification;
@@ -21,7 +19,7 @@ using Object = UnityEngine.Object;
 
 namespace Brabedex.Tests
 {
-	public class DialogTests : PlayerTest
+	public class DialogTests : MainWindowTest
 	{
 		// The settings file's path is read once: every test of the run keeps its data in a fresh folder.
 		[ModuleInitializer]
@@ -37,11 +35,6 @@ namespace Brabedex.Tests
 		}
 
 		private static readonly float DpiFactor = Screen.dpi / BrabedexConstants.DefaultDPI;
-
-		public DialogTests()
-		{
-			Restart();
-		}
 
 		public override void Dispose()
 		{
@@ -62,28 +55,11 @@ namespace Brabedex.Tests
 			typeof(BrabedexData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 
-		private static void Restart()
+		private void Restart()
 		{
 			PlayerLoop.Reset();
 			ForgetSettings();
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-		}
-
-		private static void MoveMouseTo(Transform target)
-		{
-			var rect = (RectTransform)target;
-			Input.SetMousePosition(rect.TransformPoint(rect.rect.center));
-			PlayerLoop.RunFrame();
-		}
-
-		private static void Click(Component dialog, string path)
-		{
-			MoveMouseTo(dialog.transform.Find(path));
-			Input.SetMouseButton(0, true);
-			PlayerLoop.RunFrame();
-			Input.SetMouseButton(0, false);
-			PlayerLoop.RunFrame();
+			_workspace = OpenMain();
 		}
 
 		private static string TextOf(Component dialog, string path)
@@ -194,16 +170,14 @@ namespace Brabedex.Tests
 		[Fact]
 		public void UndoOnTheNoticeUndoesTheAddedRectangle()
 		{
-			var workspace = Object.FindObjectOfType<Workspace>();
-			var artboard = workspace.Current.GetArtboard(0);
-			workspace.ExecuteCommand(new AddRectangleCommand(workspace, workspace.SelectedArtboard, null));
+			AddRectangle();
 			Notice.Show("Rectangle added", true);
 			PlayerLoop.RunFrames(30);
-			Assert.Equal(1, artboard.ChildrenCount);
+			Assert.Equal(1, Artboard.ChildrenCount);
 			Assert.Equal("Rectangle added", TextOf(Notice, "Text"));
 
 			Click(Notice, "UndoButton");
-			Assert.Equal(0, artboard.ChildrenCount);
+			Assert.Equal(0, Artboard.ChildrenCount);
 			PlayerLoop.RunFrames(30);
 			Assert.False(Notice.gameObject.activeSelf);
 			Assert.Empty(Errors);
@@ -216,7 +190,7 @@ namespace Brabedex.Tests
 			Assert.Equal(Messages.Notifications.CantChangeLayersOrderInBindingMode, TextOf(Notice, "Text"));
 			Assert.False(Notice.transform.Find("UndoButton").gameObject.activeSelf);
 			PlayerLoop.RunFrames(30);
-			MoveMouseTo(Notice.transform);
+			MoveMouseTo(Notice);
 			PlayerLoop.RunFrames(360);
 			Assert.True(Notice.IsOpen);
 
@@ -228,12 +202,11 @@ namespace Brabedex.Tests
 		[Fact]
 		public void LaterCommandClosesTheNoticeButNotTheOneThatOpenedIt()
 		{
-			var workspace = Object.FindObjectOfType<Workspace>();
 			Notice.Show("Rectangle added", true);
-			workspace.ExecuteCommand(new AddRectangleCommand(workspace, workspace.SelectedArtboard, null));
+			AddRectangle();
 			Assert.True(Notice.IsOpen);
 			PlayerLoop.RunFrame();
-			workspace.ExecuteCommand(new AddRectangleCommand(workspace, workspace.SelectedArtboard, null));
+			AddRectangle();
 			Assert.False(Notice.IsOpen);
 		}
 
@@ -241,7 +214,7 @@ namespace Brabedex.Tests
 		public void NoticeMovesDownWhileTheSymbolPathShows()
 		{
 			var panel = Object.FindObjectOfType<NotificationPanel>().transform;
-			var path = Object.FindObjectOfType<Workspace>().SymbolsContoller.Path;
+			var path = _workspace.SymbolsContoller.Path;
 			var top = panel.localPosition.y;
 			var main = path.Symbols.ToList();
 			path.Set(main.Concat(main).ToList());

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Brabedex.Scripts.Commands.RectangleCommands;
 using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
@@ -15,23 +14,13 @@ using Telriren2D.Effects.Tweening;
 using Telriren2D.Effects.Tweening.Properties;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Brabedex.Tests
 {
-	public class EffectsTests : PlayerTest
+	public class EffectsTests : MainWindowTest
 	{
-		private readonly Workspace _workspace;
-
-		public EffectsTests()
-		{
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			_workspace = UnityEngine.Object.FindObjectOfType<Workspace>();
-		}
-
 		public override void Dispose()
 		{
 			var errors = Errors.ToList();
@@ -39,13 +28,9 @@ namespace Brabedex.Tests
 			Assert.Empty(errors);
 		}
 
-		private Artboard Artboard => _workspace.Current.GetArtboard(0);
-
 		private Rectangle AddRectangle(float width, float height)
 		{
-			var command = new AddRectangleCommand(_workspace, _workspace.SelectedArtboard, null);
-			_workspace.ExecuteCommand(command);
-			var rectangle = (Rectangle) command.Item;
+			var rectangle = (Rectangle) AddRectangle();
 			rectangle.Width = width;
 			rectangle.Height = height;
 			return rectangle;

@@ -2,38 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Serialization.Json;
 using Assets.Brabedex.Scripts.TextWorkspaceItem;
 using Assets.Brabedex.Scripts.UI;
 using Brabedex.Scripts.FigmaImport.Command;
 using Brabedex.Scripts.FigmaImport.Data.DataObjects;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Rectangle = Assets.Brabedex.Scripts.WorkspaceItems.Rectangle;
 
 namespace Brabedex.Tests
 {
-	public class FigmaImportTests : PlayerTest
+	public class FigmaImportTests : MainWindowTest
 	{
 		private const string Red = "{\"type\":\"SOLID\",\"color\":{\"r\":1,\"g\":0,\"b\":0,\"a\":1}}";
 		private const string Blue = "{\"type\":\"SOLID\",\"color\":{\"r\":0,\"g\":0,\"b\":1,\"a\":1}}";
-		private readonly Workspace _workspace;
-
-		public FigmaImportTests()
-		{
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			_workspace = UnityEngine.Object.FindObjectOfType<Workspace>();
-		}
-
-		public override void Dispose()
-		{
-			Directory.Delete(_workspace.MediaManager.ResourcesPath, true);
-			base.Dispose();
-		}
 
 		private static string Node(string id, string type, int x, int y, int w, int h, string more = "", params string[] children)
 		{
@@ -71,7 +55,7 @@ namespace Brabedex.Tests
 			var symbol = _workspace.Current;
 			var placeholder = symbol.GetArtboard(0);
 			var size = placeholder.Size;
-			File.WriteAllBytes(Path.Combine(_workspace.MediaManager.ResourcesPath, "icon.png"), new Texture2D(120, 100).EncodeToPNG());
+			WritePng(Path.Combine(_workspace.MediaManager.ResourcesPath, "icon.png"), 120, 100);
 			var file = Screens();
 			var images = new Dictionary<Node, string> {[file.Frames.First().children[3]] = "icon.png"};
 			_workspace.ExecuteCommand(new ImportFromFigmaCommand(_workspace, file, images, true, 2));

@@ -16,7 +16,6 @@ using Externals.Telriren.UnityUtils.States;
 using Externals.Telriren.UnityUtils.Threading;
 using geniikw.DataRenderer2D;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Brabedex.Tests
@@ -187,15 +186,6 @@ namespace Brabedex.Tests
 			Assert.Equal(Vector3.zero, p1);
 			Assert.Equal(new Vector3(0, 0, 1), p2);
 			Assert.False(Intersect.ClosestPointsOnTwoLines(out p1, out p2, Vector3.zero, Vector3.right, Vector3.up, Vector3.right));
-		}
-
-		[Fact]
-		public void StartOpensMainAndRunsFrames()
-		{
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrames(30);
-			Assert.NotEmpty(SceneManager.GetActiveScene().GetRootGameObjects());
-			Assert.Empty(Errors);
 		}
 	}
 }

@@ -1,33 +1,20 @@
 using System;
 using System.IO;
-using Assets.Brabedex.Scripts.Commands.RectangleCommands;
-using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.Serialization.Json;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Brabedex.Scripts.Properties.Media;
 using Brabedex.Scripts.Serialization.Media;
-using StbImageWriteSharp;
 using SVGImporter;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Brabedex.Tests
 {
-	public class MediaTests : PlayerTest
+	public class MediaTests : MainWindowTest
 	{
-		private readonly Workspace _workspace;
-
-		public MediaTests()
-		{
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			_workspace = UnityEngine.Object.FindObjectOfType<Workspace>();
-		}
-
 		private MediaManager Manager => _workspace.MediaManager;
 
 		private string Originals => Directory.CreateDirectory(Manager.ResourcesPath + "-originals").FullName;
@@ -35,7 +22,6 @@ namespace Brabedex.Tests
 		public override void Dispose()
 		{
 			Directory.Delete(Originals, true);
-			Directory.Delete(Manager.ResourcesPath, true);
 			base.Dispose();
 		}
 
@@ -46,18 +32,7 @@ namespace Brabedex.Tests
 			return path;
 		}
 
-		// Each row has its own shade, so the rows' order shows.
-		private string WritePng(int width, int height)
-		{
-			var pixels = new byte[width * height * 4];
-			for (var i = 0; i < pixels.Length; i++)
-			{
-				pixels[i] = (byte) (i / (width * 4));
-			}
-			using var stream = new MemoryStream();
-			new ImageWriter().WritePng(pixels, width, height, ColorComponents.RedGreenBlueAlpha, stream);
-			return WriteOriginal(".png", stream.ToArray());
-		}
+		private string NewPng(int width, int height) => WritePng(Path.Combine(Originals, Guid.NewGuid().ToString("N") + ".png"), width, height);
 
 		private T Add<T>(string original) where T : MediaResource
 		{
@@ -66,17 +41,10 @@ namespace Brabedex.Tests
 			return resource;
 		}
 
-		private Rectangle AddRectangle()
-		{
-			var command = new AddRectangleCommand(_workspace, _workspace.SelectedArtboard, null);
-			_workspace.ExecuteCommand(command);
-			return (Rectangle) command.Item;
-		}
-
 		[Fact]
 		public void AnImageResourceIsACopyOfItsFileWithItsPixelSizeAndSprite()
 		{
-			var original = WritePng(640, 480);
+			var original = NewPng(640, 480);
 			var image = Add<ImageResource>(original);
 
 			Assert.Equal(Path.GetFileName(original), image.DisplayName);
@@ -95,11 +63,11 @@ namespace Brabedex.Tests
 		[Fact]
 		public void UseCountsFollowTheRectanglesShowingAnImage()
 		{
-			var image = Add<ImageResource>(WritePng(8, 8));
+			var image = Add<ImageResource>(NewPng(8, 8));
 			var counts = "";
 			image.UseCountChangeEvent += count => counts += count;
-			var first = AddRectangle();
-			var second = AddRectangle();
+			var first = (Rectangle) AddRectangle();
+			var second = (Rectangle) AddRectangle();
 
 			first.MediaFile = image.ResourceFileName;
 			second.SetMedia(image.ResourceFileName);
@@ -122,7 +90,7 @@ namespace Brabedex.Tests
 			copy.Add(MediaResourceData.InternalResource("/doc/media/a.png"));
 			copy.Add(MediaResourceData.InternalResourceFromExistingFile(@"C:\figma\b.png"));
 			copy.Add(MediaResourceData.NewSketchResource(Manager, "/s/c.svg", "c", "sketch-id"));
-			copy.Add(Add<ImageResource>(WritePng(2, 2)).Serialize());
+			copy.Add(Add<ImageResource>(NewPng(2, 2)).Serialize());
 
 			var read = (CopyMediaData) BrabedexJsonUtil.DeserializeFromText<MediaData>(BrabedexJsonUtil.SerializeToText<MediaData>(copy));
 
@@ -154,7 +122,7 @@ namespace Brabedex.Tests
 			var image = container.GetComponentInChildren<Image>();
 			var svg = container.GetComponentInChildren<SVGImage>();
 
-			preview.ShowResource(_workspace, Add<ImageResource>(WritePng(400, 400)).ResourceFileName);
+			preview.ShowResource(_workspace, Add<ImageResource>(NewPng(400, 400)).ResourceFileName);
 			Assert.Equal(new Vector2(100, 100), image.rectTransform.rect.size);
 			Assert.Equal(new Vector3(50, 0, 0), image.rectTransform.localPosition);
 			Assert.False(svg.gameObject.activeSelf);
@@ -173,7 +141,7 @@ namespace Brabedex.Tests
 		[Fact]
 		public void AMediaFileThatIsNotInTheDocumentShowsNothing()
 		{
-			var rectangle = AddRectangle();
+			var rectangle = (Rectangle) AddRectangle();
 			rectangle.MediaFile = "absent.png";
 
 			Assert.Equal("absent.png", rectangle.MediaFile);
@@ -184,7 +152,7 @@ namespace Brabedex.Tests
 		[Fact]
 		public void RemovingAResourceTellsTheAssetsAndForgetsIt()
 		{
-			var image = Add<ImageResource>(WritePng(4, 4));
+			var image = Add<ImageResource>(NewPng(4, 4));
 			MediaResource removed = null;
 			Manager.RemoveResourceEvent += resource => removed = resource;
 

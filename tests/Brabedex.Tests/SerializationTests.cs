@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Brabedex.Scripts.Commands.RectangleCommands;
-using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.CopyPaste.TransferObjects;
 using Assets.Brabedex.Scripts.EditPath;
 using Assets.Brabedex.Scripts.Easing;
@@ -23,42 +21,14 @@ using Xunit;
 
 namespace Brabedex.Tests
 {
-	public class SerializationTests : PlayerTest
+	public class SerializationTests : MainWindowTest
 	{
 		private static readonly Color Blue = new Color(0.2f, 0.4f, 0.6f, 1);
-
-		private Workspace _workspace;
-
-		public SerializationTests()
-		{
-			_workspace = OpenMain();
-		}
-
-		private static Workspace OpenMain()
-		{
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			return UnityEngine.Object.FindObjectOfType<Workspace>();
-		}
 
 		private Workspace NewWorkspace()
 		{
 			PlayerLoop.Reset();
 			return _workspace = OpenMain();
-		}
-
-		private Artboard AddArtboard()
-		{
-			var artboard = _workspace.Current.CreateArtboard();
-			_workspace.Current.Root.AddChild(artboard, false);
-			return artboard;
-		}
-
-		private Item AddRectangle(Artboard artboard, float x = 0)
-		{
-			var command = new AddRectangleCommand(_workspace, artboard, new Vector2(x, 0));
-			_workspace.ExecuteCommand(command);
-			return command.Item;
 		}
 
 		private ArtboardsRootData Serialize(SymbolData symbol)
@@ -78,7 +48,7 @@ namespace Brabedex.Tests
 			var pressed = button.CreateArtboard();
 			button.Root.AddChild(pressed, false);
 			AddArtboard();
-			var card = AddRectangle(_workspace.Current.GetArtboard(0), 30);
+			var card = AddRectangle(new Vector2(30, 0));
 			card.ItemName = "Card";
 			card.Color = Blue;
 			card.Width = 120;
@@ -176,7 +146,7 @@ namespace Brabedex.Tests
 		public void PathKeepsTheSelectedArtboardAndFallsBackToTheDefaultOne()
 		{
 			var second = AddArtboard();
-			AddRectangle(second);
+			AddRectangle(Vector2.zero, second);
 			var scroll = new ScrollPosition {Zoom = 2};
 			var path = new List<PathItem> {new PathItem(_workspace, _workspace.Current.Data, second, scroll)};
 
@@ -193,7 +163,7 @@ namespace Brabedex.Tests
 		public void PasteSkipsIgnoredPropertiesAndKeepsThePositionUnlessAsked()
 		{
 			var artboard = _workspace.Current.GetArtboard(0);
-			var rectangle = AddRectangle(artboard, 30);
+			var rectangle = AddRectangle(new Vector2(30, 0));
 			rectangle.SketchId = "layer-1";
 			var data = RoundTrip((ItemBaseData) rectangle.Serialize(null));
 			var config = new DeserializationConfig();

@@ -1,38 +1,22 @@
 using System.IO;
 using System.Linq;
 using Assets.Brabedex.Scripts.Commands.RectangleCommands;
-using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Library;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Externals.Telriren.UnityUtils.Symbols.List;
+using Assets.Externals.Telriren.UnityUtils.Testing.Extensions;
 using Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem;
 using Brabedex.Scripts.Serialization.Media;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Brabedex.Tests
 {
-	public class SidePanelTests : PlayerTest
+	public class SidePanelTests : MainWindowTest
 	{
-		private readonly Workspace _workspace;
-
-		public SidePanelTests()
-		{
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			_workspace = Object.FindObjectOfType<Workspace>();
-		}
-
-		public override void Dispose()
-		{
-			Directory.Delete(_workspace.MediaManager.ResourcesPath, true);
-			base.Dispose();
-		}
-
 		private Transform Find(string path) => Object.FindObjectOfType<HierarchyAndLibrary>().transform.Find(path);
 
 		private bool Shown(string view) => Find("ViewStack/" + view).gameObject.activeSelf;
@@ -46,21 +30,13 @@ namespace Brabedex.Tests
 		{
 			var corners = new Vector3[4];
 			((RectTransform) target).GetWorldCorners(corners);
-			return corner < 4 ? corners[corner] : (corners[0] + corners[2]) / 2;
+			return corners[corner];
 		}
 
-		private static void Click(Transform target, int clicks = 1)
+		private static void DoubleClick(Component target)
 		{
-			Input.SetMousePosition(Corner(target, 4));
-			PlayerLoop.RunFrame();
-			for (var i = 0; i < clicks; i++)
-			{
-				Input.SetMouseButton(0, true);
-				PlayerLoop.RunFrame();
-				Input.SetMouseButton(0, false);
-				PlayerLoop.RunFrame();
-			}
-			PlayerLoop.RunFrame();
+			Click(target);
+			Click(target);
 		}
 
 		private static void Press(KeyCode key)
@@ -85,7 +61,7 @@ namespace Brabedex.Tests
 
 		private ImageResource AddImage(string original)
 		{
-			File.WriteAllBytes(original, new Texture2D(2, 2).EncodeToPNG());
+			WritePng(original, 2, 2);
 			var manager = _workspace.MediaManager;
 			var image = new ImageResource(manager, MediaResourceData.NewResource(manager, original));
 			manager.AddResource(image);
@@ -100,6 +76,7 @@ namespace Brabedex.Tests
 				_workspace.Symbols.AddSymbol(new SymbolData {Name = name}, out _);
 			}
 			Click(Find("Header/LibraryToggle"));
+			PlayerLoop.RunFrame();
 		}
 
 		[Fact]
@@ -154,9 +131,9 @@ namespace Brabedex.Tests
 			AddSymbols("Card");
 			var commands = 0;
 			_workspace.CommandsChangeEvent += _ => commands++;
-			Click(Row("ViewStack/Library/List", "Card"), 2);
+			DoubleClick(Row("ViewStack/Library/List", "Card"));
 			Assert.Equal("Card", _workspace.Current.Data.Name);
-			Click(Row("ViewStack/Library/List", "Card"), 2);
+			DoubleClick(Row("ViewStack/Library/List", "Card"));
 			Assert.Equal(1, commands);
 		}
 
@@ -166,7 +143,7 @@ namespace Brabedex.Tests
 			_workspace.Symbols.AddSymbol(new SymbolData {Name = "Card"}, out var card);
 			AddSymbols();
 			var artboard = _workspace.Current.DefaultArtboard;
-			var row = Corner(Row("ViewStack/Library/List", "Card"), 4);
+			Vector3 row = Row("ViewStack/Library/List", "Card").gameObject.GetClickPosition();
 			Drag(row, row + new Vector3(0, -40));
 			Assert.Equal(0, artboard.ChildrenCount);
 			Assert.False(_workspace.CanUndo);
@@ -186,9 +163,7 @@ namespace Brabedex.Tests
 		public void AnImageHasARowWithItsUseCountAndNameAndIsDeletedWithTheDeleteKey()
 		{
 			var image = AddImage(Path.Combine(_workspace.MediaManager.ResourcesPath, "photo.png"));
-			var command = new AddRectangleCommand(_workspace, _workspace.SelectedArtboard, null);
-			_workspace.ExecuteCommand(command);
-			command.Item.MediaFile = image.ResourceFileName;
+			AddRectangle().MediaFile = image.ResourceFileName;
 
 			var row = Find("ViewStack/Assets/SearchTree").Cast<Transform>().Single(t => t.gameObject.activeSelf);
 			var name = row.Find("InputField").GetComponent<InputField>();
@@ -221,7 +196,7 @@ namespace Brabedex.Tests
 			var original = Path.Combine(_workspace.MediaManager.ResourcesPath, "photo.png");
 			var image = AddImage(original);
 			Assert.Equal(new Vector2(2, 2), image.Size);
-			File.WriteAllBytes(original, new Texture2D(4, 4).EncodeToPNG());
+			WritePng(original, 4, 4);
 			File.SetLastWriteTimeUtc(original, System.DateTime.UtcNow.AddMinutes(1));
 			var view = Find("ViewStack/Assets").GetComponent<AssetsView>();
 			view.SelectNode(image.Node);
@@ -236,9 +211,7 @@ namespace Brabedex.Tests
 		[Fact]
 		public void AltWhileExpandingALayerExpandsItsDescendants()
 		{
-			var add = new AddRectangleCommand(_workspace, _workspace.SelectedArtboard, null);
-			_workspace.ExecuteCommand(add);
-			_workspace.ExecuteCommand(new AddRectangleCommand(_workspace, add.Item, null, Vector2.zero));
+			_workspace.ExecuteCommand(new AddRectangleCommand(_workspace, AddRectangle(), null, Vector2.zero));
 			var toggle = Row("ViewStack/Hierarchy", "Artboard").Find("Toggle");
 			Assert.Single(Rows("ViewStack/Hierarchy"));
 			Click(toggle);

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.TextWorkspaceItem;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.UI.Controls;
@@ -11,14 +10,13 @@ using Assets.Brabedex.Scripts.WorkspaceItems;
 using Brabedex.Scripts.SketchImport;
 using Brabedex.Scripts.SketchImport.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Messages = Assets.Brabedex.Scripts.Texts.Messages;
 
 namespace Brabedex.Tests
 {
-	public class SketchSyncTests : PlayerTest
+	public class SketchSyncTests : MainWindowTest
 	{
 		private const string Box = """{"Id":"R1","Name":"Box","HasGraphics":true,"Origin":{"x":10,"y":20},"Size":{"x":100,"y":50},"Color":{"r":1,"g":0,"b":0,"a":1}}""";
 		private const string Title = """{"Id":"T1","Name":"Title","Rotation":30,"Origin":{"x":10,"y":100},"Size":{"x":120,"y":24},"TextData":{"Text":"Hello","FontSize":20,"Weight":9}}""";
@@ -29,16 +27,12 @@ namespace Brabedex.Tests
 			""";
 
 		private readonly string _document = Path.GetTempFileName();
-		private readonly Workspace _workspace;
 		private readonly ImportFromSketchDialog _dialog;
 
 		public SketchSyncTests()
 		{
 			InstallTool();
 			Environment.SetEnvironmentVariable("SKETCHTOOL_DOCUMENT", _document);
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			_workspace = UnityEngine.Object.FindObjectOfType<Workspace>();
 			_dialog = _workspace.Dialogs.GetComponentInChildren<ImportFromSketchDialog>(true);
 		}
 
@@ -73,17 +67,6 @@ namespace Brabedex.Tests
 			}, 20000));
 		}
 
-		private void Click(string path)
-		{
-			var rect = (RectTransform) _dialog.transform.Find(path);
-			Input.SetMousePosition(rect.TransformPoint(rect.rect.center));
-			PlayerLoop.RunFrame();
-			Input.SetMouseButton(0, true);
-			PlayerLoop.RunFrame();
-			Input.SetMouseButton(0, false);
-			PlayerLoop.RunFrame();
-		}
-
 		private void ShowDialog()
 		{
 			_dialog.Show();
@@ -93,7 +76,7 @@ namespace Brabedex.Tests
 		private void Sync()
 		{
 			ShowDialog();
-			Click("ButtonsBackground/SyncButton");
+			Click(_dialog, "ButtonsBackground/SyncButton");
 			WaitFor(() => !_dialog.gameObject.activeSelf);
 		}
 
@@ -115,8 +98,8 @@ namespace Brabedex.Tests
 			var scale = _dialog.GetComponentInChildren<ButtonComboBox>(true);
 			Assert.Equal("x1", scale.Current.text);
 			scale.SelectedIndex = 1;
-			Click("ViewStack/ImportView/ResizeArtboardsToggle/Box");
-			Click("ButtonsBackground/SyncButton");
+			Click(_dialog, "ViewStack/ImportView/ResizeArtboardsToggle/Box");
+			Click(_dialog, "ButtonsBackground/SyncButton");
 			Assert.Equal(Messages.SyncImport.ProcessingXDocument.Replace("{0}", "Sketch"), ProgressText.text);
 			WaitFor(() => ProgressText.text.StartsWith("Processing Sketch item:\n"));
 			WaitFor(() => !_dialog.gameObject.activeSelf);
@@ -197,9 +180,9 @@ namespace Brabedex.Tests
 			Environment.SetEnvironmentVariable("SKETCHTOOL_DELAY", "0.1");
 			var start = DateTime.Now;
 			ShowDialog();
-			Click("ButtonsBackground/SyncButton");
+			Click(_dialog, "ButtonsBackground/SyncButton");
 			WaitFor(() => ProgressText.text.StartsWith("Processing Sketch item:\n"));
-			Click("ButtonsBackground/CancelButton");
+			Click(_dialog, "ButtonsBackground/CancelButton");
 			Assert.False(_dialog.gameObject.activeSelf);
 
 			var temp = Path.Combine(Path.GetTempPath(), "Brabedex");

@@ -24,16 +24,6 @@ namespace Brabedex.Tests
 		private static T Find<T>(string name) where T : Component =>
 			Object.FindObjectsOfType<T>().First(c => c.name == name);
 
-		private static void Click(Component target, Vector2 offset = default)
-		{
-			Input.SetMousePosition(target.gameObject.GetClickPosition() + offset);
-			PlayerLoop.RunFrame();
-			Input.SetMouseButton(0, true);
-			PlayerLoop.RunFrame();
-			Input.SetMouseButton(0, false);
-			PlayerLoop.RunFrame();
-		}
-
 		private static void Type(string fieldName, string text)
 		{
 			Click(Find<InputField>(fieldName));

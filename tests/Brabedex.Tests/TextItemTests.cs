@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Assets.Brabedex.Scripts.Commands.RectangleCommands;
 using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Serialization.Items;
 using Assets.Brabedex.Scripts.Serialization.Json;
@@ -12,25 +11,13 @@ using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Brabedex.Scripts.Serialization;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Brabedex.Tests
 {
-	public class TextItemTests : PlayerTest
+	public class TextItemTests : MainWindowTest
 	{
-		private readonly Workspace _workspace;
-
-		public TextItemTests()
-		{
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			_workspace = UnityEngine.Object.FindObjectOfType<Workspace>();
-		}
-
-		private Artboard Artboard => _workspace.Current.GetArtboard(0);
-
 		private TextItem AddText()
 		{
 			var command = new AddTextItemCommand(_workspace, Artboard, Vector2.zero);
@@ -136,7 +123,7 @@ namespace Brabedex.Tests
 			var changes = new List<ItemProperty>();
 			fitting.PropertyChangeEvent += (_, property) => changes.Add(property);
 			var right = RightEdge(item);
-			_workspace.Selection.SelectItems(new List<ItemBase> {item, fitting});
+			Select(item, fitting);
 
 			_workspace.ExecuteCommand(new AdjustSizeCommand(_workspace));
 
@@ -252,10 +239,9 @@ namespace Brabedex.Tests
 		public void TextItemTakesNoChildren()
 		{
 			var item = AddText();
-			var rectangle = new AddRectangleCommand(_workspace, Artboard, null);
-			_workspace.ExecuteCommand(rectangle);
+			var rectangle = AddRectangle();
 
-			Assert.Throws<InvalidOperationException>(() => item.AddChild(rectangle.Item, false));
+			Assert.Throws<InvalidOperationException>(() => item.AddChild(rectangle, false));
 		}
 	}
 }

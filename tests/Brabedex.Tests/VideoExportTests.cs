@@ -4,12 +4,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Externals.Telriren.UnityUtils.Dialogs;
 using Brabedex.Scripts.Video;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Messages = Assets.Brabedex.Scripts.Texts.Messages;
@@ -26,9 +24,7 @@ namespace Brabedex.Tests
 		public VideoExportTests()
 		{
 			Directory.CreateDirectory(_folder);
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			_videoSize = Object.FindObjectOfType<Workspace>().Preview.VideoResolution;
+			_videoSize = OpenMain().Preview.VideoResolution;
 			_dialog = Object.FindObjectOfType<ModalDialogs>().GetComponentInChildren<ExportVideoDialog>(true);
 		}
 
@@ -64,24 +60,13 @@ namespace Brabedex.Tests
 			PlayerLoop.RunFrame();
 		}
 
-		private void Click(string path)
-		{
-			var rect = (RectTransform)_dialog.transform.Find(path);
-			Input.SetMousePosition(rect.TransformPoint(rect.rect.center));
-			PlayerLoop.RunFrame();
-			Input.SetMouseButton(0, true);
-			PlayerLoop.RunFrame();
-			Input.SetMouseButton(0, false);
-			PlayerLoop.RunFrame();
-		}
-
 		// Saves as the file name given, waiting for ffmpeg in real time.
 		private void Save(string fileName)
 		{
 			var saved = false;
 			_dialog.FileSavedEvent.AddListener(() => saved = true);
 			_dialog.TestCaptureFile = fileName;
-			Click("ButtonsBackground/SaveButton");
+			Click(_dialog, "ButtonsBackground/SaveButton");
 			var watch = Stopwatch.StartNew();
 			while (!saved && watch.Elapsed.TotalSeconds < 60)
 			{
@@ -119,7 +104,7 @@ namespace Brabedex.Tests
 			Assert.Equal(Messages.Dialogs.VideoHasBeenSaved, Shown("Message"));
 			Assert.Equal($"{_videoSize.x}\n{_videoSize.y}\nmov,mp4,m4a,3gp,3g2,mj2", Probe(Path.Combine(_folder, "prototype.mp4")));
 
-			Click("Settings/GifToggle");
+			Click(_dialog, "Settings/GifToggle");
 			Save(Path.Combine(_folder, "prototype"));
 			Assert.Equal(Messages.Dialogs.VideoHasBeenSaved, Shown("Message"));
 			Assert.Equal($"{_videoSize.x}\n{_videoSize.y}\ngif", Probe(Path.Combine(_folder, "prototype.gif")));
@@ -182,7 +167,7 @@ namespace Brabedex.Tests
 			Show();
 			var folder = Path.Combine(_folder, "NoTemplate");
 			BrabedexFileDialog.Answer = folder;
-			Click("TemplateToggles/LoadCustomTemplateButton");
+			Click(_dialog, "TemplateToggles/LoadCustomTemplateButton");
 			PlayerLoop.RunFrames(2);
 
 			Assert.StartsWith(folder + " is not a template", Shown("ErrorText"));
@@ -196,12 +181,12 @@ namespace Brabedex.Tests
 		public void ClosingDeletesTheRecordingUnlessToldNot()
 		{
 			Show();
-			Click("ButtonsBackground/CancelButton");
+			Click(_dialog, "ButtonsBackground/CancelButton");
 			Assert.False(_dialog.gameObject.activeSelf);
 			Assert.Empty(Directory.GetFiles(_folder));
 
 			Show(false);
-			Click("ButtonsBackground/CancelButton");
+			Click(_dialog, "ButtonsBackground/CancelButton");
 			Assert.Single(Directory.GetFiles(_folder));
 		}
 	}

@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Assets.Brabedex.Scripts.Commands.ArtboardCommands;
-using Assets.Brabedex.Scripts.Commands.RectangleCommands;
-using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.UI.ActionsParts;
 using Assets.Brabedex.Scripts.UI.ActionsParts.Transitions;
@@ -13,50 +10,18 @@ using Assets.Brabedex.Scripts.UndoRedo.Transitions;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Brabedex.Scripts.Utils;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Brabedex.Tests
 {
-	public class WorkspaceTests : PlayerTest
+	public class WorkspaceTests : MainWindowTest
 	{
-		private readonly Workspace _workspace;
-
-		public WorkspaceTests()
-		{
-			SceneManager.LoadScene(BrabedexConstants.MainScene);
-			PlayerLoop.RunFrame();
-			_workspace = UnityEngine.Object.FindObjectOfType<Workspace>();
-		}
-
-		private Artboard Artboard => _workspace.Current.GetArtboard(0);
-
-		private Item AddRectangle(Vector2? position = null)
-		{
-			var command = new AddRectangleCommand(_workspace, _workspace.SelectedArtboard, position);
-			_workspace.ExecuteCommand(command);
-			return command.Item;
-		}
-
-		private void Select(params ItemBase[] items)
-		{
-			_workspace.Selection.SelectItems(items.ToList());
-		}
-
 		// Items enumerate themselves, so they are compared by reference here.
 		private static void AssertOrder(ItemBase parent, params ItemBase[] items)
 		{
 			Assert.Equal(items.Length, parent.ChildrenCount);
 			Assert.True(items.Select((item, i) => item == parent.GetChild(i)).All(same => same));
-		}
-
-		private Artboard AddArtboard()
-		{
-			var artboard = _workspace.Current.CreateArtboard();
-			_workspace.Current.Root.AddChild(artboard, false);
-			ArtboardUtil.SetNewArtboardPosition(artboard, _workspace);
-			return artboard;
 		}
 
 		[Fact]
@@ -72,6 +37,7 @@ namespace Brabedex.Tests
 			Assert.True(Artboard.gameObject.activeInHierarchy);
 			Assert.Equal(new Vector2(375, 667), Artboard.Size);
 			Assert.Same(Artboard, _workspace.SelectedArtboard);
+			PlayerLoop.RunFrames(30);
 			Assert.Empty(Errors);
 		}
 
