@@ -50,16 +50,10 @@ namespace Brabedex.Tests
 		private string[] Labels => _rows.Select(r => r.GetComponentInChildren<Text>(true).text).ToArray();
 
 		[Fact]
-		public void RunnerListsDefaultTests()
+		public void RunnerListsDefaultTestsAndRunAllPassesAndFails()
 		{
 			OpenRunner();
 			Assert.Equal(new[] { "DefaultTest:FailTest None", "DefaultTest:PassTest None" }, Labels);
-		}
-
-		[Fact]
-		public void RunAllPassesAndFails()
-		{
-			OpenRunner();
 			Run("RunAllButton");
 			Assert.Equal(new[] { "DefaultTest:FailTest Fail: Huj", "DefaultTest:PassTest Success" }, Labels);
 		}
@@ -153,16 +147,9 @@ namespace Brabedex.Tests
 		}
 
 		[Theory]
-		[InlineData("FontTest")]
 		[InlineData("InputTest")]
-		[InlineData("ListViewTest")]
-		[InlineData("MaskRenderTest")]
-		[InlineData("MouseMovementTest")]
 		[InlineData("OnRectTransformChange")]
 		[InlineData("PivotChanger")]
-		[InlineData("RaycasterTest")]
-		[InlineData("RenderTest")]
-		[InlineData("RotationTest")]
 		public void TestSceneOpens(string scene)
 		{
 			SceneManager.LoadScene(scene);
@@ -183,6 +170,7 @@ namespace Brabedex.Tests
 			var test = Find<Button>("TestButton");
 			Click(test, new Vector2(30, 10));
 			Assert.Equal((Vector3)test.gameObject.GetClickPosition(), Input.mousePosition);
+			Assert.Empty(Errors);
 		}
 
 		[Fact]
@@ -192,6 +180,7 @@ namespace Brabedex.Tests
 			PlayerLoop.RunFrame();
 			PlayerLoop.Wait(new TestDragger(Object.FindObjectOfType<RaycasterTest>(), new Vector2(50, 0), MouseButton.Left).Drag());
 			Assert.Contains("HUJ!!!", Log);
+			Assert.Empty(Errors);
 		}
 
 		[Fact]
@@ -212,6 +201,7 @@ namespace Brabedex.Tests
 				var png = File.ReadAllBytes(Path.Combine(folder, "huj.png"));
 				Assert.Equal(new byte[] { 0x89, 0x50, 0x4e, 0x47, 0, 0, 1, 0x90, 0, 0, 1, 0x90 }, png.Take(4).Concat(png.Skip(16).Take(8)));
 				Assert.Null(GameObject.Find("RenderCamera"));
+				Assert.Empty(Errors);
 			}
 			finally
 			{
@@ -229,6 +219,7 @@ namespace Brabedex.Tests
 			Input.SetKey(KeyCode.UpArrow, true);
 			PlayerLoop.RunFrames(2);
 			Assert.Equal(90, Object.FindObjectOfType<RotationTest>().transform.eulerAngles.z, 3);
+			Assert.Empty(Errors);
 		}
 
 		[Fact]
@@ -243,6 +234,7 @@ namespace Brabedex.Tests
 			Assert.Equal(10, Object.FindObjectOfType<ListViewTest>().transform.childCount);
 			Find<Camera>("RenderCamera").Render();
 			Assert.Equal(256, Find<Image>("RenderImage").sprite.texture.width);
+			PlayerLoop.RunFrame();
 			Assert.Empty(Errors);
 		}
 
