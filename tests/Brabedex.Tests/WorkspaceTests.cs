@@ -75,20 +75,7 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
-		public void UpperItemMovesDownAndBack()
-		{
-			var lower = AddRectangle();
-			var upper = AddRectangle();
-			Select(upper);
-			_workspace.ExecuteCommand(new ChangeItemLayerDownCommand(_workspace, false));
-			Assert.Equal(0, upper.Index);
-			Assert.Equal(1, lower.Index);
-			_workspace.Undo();
-			Assert.Equal(1, upper.Index);
-		}
-
-		[Fact]
-		public void ItemsAtTheBottomStayWhereTheyAre()
+		public void ItemsMoveDownOrToTheBottomAndBackButTheBottomOneStays()
 		{
 			var a = AddRectangle();
 			var b = AddRectangle();
@@ -99,6 +86,8 @@ namespace Brabedex.Tests
 			Select(b, c);
 			_workspace.ExecuteCommand(new ChangeItemLayerDownCommand(_workspace, true));
 			AssertOrder(Artboard, c, b, a);
+			_workspace.Undo();
+			AssertOrder(Artboard, a, c, b);
 		}
 
 		[Fact]
