@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Assets.Brabedex.Scripts.Serialization.Json;
 using Assets.Brabedex.Scripts.TextWorkspaceItem;
-using Assets.Brabedex.Scripts.UI;
 using Brabedex.Scripts.FigmaImport.Command;
 using Brabedex.Scripts.FigmaImport.Data.DataObjects;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Linq;
 using System.Threading.Tasks;
 using Assets.Brabedex.Scripts.Constants;
 using Assets.Externals.Telriren.UnityUtils.Collections;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.Serialization.Json;
-using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Brabedex.Scripts.Properties.Media;
 using Brabedex.Scripts.Serialization.Media;

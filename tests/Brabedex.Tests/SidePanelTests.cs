@@ -4,7 +4,6 @@ using Assets.Brabedex.Scripts.Commands.RectangleCommands;
 using Assets.Brabedex.Scripts.Library;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
-using Assets.Brabedex.Scripts.UI;
 using Assets.Externals.Telriren.UnityUtils.Symbols.List;
 using Assets.Externals.Telriren.UnityUtils.Testing.Extensions;
 using Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem;

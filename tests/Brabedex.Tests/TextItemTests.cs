@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Serialization.Items;
