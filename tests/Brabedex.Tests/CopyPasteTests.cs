@@ -123,6 +123,18 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
+		public void PastedArtboardGoesRightOfTheOthersAndKeepsItsPlaceOnRedo()
+		{
+			Select(Artboard);
+			var pasted = (Artboard) _workspace.CopyPaste.Paste(_workspace.CopyPaste.Copy(), ConflictingSymbolsAction.Rename).GetPastedItems().Single();
+			Assert.Equal(new Vector2(375 + 50, 0), new Vector2(pasted.X, pasted.Y));
+			_workspace.Undo();
+			_workspace.Redo();
+			Assert.Same(pasted, _workspace.Current.GetArtboard(1));
+			Assert.Equal(new Vector2(375 + 50, 0), new Vector2(pasted.X, pasted.Y));
+		}
+
+		[Fact]
 		public void DuplicatedGroupDraggedIntoASecondArtboardTakesItsChildNames()
 		{
 			var group = AddRectangle(Artboard, "Group", 10, 10);

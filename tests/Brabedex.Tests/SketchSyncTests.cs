@@ -164,6 +164,14 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
+		public void AToolThatReturnsNoDataShowsIt()
+		{
+			Environment.SetEnvironmentVariable("SKETCHTOOL_DOCUMENT", _document + ".closed");
+			Sync();
+			Assert.Equal(Messages.Dialogs.SketchPluginDidntReturnAnyData, ErrorShown);
+		}
+
+		[Fact]
 		public void WithoutTheToolAnErrorIsShown()
 		{
 			Open(Box);

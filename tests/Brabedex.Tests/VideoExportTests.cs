@@ -178,6 +178,19 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
+		public void CustomTemplateFolderIsLoaded()
+		{
+			Show();
+			BrabedexFileDialog.Answer = Path.Combine(Application.streamingAssetsPath, "Templates", "IPhoneX");
+			Click(_dialog, "TemplateToggles/LoadCustomTemplateButton");
+			PlayerLoop.RunFrames(2);
+
+			Assert.Null(Shown("ErrorText"));
+			Assert.True(_dialog.transform.Find("TemplateToggles/CustomTemplateToggle").GetComponent<Toggle>().isOn);
+			Assert.Equal(new Vector2(415, 852), _dialog.GetComponentInChildren<TemplateContainer>().Size);
+		}
+
+		[Fact]
 		public void ClosingDeletesTheRecordingUnlessToldNot()
 		{
 			Show();
