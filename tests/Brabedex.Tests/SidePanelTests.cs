@@ -25,13 +25,6 @@ namespace Brabedex.Tests
 
 		private Transform Row(string list, string text) => Find(list).Cast<Transform>().First(t => t.gameObject.activeSelf && t.Find("Text").GetComponent<Text>().text == text);
 
-		private static Vector3 Corner(Transform target, int corner)
-		{
-			var corners = new Vector3[4];
-			((RectTransform) target).GetWorldCorners(corners);
-			return corners[corner];
-		}
-
 		private static void DoubleClick(Component target)
 		{
 			Click(target);
@@ -146,7 +139,9 @@ namespace Brabedex.Tests
 			Drag(row, row + new Vector3(0, -40));
 			Assert.Equal(0, artboard.ChildrenCount);
 			Assert.False(_workspace.CanUndo);
-			var drop = Corner(artboard.transform, 1) + new Vector3(30, -20);
+			var corners = new Vector3[4];
+			artboard.RectTransform.GetWorldCorners(corners);
+			var drop = corners[1] + new Vector3(30, -20);
 			Drag(row, drop);
 
 			var instance = (SymbolItem) artboard.GetChild(0);
