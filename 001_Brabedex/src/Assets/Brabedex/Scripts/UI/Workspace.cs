@@ -87,7 +87,6 @@ namespace Assets.Brabedex.Scripts.UI
 		{
 			Current = symbol.GetSymbol();
 			Selection.SelectItems(new List<ItemBase>());
-			Selection.DeselectTransition();
 			ShowCurrentArtboards();
 			CurrentChangeEvent.Dispatch();
 		}

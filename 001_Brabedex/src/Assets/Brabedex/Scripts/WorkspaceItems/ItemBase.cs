@@ -35,7 +35,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 		public virtual EditorType[] Editors => ItemEditors;
 
-		public ItemActions Actions => _actions ?? (_actions = new ItemActions(this));
+		public ItemActions Actions => _actions ?? (_actions = new ItemActions());
 
 		public Transform ChildrenContainer => _childrenContainer != null ? _childrenContainer : transform;
 

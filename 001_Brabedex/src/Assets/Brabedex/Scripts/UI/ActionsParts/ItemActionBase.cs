@@ -15,8 +15,6 @@ namespace Assets.Brabedex.Scripts.UI.ActionsParts
 			Source = source;
 		}
 
-		public bool IsAdded => Source.Actions.Contains(this);
-
 		/// <summary>
 		/// An item has at most one action of a kind: a new one replaces the others.
 		/// </summary>

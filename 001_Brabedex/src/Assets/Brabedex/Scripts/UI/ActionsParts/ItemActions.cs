@@ -1,9 +1,6 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Brabedex.Scripts.WorkspaceItems;
-using Assets.Telriren.UnityTools.UnityExtensions;
 
 namespace Assets.Brabedex.Scripts.UI.ActionsParts
 {
@@ -12,40 +9,19 @@ namespace Assets.Brabedex.Scripts.UI.ActionsParts
 	/// </summary>
 	public class ItemActions : IEnumerable<ItemActionBase>
 	{
-		private readonly ItemBase _item;
 		private readonly List<ItemActionBase> _actions = new List<ItemActionBase>();
-
-		public event Action ChangeEvent;
-
-		public ItemActions(ItemBase item)
-		{
-			_item = item;
-		}
 
 		public void Add(ItemActionBase action)
 		{
-			if (action.Source != _item)
-			{
-				throw new ArgumentException("The action belongs to another item");
-			}
 			if (!_actions.Contains(action))
 			{
 				_actions.Add(action);
-				ChangeEvent.Dispatch();
 			}
 		}
 
 		public void Remove(ItemActionBase action)
 		{
-			if (_actions.Remove(action))
-			{
-				ChangeEvent.Dispatch();
-			}
-		}
-
-		public bool Contains(ItemActionBase action)
-		{
-			return _actions.Contains(action);
+			_actions.Remove(action);
 		}
 
 		public List<ItemActionBase> GetConflicts(ItemActionBase action)
