@@ -1,19 +1,14 @@
-using System;
 using Assets.Brabedex.Scripts.WorkspaceItems;
-using Assets.Telriren.UnityTools.UnityExtensions;
 
 namespace Brabedex.Scripts.WorkspaceParts
 {
 	/// <summary>
-	/// Tells the property editors that a value changed outside them.
+	/// Tells the property editors that a value changed outside them; none is shown yet.
 	/// </summary>
 	public class PropertiesChanger
 	{
-		public event Action<ItemBase, string> RefreshEvent;
-
 		public void RefreshProperty(ItemBase item, string propertyName)
 		{
-			RefreshEvent.Dispatch(item, propertyName);
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-using Assets.Telriren.UnityTools.UnityExtensions;
 using Assets.Telriren.UnityUtils.UI;
 
 namespace Brabedex.Scripts.WorkspaceParts
@@ -9,21 +7,6 @@ namespace Brabedex.Scripts.WorkspaceParts
 	/// </summary>
 	public class TopPanel : RectTransformBehaviour
 	{
-		private bool _isTransitionsOn;
-
-		public event Action<bool> TransitionsChangeEvent;
-
-		public bool IsTransitionsOn
-		{
-			get { return _isTransitionsOn; }
-			set
-			{
-				if (_isTransitionsOn != value)
-				{
-					_isTransitionsOn = value;
-					TransitionsChangeEvent.Dispatch(value);
-				}
-			}
-		}
+		public bool IsTransitionsOn { get; set; }
 	}
 }

@@ -20,24 +20,15 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 	}
 
 	/// <summary>
-	/// Marks an item member kept in the document and listed in ItemBase.Properties.
-	/// isAnimated: the value is animated by transitions; discretityType: how it is animated.
+	/// Marks an item member kept in the document and listed in ItemBase.Properties. The arguments
+	/// (animated by transitions, its editor, shared, how it is animated) are not read yet.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Property)]
 	public class ItemPropertyAttribute : Attribute
 	{
-		public readonly bool IsAnimated;
-		public readonly object Editor;
-		public readonly bool IsShared;
-		public readonly BindingType DiscretityType;
-
 		public ItemPropertyAttribute(bool isAnimated = true, object editor = null, bool isShared = true,
 			BindingType discretityType = BindingType.Continuous)
 		{
-			IsAnimated = isAnimated;
-			Editor = editor;
-			IsShared = isShared;
-			DiscretityType = discretityType;
 		}
 	}
 
@@ -50,12 +41,10 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 			new Dictionary<Type, Dictionary<string, ItemPropertyInfo>>();
 
 		private readonly PropertyInfo _property;
-		public readonly ItemPropertyAttribute Attribute;
 
-		private ItemPropertyInfo(PropertyInfo property, ItemPropertyAttribute attribute)
+		private ItemPropertyInfo(PropertyInfo property)
 		{
 			_property = property;
-			Attribute = attribute;
 		}
 
 		public string Name => _property.Name;
@@ -90,10 +79,9 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 				{
 					foreach (var property in t.GetProperties(flags | BindingFlags.DeclaredOnly))
 					{
-						var attribute = property.GetCustomAttribute<ItemPropertyAttribute>(true);
-						if (attribute != null && !properties.ContainsKey(property.Name))
+						if (property.GetCustomAttribute<ItemPropertyAttribute>(true) != null && !properties.ContainsKey(property.Name))
 						{
-							properties.Add(property.Name, new ItemPropertyInfo(property, attribute));
+							properties.Add(property.Name, new ItemPropertyInfo(property));
 						}
 					}
 				}
