@@ -1,6 +1,7 @@
 using System.Linq;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Telriren.UnityUtils.UI;
+using Assets.Telriren.UnityUtils.UnityExtensions;
 using UnityEngine;
 
 namespace Brabedex.Scripts.WorkspaceParts
@@ -32,16 +33,13 @@ namespace Brabedex.Scripts.WorkspaceParts
 		/// </summary>
 		public void FitToScreen()
 		{
-			var corners = _content.GetComponentsInChildren<Artboard>()
-				.SelectMany(GetWorldCorners)
-				.Select(p => (Vector2) _content.InverseTransformPoint(p))
-				.ToList();
-			if (corners.Count == 0)
+			var bounds = _content.GetComponentsInChildren<Artboard>().Select(a => a.RectTransform.GetBoundsIn(_content)).ToList();
+			if (bounds.Count == 0)
 			{
 				return;
 			}
-			var min = corners.Aggregate(Vector2.Min);
-			var max = corners.Aggregate(Vector2.Max);
+			var min = bounds.Select(b => b.min).Aggregate(Vector2.Min);
+			var max = bounds.Select(b => b.max).Aggregate(Vector2.Max);
 			var size = Vector2.Max(max - min, Vector2.one);
 			var view = RectTransform.rect.size;
 			Zoom = Mathf.Min(1, Mathf.Min(view.x / size.x, view.y / size.y));
@@ -50,17 +48,9 @@ namespace Brabedex.Scripts.WorkspaceParts
 
 		public bool IsOnScreen(RectTransform target)
 		{
-			var view = GetWorldCorners(RectTransform);
-			var corners = GetWorldCorners(target);
-			return corners.Max(p => p.x) >= view.Min(p => p.x) && corners.Min(p => p.x) <= view.Max(p => p.x)
-				&& corners.Max(p => p.y) >= view.Min(p => p.y) && corners.Min(p => p.y) <= view.Max(p => p.y);
-		}
-
-		private static Vector3[] GetWorldCorners(Component component)
-		{
-			var corners = new Vector3[4];
-			((RectTransform) component.transform).GetWorldCorners(corners);
-			return corners;
+			var view = RectTransform.rect;
+			var bounds = target.GetBoundsIn(RectTransform);
+			return bounds.xMax >= view.xMin && bounds.xMin <= view.xMax && bounds.yMax >= view.yMin && bounds.yMin <= view.yMax;
 		}
 	}
 }
