@@ -3,6 +3,7 @@ using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.UI.Sizing;
 using Assets.Telriren.UnityUtils.UnityExtensions;
+using Brabedex.Scripts.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -124,14 +125,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 		public Vector2 SizeAbs => RectTransform.sizeDelta;
 
-		public Vector2 SignedSize
-		{
-			get
-			{
-				var scale = RectTransform.localScale;
-				return new Vector2(scale.x < 0 ? -SizeAbs.x : SizeAbs.x, scale.y < 0 ? -SizeAbs.y : SizeAbs.y);
-			}
-		}
+		public Vector2 SignedSize => ((Vector2) RectTransform.localScale).SignsNoZero().Multiply(SizeAbs);
 
 		[ItemProperty]
 		public float Width
@@ -152,17 +146,10 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		/// </summary>
 		public void Resize(Vector2 signedSize)
 		{
-			RectTransform.sizeDelta = new Vector2(Mathf.Abs(signedSize.x), Mathf.Abs(signedSize.y));
-			var scale = RectTransform.localScale;
-			RectTransform.localScale = new Vector3(Sign(signedSize.x) * Mathf.Abs(scale.x), Sign(signedSize.y) * Mathf.Abs(scale.y), scale.z);
+			RectTransform.SetSignedSize(signedSize);
 			OnResize();
 			DispatchPropertyChange(ItemProperty.Width);
 			DispatchPropertyChange(ItemProperty.Height);
-		}
-
-		private static float Sign(float value)
-		{
-			return value < 0 ? -1 : 1;
 		}
 
 		public virtual void OnResize()
