@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Brabedex.Scripts.Hierarchy;
 using Assets.Brabedex.Scripts.Properties;
 using Assets.Brabedex.Scripts.Serialization;
@@ -176,6 +177,8 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 			return ChildrenContainer.GetChild(index).GetComponent<ItemBase>();
 		}
 
+		public IEnumerable<ItemBase> Children => Enumerable.Range(0, ChildrenCount).Select(GetChild);
+
 		public ItemBase PreviousSibling => Index > 0 && Parent != null ? Parent.GetChild(Index - 1) : null;
 
 		public virtual bool CanBeParent(ItemBase item)
@@ -263,12 +266,9 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		public IEnumerator<ItemBase> GetEnumerator()
 		{
 			yield return this;
-			for (var i = 0; i < ChildrenCount; i++)
+			foreach (var item in Children.SelectMany(c => c))
 			{
-				foreach (var item in GetChild(i))
-				{
-					yield return item;
-				}
+				yield return item;
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Brabedex.Scripts.Serialization;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Externals.Telriren.UnityUtils.Symbols;
@@ -29,10 +30,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 					? config.GetPropertyValue(item, property.Name)
 					: property.GetValue(item));
 			}
-			for (var i = 0; i < item.ChildrenCount; i++)
-			{
-				Children.Add((ItemBaseData) item.GetChild(i).Serialize(config));
-			}
+			Children.AddRange(item.Children.Select(c => (ItemBaseData) c.Serialize(config)));
 		}
 
 		public string Name => PropertyValues.TryGetValue(nameof(ItemProperty.ItemName)) as string;

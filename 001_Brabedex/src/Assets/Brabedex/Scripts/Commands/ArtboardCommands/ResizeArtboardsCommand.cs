@@ -62,16 +62,11 @@ namespace Assets.Brabedex.Scripts.Commands.ArtboardCommands
 		{
 			_symbol.Properties.ArtboardSize = value.Size;
 			_symbol.ChildrenOffset = value.ChildrenOffset;
-			foreach (var item in _symbol.Artboards.SelectMany(GetChildren).OfType<Item>())
+			foreach (var item in _symbol.Artboards.SelectMany(a => a.Children).OfType<Item>())
 			{
 				item.X += offset.x;
 				item.Y += offset.y;
 			}
-		}
-
-		private static IEnumerable<ItemBase> GetChildren(ItemBase item)
-		{
-			return Enumerable.Range(0, item.ChildrenCount).Select(item.GetChild);
 		}
 	}
 }

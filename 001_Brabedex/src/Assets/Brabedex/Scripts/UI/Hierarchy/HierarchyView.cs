@@ -33,9 +33,8 @@ namespace Assets.Brabedex.Scripts.UI.Hierarchy
 		private ObservableList<TreeNode<TreeViewItem>> GetNodes(ItemBase parent)
 		{
 			var nodes = new ObservableList<TreeNode<TreeViewItem>>();
-			for (var i = 0; i < parent.ChildrenCount; i++)
+			foreach (var item in parent.Children)
 			{
-				var item = parent.GetChild(i);
 				if (!_nodes.TryGetValue(item, out var node))
 				{
 					_nodes[item] = node = new TreeNode<TreeViewItem>(new TreeViewItem(null) {Tag = item});

@@ -30,7 +30,7 @@ namespace Assets.Brabedex.Scripts.UndoRedo.Items
 			foreach (var byParent in _items.Where(i => i.Parent != null).GroupBy(i => i.Parent))
 			{
 				var parent = byParent.Key;
-				var siblings = Enumerable.Range(0, parent.ChildrenCount).Select(parent.GetChild).ToList();
+				var siblings = parent.Children.ToList();
 				var group = byParent
 					.Where(i => siblings.Any(s => !_items.Contains(s) && DeselectedItemMatches(i, s)))
 					.OrderBy(i => i.Index)
