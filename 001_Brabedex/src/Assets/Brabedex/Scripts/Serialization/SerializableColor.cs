@@ -23,16 +23,12 @@ namespace Assets.Brabedex.Scripts.Serialization
 			return (Rgba >> shift & 255) / 255f;
 		}
 
-		private static byte ToByte(float value)
-		{
-			return (byte) Mathf.RoundToInt(Mathf.Clamp01(value) * 255);
-		}
-
 		public float A => Channel(0);
 
 		public static implicit operator SerializableColor(Color color)
 		{
-			return new SerializableColor(ToByte(color.r), ToByte(color.g), ToByte(color.b), ToByte(color.a));
+			Color32 c = color;
+			return new SerializableColor(c.r, c.g, c.b, c.a);
 		}
 
 		public static implicit operator Color(SerializableColor color)
