@@ -95,7 +95,7 @@ namespace Assets.Brabedex.Scripts.UI
 		{
 			foreach (var symbol in Symbols.Symbols.Where(s => s.IsInitialized))
 			{
-				symbol.GetSymbol().IsShown = symbol.GetSymbol() == Current;
+				symbol.GetSymbol().Root.IsVisible = symbol.GetSymbol() == Current;
 			}
 		}
 

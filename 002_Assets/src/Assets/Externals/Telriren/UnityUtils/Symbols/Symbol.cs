@@ -31,15 +31,9 @@ namespace Assets.Externals.Telriren.UnityUtils.Symbols
 			Root.IsVisible = false;
 		}
 
-		public bool IsShown
-		{
-			get { return Root.IsVisible; }
-			set { Root.IsVisible = value; }
-		}
-
 		public int ArtboardsCount => Root.ChildrenCount;
 
-		public IEnumerable<Artboard> Artboards => Enumerable.Range(0, ArtboardsCount).Select(GetArtboard);
+		public IEnumerable<Artboard> Artboards => Root.Children.Cast<Artboard>();
 
 		public Artboard GetArtboard(int index)
 		{
