@@ -1,3 +1,5 @@
+using System.Linq;
+using Assets.Telriren.UnityTools.UnityExtensions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,35 +23,10 @@ namespace Assets.Telriren.UnityUtils.UnityExtensions
 		/// </summary>
 		public static T GetComponentInChildren<T>(this Component component, string name, bool includeInactive)
 		{
-			return FindInTree<T>(component.transform, name, includeInactive);
-		}
-
-		private static T FindInTree<T>(Transform transform, string name, bool includeInactive)
-		{
-			if (!includeInactive && !transform.gameObject.activeInHierarchy)
-			{
-				return default;
-			}
-
-			if (transform.name == name)
-			{
-				var result = transform.GetComponent<T>();
-				if (result != null)
-				{
-					return result;
-				}
-			}
-
-			for (var i = 0; i < transform.childCount; i++)
-			{
-				var result = FindInTree<T>(transform.GetChild(i), name, includeInactive);
-				if (result != null)
-				{
-					return result;
-				}
-			}
-
-			return default;
+			return component.transform.DeepChildren()
+				.Where(t => t.name == name && (includeInactive || t.gameObject.activeInHierarchy))
+				.Select(t => t.GetComponent<T>())
+				.FirstOrDefault(c => c != null);
 		}
 
 		/// <summary>
