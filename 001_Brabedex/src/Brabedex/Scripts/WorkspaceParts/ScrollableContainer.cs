@@ -42,7 +42,7 @@ namespace Brabedex.Scripts.WorkspaceParts
 			var max = bounds.Select(b => b.max).Aggregate(Vector2.Max);
 			var size = Vector2.Max(max - min, Vector2.one);
 			var view = RectTransform.rect.size;
-			Zoom = Mathf.Min(1, Mathf.Min(view.x / size.x, view.y / size.y));
+			Zoom = Mathf.Min(1, view.Divide(size).MinXY());
 			ContentPosition = -(min + max) / 2 * Zoom;
 		}
 

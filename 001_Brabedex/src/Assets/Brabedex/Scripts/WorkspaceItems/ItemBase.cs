@@ -250,7 +250,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 		public Vector3 GetPositionIn(Artboard artboard)
 		{
-			return artboard.ChildrenContainer.InverseTransformPoint(transform.position);
+			return transform.TransformZeroPoint(artboard.ChildrenContainer);
 		}
 
 		public RemovedActions GetInvalidTransitionsWithChildren()

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Linq;
+using Assets.Telriren.UnityUtils.Extensions;
 using Assets.Brabedex.Scripts.UI;
 using Brabedex.Scripts.Commands;
 
@@ -30,7 +30,7 @@ namespace Assets.Brabedex.Scripts.UndoRedo.Items
 
 		protected override void DoUndo()
 		{
-			foreach (var data in Enumerable.Reverse(_data))
+			foreach (var data in _data.ReverseForEach())
 			{
 				data.Undo();
 			}
