@@ -1,5 +1,6 @@
 using System.IO;
 using Assets.Brabedex.Scripts.Constants;
+using Assets.Brabedex.Scripts.Serialization.Json;
 using FullSerializer;
 
 namespace Brabedex.Scripts.WorkspaceParts
@@ -31,8 +32,7 @@ namespace Brabedex.Scripts.WorkspaceParts
 
 		public void Save()
 		{
-			new fsSerializer().TrySerialize(this, out var json);
-			File.WriteAllText(BrabedexFileConstants.ConfigFilePath, fsJsonPrinter.PrettyJson(json));
+			File.WriteAllText(BrabedexFileConstants.ConfigFilePath, BrabedexJsonUtil.SerializeToText(this));
 		}
 	}
 }
