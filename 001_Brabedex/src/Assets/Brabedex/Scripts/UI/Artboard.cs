@@ -22,13 +22,6 @@ namespace Assets.Brabedex.Scripts.UI
 		private bool _isHome;
 		private bool _maskChildren = true;
 
-		public static Artboard Instantiate(WorkspaceBase workspace, Transform parent)
-		{
-			var artboard = ResourcesSingleton<Artboard>.Instantiate(parent);
-			artboard.Workspace = workspace;
-			return artboard;
-		}
-
 		public override ItemType ItemType => ItemType.Artboard;
 
 		protected override ISerializedItemData DoSerialize(ISerializationConfig config = null)

@@ -8,6 +8,7 @@ using Assets.Brabedex.Scripts.Serialization;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.UI.ActionsParts;
 using Assets.Telriren.UnityTools.UnityExtensions;
+using Assets.Telriren.UnityUtils.Architecture;
 using Assets.Telriren.UnityUtils.UI;
 using Brabedex.Scripts.WorkspaceParts;
 using UnityEngine;
@@ -31,6 +32,16 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		public event Action<ItemBase, ItemProperty> PropertyChangeEvent;
 
 		public WorkspaceBase Workspace { get; set; }
+
+		/// <summary>
+		/// A new item of type T from its [ResourcesPath] view, under parent (or at the top when null).
+		/// </summary>
+		public static T Create<T>(WorkspaceBase workspace, Transform parent) where T : ItemBase
+		{
+			var item = ResourcesSingleton<T>.Instantiate(parent);
+			item.Workspace = workspace;
+			return item;
+		}
 
 		public abstract ItemType ItemType { get; }
 

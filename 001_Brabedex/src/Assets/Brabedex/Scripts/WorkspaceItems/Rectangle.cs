@@ -30,9 +30,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 		public static Rectangle Instantiate(WorkspaceBase workspace, Transform parent)
 		{
-			var rectangle = ResourcesSingleton<Rectangle>.Instantiate(parent);
-			rectangle.Workspace = workspace;
-			return rectangle;
+			return Create<Rectangle>(workspace, parent);
 		}
 
 		public override ItemType ItemType => ItemType.Rectangle;

@@ -1,6 +1,5 @@
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Assets.Externals.Telriren.UnityUtils.Symbols;
-using Assets.Telriren.UnityUtils.Architecture;
 using Assets.Brabedex.Scripts.Serialization.Json;
 
 namespace Assets.Brabedex.Scripts.Serialization.Items
@@ -26,9 +25,7 @@ namespace Assets.Brabedex.Scripts.Serialization.Items
 
 		protected override ItemBase CreateItem(Symbol current, ItemBase parent)
 		{
-			var root = ResourcesSingleton<ArtboardsRoot>.Instantiate(null);
-			root.Workspace = parent.Workspace;
-			return root;
+			return ItemBase.Create<ArtboardsRoot>(parent.Workspace, null);
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
-using Assets.Telriren.UnityUtils.Architecture;
 using UnityEngine;
 
 namespace Assets.Externals.Telriren.UnityUtils.Symbols
@@ -25,8 +24,7 @@ namespace Assets.Externals.Telriren.UnityUtils.Symbols
 		{
 			_workspace = workspace;
 			Data = data;
-			Root = ResourcesSingleton<ArtboardsRoot>.Instantiate(workspace.ScrollableContainer.Content);
-			Root.Workspace = workspace;
+			Root = ItemBase.Create<ArtboardsRoot>(workspace, workspace.ScrollableContainer.Content);
 			Root.ItemName = data.Name;
 			Root.IsVisible = false;
 		}
@@ -68,7 +66,7 @@ namespace Assets.Externals.Telriren.UnityUtils.Symbols
 		/// </summary>
 		public Artboard CreateArtboard()
 		{
-			var artboard = Artboard.Instantiate(_workspace, null);
+			var artboard = ItemBase.Create<Artboard>(_workspace, null);
 			artboard.Size = Properties.ArtboardSize;
 			artboard.ChildrenOffset = Properties.ArtboardChildrenOffset;
 			artboard.ItemName = new ItemNames(Root).EnsureUniqueName(ArtboardName);

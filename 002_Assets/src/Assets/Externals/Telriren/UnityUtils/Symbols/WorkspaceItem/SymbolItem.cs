@@ -18,8 +18,7 @@ namespace Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem
 
 		public static SymbolItem Instantiate(Workspace workspace, SymbolData symbolData)
 		{
-			var item = ResourcesSingleton<SymbolItem>.Instantiate(null);
-			item.Workspace = workspace;
+			var item = Create<SymbolItem>(workspace, null);
 			item.SymbolData = symbolData;
 			item.ItemName = symbolData.Name;
 			return item;
