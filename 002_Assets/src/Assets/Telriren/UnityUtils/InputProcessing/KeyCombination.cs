@@ -1,3 +1,4 @@
+using Assets.Telriren.UnityUtils.UnityExtensions;
 using UnityEngine;
 
 namespace Assets.Telriren.UnityUtils.InputProcessing
@@ -51,16 +52,11 @@ namespace Assets.Telriren.UnityUtils.InputProcessing
 			{
 				var key = _state == KeyState.Down ? Input.GetKeyDown(_key) : Input.GetKey(_key);
 				return key
-					&& IsHeld(ControlKeys) == _control
-					&& IsHeld(AltKeys) == _alt
-					&& IsHeld(ShiftKeys) == _shift
-					&& IsHeld(CommandKeys) == _command;
+					&& ControlKeys.IsAnyKey() == _control
+					&& AltKeys.IsAnyKey() == _alt
+					&& ShiftKeys.IsAnyKey() == _shift
+					&& CommandKeys.IsAnyKey() == _command;
 			}
-		}
-
-		private static bool IsHeld(KeyCode[] keys)
-		{
-			return Input.GetKey(keys[0]) || Input.GetKey(keys[1]);
 		}
 	}
 }

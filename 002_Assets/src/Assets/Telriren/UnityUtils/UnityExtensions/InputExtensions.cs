@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Telriren.UnityUtils.UnityConstants;
 using UnityEngine;
 
@@ -27,15 +28,7 @@ namespace Assets.Telriren.UnityUtils.UnityExtensions
 		/// </summary>
 		public static bool IsAnyKey(this IEnumerable<KeyCode> keys)
 		{
-			foreach (var key in keys)
-			{
-				if (Input.GetKey(key))
-				{
-					return true;
-				}
-			}
-
-			return false;
+			return keys.Any(Input.GetKey);
 		}
 
 		/// <summary>
@@ -43,15 +36,7 @@ namespace Assets.Telriren.UnityUtils.UnityExtensions
 		/// </summary>
 		public static bool IsAnyKeyDown(this IEnumerable<KeyCode> keys)
 		{
-			foreach (var key in keys)
-			{
-				if (key.IsDown())
-				{
-					return true;
-				}
-			}
-
-			return false;
+			return keys.Any(Input.GetKeyDown);
 		}
 	}
 }
