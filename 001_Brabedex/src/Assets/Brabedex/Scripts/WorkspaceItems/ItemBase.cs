@@ -1,12 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Brabedex.Scripts.Hierarchy;
 using Assets.Brabedex.Scripts.Properties;
 using Assets.Brabedex.Scripts.Serialization;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.UI.ActionsParts;
 using Assets.Telriren.UnityTools.UnityExtensions;
+using Assets.Telriren.UnityUtils.Architecture;
 using Assets.Telriren.UnityUtils.UI;
 using Brabedex.Scripts.WorkspaceParts;
 using UnityEngine;
@@ -31,11 +33,21 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 		public WorkspaceBase Workspace { get; set; }
 
+		/// <summary>
+		/// A new item of type T from its [ResourcesPath] view, under parent (or at the top when null).
+		/// </summary>
+		public static T Create<T>(WorkspaceBase workspace, Transform parent) where T : ItemBase
+		{
+			var item = ResourcesSingleton<T>.Instantiate(parent);
+			item.Workspace = workspace;
+			return item;
+		}
+
 		public abstract ItemType ItemType { get; }
 
 		public virtual EditorType[] Editors => ItemEditors;
 
-		public ItemActions Actions => _actions ?? (_actions = new ItemActions(this));
+		public ItemActions Actions => _actions ?? (_actions = new ItemActions());
 
 		public Transform ChildrenContainer => _childrenContainer != null ? _childrenContainer : transform;
 
@@ -176,6 +188,8 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 			return ChildrenContainer.GetChild(index).GetComponent<ItemBase>();
 		}
 
+		public IEnumerable<ItemBase> Children => Enumerable.Range(0, ChildrenCount).Select(GetChild);
+
 		public ItemBase PreviousSibling => Index > 0 && Parent != null ? Parent.GetChild(Index - 1) : null;
 
 		public virtual bool CanBeParent(ItemBase item)
@@ -247,7 +261,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 		public Vector3 GetPositionIn(Artboard artboard)
 		{
-			return artboard.ChildrenContainer.InverseTransformPoint(transform.position);
+			return transform.TransformZeroPoint(artboard.ChildrenContainer);
 		}
 
 		public RemovedActions GetInvalidTransitionsWithChildren()
@@ -263,12 +277,9 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		public IEnumerator<ItemBase> GetEnumerator()
 		{
 			yield return this;
-			for (var i = 0; i < ChildrenCount; i++)
+			foreach (var item in Children.SelectMany(c => c))
 			{
-				foreach (var item in GetChild(i))
-				{
-					yield return item;
-				}
+				yield return item;
 			}
 		}
 
