@@ -21,8 +21,6 @@ namespace UnityEngine
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
 	public struct AnimatorStateInfo
@@ -38,7 +36,6 @@ namespace UnityEngine
 	public struct AnimatorClipInfo
 	{
 		public AnimationClip clip { get; internal set; }
-		public float weight { get; internal set; }
 	}
 
 	public class Animator : Behaviour
@@ -53,8 +50,6 @@ namespace UnityEngine
 
 		public T GetBehaviour<T>() where T : StateMachineBehaviour => Behaviours.Find(b => b is T) as T;
 
-		public T[] GetBehaviours<T>() where T : StateMachineBehaviour => Behaviours.FindAll(b => b is T).ConvertAll(b => (T)b).ToArray();
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			var length = _clip != null ? _clip.length : 0;
@@ -62,34 +57,25 @@ namespace UnityEngine
 		}
 
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) =>
-			_clip != null ? new[] { new AnimatorClipInfo { clip = _clip, weight = 1 } } : new AnimatorClipInfo[0];
+			_clip != null ? new[] { new AnimatorClipInfo { clip = _clip } } : new AnimatorClipInfo[0];
 
 		public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) => new AnimatorClipInfo[0];
 
 		/// <summary>Leaves the current state and enters stateName; its clip is the controller's clip of that name, if any.</summary>
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0)
 		{
-			if (_state != null)
-				Call((b, info) => b.OnStateExit(this, info, 0));
 			_state = stateName;
 			_clip = runtimeAnimatorController == null ? null : Array.Find(runtimeAnimatorController.animationClips, c => c != null && c.name == stateName);
 			_time = normalizedTime * (_clip != null ? _clip.length : 0);
-			Call((b, info) => b.OnStateEnter(this, info, 0));
-		}
-
-		private void Call(Action<StateMachineBehaviour, AnimatorStateInfo> call)
-		{
 			var info = GetCurrentAnimatorStateInfo(0);
 			foreach (var behaviour in Behaviours.ToArray())
-				call(behaviour, info);
+				behaviour.OnStateEnter(this, info, 0);
 		}
 
 		private void Update()
 		{
-			if (_state == null)
-				return;
-			_time += Time.deltaTime;
-			Call((b, info) => b.OnStateUpdate(this, info, 0));
+			if (_state != null)
+				_time += Time.deltaTime;
 		}
 	}
 }

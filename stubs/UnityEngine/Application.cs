@@ -4,29 +4,15 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		LinuxPlayer = 13,
-		LinuxEditor = 16,
-	}
-
 	public static class Application
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
 		private static string _version;
-		private static string _productName;
 		private static bool _quitRaised;
 
 		public static event Action quitting;
-		public static event LogCallback logMessageReceived;
 		public static event LogCallback logMessageReceivedThreaded;
-
-		public static bool QuitRequested { get; set; }
 
 		public static string version
 		{
@@ -34,15 +20,6 @@ namespace UnityEngine
 			{
 				ReadSettings();
 				return _version;
-			}
-		}
-
-		public static string productName
-		{
-			get
-			{
-				ReadSettings();
-				return _productName;
 			}
 		}
 
@@ -60,23 +37,13 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 		public static bool isPlaying => true;
 		public static bool isEditor => false;
-		public static bool isFocused { get; set; } = true;
-		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; } = -1;
-
-		public static void OpenURL(string url)
-		{
-			Debug.Log("OpenURL: " + url);
-		}
 
 		public static void Quit()
 		{
-			QuitRequested = true;
 			PlayerLoop.QuitRequested = true;
 			if (!_quitRaised)
 			{
@@ -87,18 +54,14 @@ namespace UnityEngine
 
 		public static void ResetState()
 		{
-			QuitRequested = false;
 			_quitRaised = false;
 			quitting = null;
-			isFocused = true;
-			runInBackground = false;
 			targetFrameRate = -1;
 		}
 
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
 			logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
-			logMessageReceived?.Invoke(condition, stackTrace, type);
 		}
 
 		private static void ReadSettings()
@@ -107,7 +70,7 @@ namespace UnityEngine
 			{
 				return;
 			}
-			string version = "", product = "";
+			var version = "";
 			var path = Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "ProjectSettings.asset");
 			if (File.Exists(path))
 			{
@@ -118,13 +81,8 @@ namespace UnityEngine
 					{
 						version = trimmed.Substring("bundleVersion:".Length).Trim();
 					}
-					else if (trimmed.StartsWith("productName:"))
-					{
-						product = trimmed.Substring("productName:".Length).Trim();
-					}
 				}
 			}
-			_productName = product;
 			_version = version;
 		}
 	}

@@ -47,7 +47,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
 
-		public bool TryGetComponent<T>(out T component) => _gameObject.TryGetComponent(out component);
 
 		public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
 
@@ -56,7 +55,5 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
 
 		public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => _gameObject.GetComponentsInParent<T>(includeInactive);
 	}
 }

@@ -16,28 +16,17 @@ namespace UnityEngine
 	{
 		private static readonly object Lock = new object();
 
-		public static bool isDebugBuild => true;
 
 		public static void Log(object message) => Write(LogType.Log, Text(message), "");
 		public static void LogWarning(object message) => Write(LogType.Warning, Text(message), "");
 		public static void LogError(object message) => Write(LogType.Error, Text(message), Environment.StackTrace);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 
 		public static void LogException(Exception exception)
 		{
 			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
 		}
 
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-		}
-
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f)
 		{
 		}
 

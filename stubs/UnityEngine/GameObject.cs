@@ -14,14 +14,6 @@ namespace UnityEngine
 		internal bool _live;
 		internal SceneData _scene;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
-		public GameObject(string name) : this(name, Type.EmptyTypes)
-		{
-		}
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -45,7 +37,6 @@ namespace UnityEngine
 		{
 			_activeSelf = other._activeSelf;
 			layer = other.layer;
-			tag = other.tag;
 			hideFlags = other.hideFlags;
 		}
 
@@ -54,8 +45,6 @@ namespace UnityEngine
 		public Transform transform => _transform;
 
 		public int layer { get; set; }
-
-		public string tag { get; set; } = "Untagged";
 
 		public bool activeSelf => _activeSelf;
 
@@ -237,12 +226,6 @@ namespace UnityEngine
 			return default;
 		}
 
-		public bool TryGetComponent<T>(out T component)
-		{
-			component = GetComponent<T>();
-			return component != null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();
@@ -315,19 +298,6 @@ namespace UnityEngine
 				}
 			}
 			return default;
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var list = new List<T>();
-			for (var t = _transform; t != null; t = t.parent)
-			{
-				if (includeInactive || t.gameObject.activeInHierarchy)
-				{
-					t.gameObject.Collect(list);
-				}
-			}
-			return list.ToArray();
 		}
 
 		/// <summary>An active object of a loaded scene by name, or by path ("Root/Child", "/Root/Child").</summary>

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Input: keys, mouse buttons, pointer, scroll and typed text, set by the host and read per frame.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -16,19 +15,12 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 		public static Vector2 mouseScrollDelta { get; private set; }
 		public static string inputString { get; private set; } = "";
-		public static bool mousePresent => true;
-		public static int touchCount => 0;
-		public static string compositionString => "";
-		public static Vector2 compositionCursorPos { get; set; }
 
 		public static bool GetKey(KeyCode key) => _current.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => _current.Contains(key) && !_previous.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => !_current.Contains(key) && _previous.Contains(key);
-		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-		public static bool anyKey => _current.Count > 0;
-		public static bool anyKeyDown => _current.Any(k => !_previous.Contains(k));
 
 		public static void SetKey(KeyCode key, bool pressed)
 		{
@@ -92,7 +84,6 @@ namespace UnityEngine
 				mouseScrollDelta = Vector2.zero;
 				inputString = "";
 				mousePosition = Vector3.zero;
-				compositionCursorPos = Vector2.zero;
 			}
 		}
 	}

@@ -27,8 +27,6 @@ namespace UnityEngine
 
 		internal virtual void SetName(string value) => _name = value ?? "";
 
-		public int GetInstanceID() => _id;
-
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && !IsAlive(this);
@@ -78,15 +76,10 @@ namespace UnityEngine
 			}
 		}
 
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (var o in FindObjectsOfType(type))
-			{
-				return o;
-			}
-			return null;
+			var found = FindObjectsOfType(typeof(T));
+			return found.Length > 0 ? (T)found[0] : null;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);

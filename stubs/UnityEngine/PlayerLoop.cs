@@ -252,20 +252,12 @@ namespace UnityEngine
 
 		public static void SendApplicationFocus(bool focus)
 		{
-			Application.isFocused = focus;
-			SendToAll("OnApplicationFocus", focus);
-		}
-
-		public static void SendApplicationQuit() => SendToAll("OnApplicationQuit");
-
-		private static void SendToAll(string message, params object[] args)
-		{
 			Install();
 			foreach (var b in _behaviours.ToArray())
 			{
 				if (!b._destroyed && b._gameObject._live)
 				{
-					Messages.Send(b, message, args);
+					Messages.Send(b, "OnApplicationFocus", focus);
 				}
 			}
 		}

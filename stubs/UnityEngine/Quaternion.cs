@@ -75,7 +75,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Positive(ex * Mathf.Rad2Deg), Positive(ey * Mathf.Rad2Deg), Positive(ez * Mathf.Rad2Deg));
 			}
-			set { this = Euler(value); }
 		}
 
 		private static float Positive(float degrees)
@@ -90,7 +89,6 @@ namespace UnityEngine
 			return dot > 0.999999f ? 0 : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
 
 		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
@@ -128,9 +126,7 @@ namespace UnityEngine
 			return m < Mathf.Epsilon ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
-		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+		private static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
 			var f = forward.normalized;
 			if (f == Vector3.zero)
@@ -170,8 +166,7 @@ namespace UnityEngine
 			return Normalize(q);
 		}
 
-		public void SetLookRotation(Vector3 view) => this = LookRotation(view);
-		public void SetLookRotation(Vector3 view, Vector3 up) => this = LookRotation(view, up);
+		public void SetLookRotation(Vector3 view) => this = LookRotation(view, Vector3.up);
 
 		public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
 		public override bool Equals(object other) => other is Quaternion q && Equals(q);

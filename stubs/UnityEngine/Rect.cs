@@ -122,9 +122,6 @@ namespace UnityEngine
 
 		public bool Contains(Vector3 point) => Contains((Vector2)point);
 
-		public bool Overlaps(Rect other) =>
-			other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-
 		public static bool operator ==(Rect a, Rect b) =>
 			a._x == b._x && a._y == b._y && a._width == b._width && a._height == b._height;
 

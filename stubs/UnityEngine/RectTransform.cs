@@ -9,14 +9,6 @@ namespace UnityEngine
 			Vertical
 		}
 
-		public enum Edge
-		{
-			Left,
-			Right,
-			Top,
-			Bottom
-		}
-
 		private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
 		private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
 		private Vector2 _pivot = new Vector2(0.5f, 0.5f);
@@ -34,7 +26,7 @@ namespace UnityEngine
 			}
 		}
 
-		private Vector2 SizeIn(Vector2 parentSize) => Multiply(parentSize, _anchorMax - _anchorMin) + _sizeDelta;
+		private Vector2 SizeIn(Vector2 parentSize) => parentSize * (_anchorMax - _anchorMin) + _sizeDelta;
 
 		public Vector2 anchorMin
 		{
@@ -66,35 +58,25 @@ namespace UnityEngine
 			set => _anchoredPosition = value;
 		}
 
-		public Vector3 anchoredPosition3D
-		{
-			get => new Vector3(_anchoredPosition.x, _anchoredPosition.y, _localPosition.z);
-			set
-			{
-				_anchoredPosition = new Vector2(value.x, value.y);
-				_localPosition.z = value.z;
-			}
-		}
-
 		public Vector2 offsetMin
 		{
-			get => _anchoredPosition - Multiply(_sizeDelta, _pivot);
+			get => _anchoredPosition - _sizeDelta * _pivot;
 			set
 			{
 				var offset = value - offsetMin;
 				Resize(() => _sizeDelta -= offset);
-				_anchoredPosition += Multiply(offset, new Vector2(1, 1) - _pivot);
+				_anchoredPosition += offset * (Vector2.one - _pivot);
 			}
 		}
 
 		public Vector2 offsetMax
 		{
-			get => _anchoredPosition + Multiply(_sizeDelta, new Vector2(1, 1) - _pivot);
+			get => _anchoredPosition + _sizeDelta * (Vector2.one - _pivot);
 			set
 			{
 				var offset = value - offsetMax;
 				Resize(() => _sizeDelta += offset);
-				_anchoredPosition += Multiply(offset, _pivot);
+				_anchoredPosition += offset * _pivot;
 			}
 		}
 
@@ -113,27 +95,14 @@ namespace UnityEngine
 			sizeDelta = delta;
 		}
 
-		/// <summary>Corners in local space: bottom-left, top-left, top-right, bottom-right.</summary>
-		public void GetLocalCorners(Vector3[] corners)
-		{
-			var r = rect;
-			corners[0] = new Vector3(r.xMin, r.yMin, 0);
-			corners[1] = new Vector3(r.xMin, r.yMax, 0);
-			corners[2] = new Vector3(r.xMax, r.yMax, 0);
-			corners[3] = new Vector3(r.xMax, r.yMin, 0);
-		}
-
+		/// <summary>Corners in world space: bottom-left, top-left, top-right, bottom-right.</summary>
 		public void GetWorldCorners(Vector3[] corners)
 		{
-			GetLocalCorners(corners);
-			for (var i = 0; i < 4; i++)
-			{
-				corners[i] = TransformPoint(corners[i]);
-			}
-		}
-
-		public void ForceUpdateRectTransforms()
-		{
+			var r = rect;
+			corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0));
+			corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0));
+			corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0));
+			corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0));
 		}
 
 		private Vector2 AnchorReference
@@ -142,7 +111,7 @@ namespace UnityEngine
 			{
 				var p = ParentRect;
 				var anchor = new Vector2(Mathf.Lerp(_anchorMin.x, _anchorMax.x, _pivot.x), Mathf.Lerp(_anchorMin.y, _anchorMax.y, _pivot.y));
-				return p.min + Multiply(p.size, anchor);
+				return p.min + p.size * anchor;
 			}
 		}
 
@@ -201,7 +170,5 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		private static Vector2 Multiply(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
 	}
 }

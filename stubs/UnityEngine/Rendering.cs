@@ -184,13 +184,10 @@ namespace UnityEngine
 
 	public class Font : Object
 	{
-		/// <summary>The OS fonts it draws with, the first one installed first.</summary>
-		public string[] fontNames { get; set; }
-
 		/// <summary>Named after the first of fontnames; every name counts as installed (glyphs are plain).</summary>
 		public static Font CreateDynamicFontFromOSFont(string[] fontnames, int size)
 		{
-			return new Font { name = fontnames[0], fontNames = fontnames };
+			return new Font { name = fontnames[0] };
 		}
 
 		/// <summary>A font file (.ttf, .otf) under Resources; its glyphs are not read.</summary>

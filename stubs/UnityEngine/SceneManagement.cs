@@ -6,7 +6,6 @@ namespace UnityEngine
 	internal sealed class SceneData
 	{
 		public string Name;
-		public bool Loaded = true;
 		public readonly List<GameObject> Roots = new List<GameObject>();
 	}
 }
@@ -29,10 +28,6 @@ namespace UnityEngine.SceneManagement
 		}
 
 		public string name => _data?.Name;
-
-		public bool isLoaded => _data != null && _data.Loaded;
-
-		public bool IsValid() => _data != null;
 
 		public GameObject[] GetRootGameObjects() => _data?.Roots.ToArray() ?? new GameObject[0];
 	}
@@ -132,7 +127,6 @@ namespace UnityEngine.SceneManagement
 			{
 				Object.DestroyImmediate(root);
 			}
-			scene.Loaded = false;
 			_scenes.Remove(scene);
 			if (_active == scene)
 			{

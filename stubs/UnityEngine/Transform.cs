@@ -196,8 +196,6 @@ namespace UnityEngine
 
 		public void SetAsFirstSibling() => SetSiblingIndex(0);
 
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
 		internal virtual Vector3 GetLocalPosition() => _localPosition;
 
 		internal virtual void SetLocalPosition(Vector3 value) => _localPosition = value;
@@ -232,11 +230,7 @@ namespace UnityEngine
 			set => _localRotation = Quaternion.Euler(value);
 		}
 
-		public Vector3 eulerAngles
-		{
-			get => rotation.eulerAngles;
-			set => rotation = Quaternion.Euler(value);
-		}
+		public Vector3 eulerAngles => rotation.eulerAngles;
 
 		public Vector3 localScale
 		{
@@ -244,15 +238,13 @@ namespace UnityEngine
 			set => _localScale = value;
 		}
 
-		public Vector3 lossyScale => _parent == null ? _localScale : Multiply(_parent.lossyScale, _localScale);
+		public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
-		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
-
-		public void Rotate(Vector3 eulers) => _localRotation = _localRotation * Quaternion.Euler(eulers);
+		public void Rotate(float xAngle, float yAngle, float zAngle) => _localRotation *= Quaternion.Euler(xAngle, yAngle, zAngle);
 
 		public Vector3 TransformPoint(Vector3 position)
 		{
-			var p = localPosition + _localRotation * Multiply(_localScale, position);
+			var p = localPosition + _localRotation * Vector3.Scale(_localScale, position);
 			return _parent == null ? p : _parent.TransformPoint(p);
 		}
 
@@ -261,8 +253,6 @@ namespace UnityEngine
 			var p = _parent == null ? position : _parent.InverseTransformPoint(position);
 			return Divide(Quaternion.Inverse(_localRotation) * (p - localPosition), _localScale);
 		}
-
-		private static Vector3 Multiply(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
 		private static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z));
 

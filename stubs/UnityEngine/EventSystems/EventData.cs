@@ -5,11 +5,8 @@ namespace UnityEngine.EventSystems
 {
 	public class BaseEventData
 	{
-		protected readonly EventSystem m_EventSystem;
-
 		public BaseEventData(EventSystem eventSystem)
 		{
-			m_EventSystem = eventSystem;
 		}
 
 		public bool used { get; private set; }

@@ -68,8 +68,6 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		public bool IsPointerOverGameObject(int pointerId = -1) => currentInputModule != null && currentInputModule.IsPointerOverGameObject(pointerId);
-
 		/// <summary>Every enabled raycaster's hits, front-most first.</summary>
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
@@ -133,8 +131,6 @@ namespace UnityEngine.EventSystems
 		protected EventSystem eventSystem => GetComponent<EventSystem>();
 
 		public abstract void Process();
-
-		public virtual bool IsPointerOverGameObject(int pointerId) => false;
 	}
 
 	/// <summary>
@@ -147,8 +143,6 @@ namespace UnityEngine.EventSystems
 		private readonly PointerEventData[] _pointers = new PointerEventData[3];
 		private readonly GameObject[] _lastPress = new GameObject[3];
 		private readonly List<RaycastResult> _hits = new List<RaycastResult>();
-
-		public override bool IsPointerOverGameObject(int pointerId) => _pointers[0] != null && _pointers[0].pointerEnter != null;
 
 		public override void Process()
 		{

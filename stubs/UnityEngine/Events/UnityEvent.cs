@@ -18,11 +18,6 @@ namespace UnityEngine.Events
 			(_calls ??= new List<Delegate>()).Add(call);
 		}
 
-		protected void Remove(Delegate call)
-		{
-			_calls?.Remove(call);
-		}
-
 		public void RemoveAllListeners()
 		{
 			_calls?.Clear();
@@ -36,7 +31,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) => Add(call);
-		public void RemoveListener(UnityAction call) => Remove(call);
 
 		public void Invoke()
 		{
@@ -49,7 +43,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) => Add(call);
-		public void RemoveListener(UnityAction<T0> call) => Remove(call);
 
 		public void Invoke(T0 arg0)
 		{

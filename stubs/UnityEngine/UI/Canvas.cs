@@ -23,7 +23,6 @@ namespace UnityEngine
 		public RenderMode renderMode;
 		public float referencePixelsPerUnit = 100;
 		public Camera worldCamera;
-		public bool overrideSorting;
 		public int sortingOrder;
 		public int targetDisplay;
 
@@ -41,8 +40,8 @@ namespace UnityEngine
 		public bool isRootCanvas => ParentCanvas == null;
 		public Canvas rootCanvas => isRootCanvas ? this : ParentCanvas.rootCanvas;
 
-		// The order the canvas's graphics sort by: its own when it is a root or overrides sorting, else its parent's.
-		internal int SortOrder => isRootCanvas || overrideSorting ? sortingOrder : ParentCanvas.SortOrder;
+		// The order the canvas's graphics sort by: its own when it is a root, else its parent's.
+		internal int SortOrder => isRootCanvas ? sortingOrder : ParentCanvas.SortOrder;
 
 		private void OnEnable() => Refresh();
 		private void Update() => Refresh();

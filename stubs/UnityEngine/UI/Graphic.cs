@@ -17,15 +17,10 @@ namespace UnityEngine.UI
 		public virtual Material GetModifiedMaterial(Material baseMaterial) => baseMaterial;
 
 		public Vector2 PixelAdjustPoint(Vector2 point) => point;
-
-		public virtual void SetAllDirty() { }
-		public virtual void SetVerticesDirty() { }
-		public virtual void SetMaterialDirty() { }
 	}
 
 	public abstract class MaskableGraphic : Graphic
 	{
-		public bool maskable = true;
 	}
 
 	public class Image : MaskableGraphic

@@ -19,12 +19,7 @@ namespace UnityEngine.UI
 	public class LayoutElement : UIBehaviour
 	{
 		public bool ignoreLayout;
-		public float minWidth = -1;
-		public float minHeight = -1;
 		public float preferredWidth = -1;
-		public float preferredHeight = -1;
-		public float flexibleWidth = -1;
-		public float flexibleHeight = -1;
 	}
 
 	public class ContentSizeFitter : UIBehaviour
@@ -32,12 +27,10 @@ namespace UnityEngine.UI
 		public enum FitMode
 		{
 			Unconstrained,
-			MinSize,
 			PreferredSize
 		}
 
 		public FitMode horizontalFit;
-		public FitMode verticalFit;
 
 		protected override void OnEnable()
 		{
@@ -49,29 +42,14 @@ namespace UnityEngine.UI
 
 		private void Fit()
 		{
-			if (!(transform is RectTransform rt))
+			if (!(transform is RectTransform rt) || horizontalFit == FitMode.Unconstrained)
 				return;
-			Fit(rt, horizontalFit, RectTransform.Axis.Horizontal);
-			Fit(rt, verticalFit, RectTransform.Axis.Vertical);
-		}
-
-		private void Fit(RectTransform rt, FitMode mode, RectTransform.Axis axis)
-		{
-			if (mode == FitMode.Unconstrained)
-				return;
-			var horizontal = axis == RectTransform.Axis.Horizontal;
-			var size = 0f;
 			var element = GetComponent<LayoutElement>();
-			var own = element == null || element.ignoreLayout ? -1
-				: mode == FitMode.MinSize ? (horizontal ? element.minWidth : element.minHeight)
-				: (horizontal ? element.preferredWidth : element.preferredHeight);
 			var text = GetComponent<Text>();
-			if (own >= 0)
-				size = own;
-			else if (text != null && mode == FitMode.PreferredSize)
-				size = horizontal ? text.preferredWidth : text.preferredHeight;
-			if (rt.rect.size[(int)axis] != size)
-				rt.SetSizeWithCurrentAnchors(axis, size);
+			var size = element != null && !element.ignoreLayout && element.preferredWidth >= 0 ? element.preferredWidth
+				: text != null ? text.preferredWidth : 0;
+			if (rt.rect.width != size)
+				rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size);
 		}
 	}
 
@@ -79,7 +57,6 @@ namespace UnityEngine.UI
 	{
 		public RectTransform content;
 		public RectTransform viewport;
-		public Vector2 velocity;
 		public UnityEvent<Vector2> onValueChanged = new UnityEvent<Vector2>();
 
 		private RectTransform View => viewport != null ? viewport : transform as RectTransform;

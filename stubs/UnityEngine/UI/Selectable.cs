@@ -119,7 +119,7 @@ namespace UnityEngine.UI
 		{
 			var old = _isOn;
 			_isOn = value;
-			if (_group != null && _group.IsActive() && IsActive() && (_isOn || !_group.AnyTogglesOn() && !_group.allowSwitchOff))
+			if (_group != null && _group.IsActive() && IsActive() && (_isOn || !_group.AnyTogglesOn()))
 			{
 				_isOn = true;
 				_group.NotifyToggleOn(this, notify);
@@ -157,8 +157,6 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
-		public bool allowSwitchOff;
-
 		private readonly List<Toggle> _toggles = new List<Toggle>();
 
 		internal void Register(Toggle toggle)
@@ -186,7 +184,7 @@ namespace UnityEngine.UI
 			var on = _toggles.Find(t => t.isOn);
 			if (on != null)
 				NotifyToggleOn(on, true);
-			else if (!allowSwitchOff && _toggles.Count > 0)
+			else if (_toggles.Count > 0)
 				_toggles[0].isOn = true;
 		}
 	}

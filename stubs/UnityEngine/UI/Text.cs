@@ -33,12 +33,6 @@ namespace UnityEngine
 		Overflow
 	}
 
-	public enum VerticalWrapMode
-	{
-		Truncate,
-		Overflow
-	}
-
 	public struct UICharInfo
 	{
 		public Vector2 cursorPos;
@@ -152,11 +146,8 @@ namespace UnityEngine.UI
 		public FontStyle fontStyle;
 		public TextAnchor alignment;
 		public float lineSpacing = 1;
-		public bool supportRichText = true;
-		public bool resizeTextForBestFit;
 		public bool alignByGeometry;
 		public HorizontalWrapMode horizontalOverflow;
-		public VerticalWrapMode verticalOverflow;
 
 		public float pixelsPerUnit => canvas != null ? canvas.scaleFactor : 1;
 
