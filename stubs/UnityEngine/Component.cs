@@ -43,7 +43,6 @@ namespace UnityEngine
 
 		internal virtual void DestroyComponent() => _destroyed = true;
 
-		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
 
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
 

@@ -66,9 +66,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs Awake/OnEnable or OnDisable where this object's activity in the scene changed, then for its children.</summary>
-		internal void RefreshActive()
+		internal void RefreshActive(bool destroying = false)
 		{
-			var live = !_destroyed && InScene && activeInHierarchy;
+			var live = !destroying && !_destroyed && InScene && activeInHierarchy;
 			if (live == _live)
 			{
 				return;
@@ -94,7 +94,7 @@ namespace UnityEngine
 			}
 			foreach (var child in _transform.Children.ToArray())
 			{
-				child.gameObject.RefreshActive();
+				child.gameObject.RefreshActive(destroying);
 			}
 		}
 
@@ -104,29 +104,13 @@ namespace UnityEngine
 			{
 				return;
 			}
-			Deactivate();
+			RefreshActive(true);
 			var parent = _transform.parent;
 			DestroyTree();
 			_transform.Attach(null, null);
 			if (parent != null)
 			{
 				SendMessageToComponents(parent.gameObject, "OnTransformChildrenChanged");
-			}
-		}
-
-		private void Deactivate()
-		{
-			if (_live)
-			{
-				_live = false;
-				foreach (var c in _components.ToArray())
-				{
-					(c as Behaviour)?.Deactivate();
-				}
-			}
-			foreach (var child in _transform.Children.ToArray())
-			{
-				child.gameObject.Deactivate();
 			}
 		}
 

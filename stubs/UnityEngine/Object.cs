@@ -112,27 +112,11 @@ namespace UnityEngine
 
 		// Instantiate
 
-		public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
+		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
 
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null, null);
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, position, rotation);
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, false, position, rotation);
-
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, null);
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position, rotation);
-
-		private static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+		private static Object Clone(Object original, Transform parent)
 		{
 			if (!IsAlive(original))
 			{
@@ -148,26 +132,14 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>();
 			var clone = CloneTree(go, map);
 			clone.name = go.name + "(Clone)";
-			Place(clone, go, parent, worldStays, position, rotation);
+			Place(clone, parent);
 			return map[original];
 		}
 
 		/// <summary>Places a cloned tree under parent (or as a root of the scene, by default the active one) and wakes it.</summary>
-		internal static GameObject Place(GameObject clone, GameObject original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation, SceneData scene = null)
+		internal static GameObject Place(GameObject clone, Transform parent, SceneData scene = null)
 		{
-			var t = clone.transform;
-			var o = original.transform;
-			t.Attach(parent, scene ?? SceneManager.ActiveData);
-			if (position.HasValue)
-			{
-				t.position = position.Value;
-				t.rotation = rotation.Value;
-			}
-			else if (worldStays)
-			{
-				t.position = o.position;
-				t.rotation = o.rotation;
-			}
+			clone.transform.Attach(parent, scene ?? SceneManager.ActiveData);
 			clone.RefreshActive();
 			return clone;
 		}

@@ -33,94 +33,23 @@ namespace UnityEngine
 		public float width { get => _width; set => _width = value; }
 		public float height { get => _height; set => _height = value; }
 
-		public Vector2 position
-		{
-			get => new Vector2(_x, _y);
-			set
-			{
-				_x = value.x;
-				_y = value.y;
-			}
-		}
+		public Vector2 position => new Vector2(_x, _y);
 
-		public Vector2 size
-		{
-			get => new Vector2(_width, _height);
-			set
-			{
-				_width = value.x;
-				_height = value.y;
-			}
-		}
+		public Vector2 size => new Vector2(_width, _height);
 
-		public Vector2 center
-		{
-			get => new Vector2(_x + _width / 2f, _y + _height / 2f);
-			set
-			{
-				_x = value.x - _width / 2f;
-				_y = value.y - _height / 2f;
-			}
-		}
+		public Vector2 center => new Vector2(_x + _width / 2f, _y + _height / 2f);
 
-		public float xMin
-		{
-			get => _x;
-			set
-			{
-				var max = xMax;
-				_x = value;
-				_width = max - value;
-			}
-		}
+		public float xMin => _x;
+		public float yMin => _y;
+		public float xMax => _x + _width;
+		public float yMax => _y + _height;
 
-		public float yMin
-		{
-			get => _y;
-			set
-			{
-				var max = yMax;
-				_y = value;
-				_height = max - value;
-			}
-		}
+		public Vector2 min => new Vector2(xMin, yMin);
 
-		public float xMax
-		{
-			get => _x + _width;
-			set => _width = value - _x;
-		}
-
-		public float yMax
-		{
-			get => _y + _height;
-			set => _height = value - _y;
-		}
-
-		public Vector2 min
-		{
-			get => new Vector2(xMin, yMin);
-			set
-			{
-				xMin = value.x;
-				yMin = value.y;
-			}
-		}
-
-		public Vector2 max
-		{
-			get => new Vector2(xMax, yMax);
-			set
-			{
-				xMax = value.x;
-				yMax = value.y;
-			}
-		}
+		public Vector2 max => new Vector2(xMax, yMax);
 
 		public bool Contains(Vector2 point) =>
 			point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-
-		public bool Contains(Vector3 point) => Contains((Vector2)point);
 
 		public static bool operator ==(Rect a, Rect b) =>
 			a._x == b._x && a._y == b._y && a._width == b._width && a._height == b._height;

@@ -107,7 +107,7 @@ namespace UnityEngine.SceneManagement
 			foreach (var root in roots)
 			{
 				var map = new Dictionary<Object, Object>();
-				Object.Place(Object.CloneTree(root, map), root, null, false, null, null, data);
+				Object.Place(Object.CloneTree(root, map), null, data);
 			}
 		}
 

@@ -17,11 +17,8 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y)
+		public Vector3(float x, float y) : this(x, y, 0)
 		{
-			this.x = x;
-			this.y = y;
-			z = 0;
 		}
 
 		public static Vector3 zero => new Vector3(0, 0, 0);

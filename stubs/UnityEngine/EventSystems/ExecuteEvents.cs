@@ -48,9 +48,9 @@ namespace UnityEngine.EventSystems
 			var list = new List<T>();
 			if (target == null || !target.activeInHierarchy)
 				return list;
-			foreach (var component in target.GetComponents<Component>())
+			foreach (var handler in target.GetComponents<T>())
 			{
-				if (component is T handler && (!(component is Behaviour b) || b.isActiveAndEnabled))
+				if (!(handler is Behaviour b) || b.isActiveAndEnabled)
 					list.Add(handler);
 			}
 			return list;
