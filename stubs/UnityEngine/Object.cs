@@ -57,7 +57,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
+		public static void DestroyImmediate(Object obj)
 		{
 			if (IsAlive(obj))
 			{

@@ -8,8 +8,7 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		ARGB32 = 5,
-		RGBA32 = 4
+		ARGB32 = 5
 	}
 
 	public enum SpriteMeshType

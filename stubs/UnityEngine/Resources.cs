@@ -11,15 +11,6 @@ namespace UnityEngine
 	{
 		private readonly byte[] _bytes;
 
-		public TextAsset() : this("")
-		{
-		}
-
-		public TextAsset(string text)
-		{
-			_bytes = Encoding.UTF8.GetBytes(text);
-		}
-
 		internal TextAsset(byte[] bytes)
 		{
 			_bytes = bytes;
@@ -41,8 +32,6 @@ namespace UnityEngine
 		internal static void ClearCache() => _cache.Clear();
 
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-
-		public static Object Load(string path) => Load(path, typeof(Object));
 
 		/// <summary>
 		/// A GameObject (or a component of its root) from &lt;path&gt;.layout, a TextAsset from .txt/.json/.xml/.bytes; other

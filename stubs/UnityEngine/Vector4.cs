@@ -19,8 +19,6 @@ namespace UnityEngine
 			this.w = w;
 		}
 
-		public static Vector4 zero => new Vector4(0, 0, 0, 0);
-
 		public static bool operator ==(Vector4 a, Vector4 b)
 		{
 			float dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z, dw = a.w - b.w;

@@ -4,7 +4,6 @@
 // typing left it (no arrow keys); focusing selects the whole text, so typing replaces it, as in Unity. The caret
 // does not blink; a focused field, and one in the frame it loses focus, gets Rebuild(LatePreRender) in LateUpdate.
 using System;
-using System.Text;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -12,24 +11,9 @@ namespace UnityEngine.UI
 {
 	public class InputField : Selectable, IUpdateSelectedHandler, ISubmitHandler
 	{
-		public enum ContentType
-		{
-			Standard,
-			Autocorrected,
-			IntegerNumber,
-			DecimalNumber,
-			Alphanumeric,
-			Name,
-			EmailAddress,
-			Password,
-			Pin,
-			Custom
-		}
-
 		public enum LineType
 		{
 			SingleLine,
-			MultiLineSubmit,
 			MultiLineNewline
 		}
 
@@ -39,8 +23,6 @@ namespace UnityEngine.UI
 		private string _text = "";
 
 		public Graphic placeholder;
-		public int characterLimit;
-		public ContentType contentType;
 		public LineType lineType;
 		public bool readOnly;
 		public int caretWidth = 1;
@@ -118,23 +100,8 @@ namespace UnityEngine.UI
 		private void SetText(string value)
 		{
 			value ??= "";
-			if (_awoken)
-			{
-				if (lineType == LineType.SingleLine)
-					value = value.Replace("\n", "").Replace("\t", "");
-				if (contentType == ContentType.IntegerNumber || contentType == ContentType.DecimalNumber || contentType == ContentType.Alphanumeric)
-				{
-					var valid = new StringBuilder();
-					foreach (var c in value)
-					{
-						if (IsValid(valid.ToString(), valid.Length, c))
-							valid.Append(c);
-					}
-					value = valid.ToString();
-				}
-				if (characterLimit > 0 && value.Length > characterLimit)
-					value = value.Substring(0, characterLimit);
-			}
+			if (_awoken && lineType == LineType.SingleLine)
+				value = value.Replace("\n", "").Replace("\t", "");
 			if (value == _text)
 				return;
 			_text = value;
@@ -144,26 +111,10 @@ namespace UnityEngine.UI
 			onValueChanged.Invoke(value);
 		}
 
-		private bool IsValid(string s, int pos, char c)
-		{
-			var minus = c == '-' && pos == 0 && !s.Contains("-");
-			switch (contentType)
-			{
-				case ContentType.IntegerNumber:
-					return char.IsDigit(c) || minus;
-				case ContentType.DecimalNumber:
-					return char.IsDigit(c) || minus || (c == '.' || c == ',') && !s.Contains(".") && !s.Contains(",");
-				case ContentType.Alphanumeric:
-					return char.IsLetterOrDigit(c);
-				default:
-					return true;
-			}
-		}
-
 		private void UpdateLabel()
 		{
 			if (m_TextComponent != null)
-				m_TextComponent.text = contentType == ContentType.Password ? new string('*', _text.Length) : _text;
+				m_TextComponent.text = _text;
 			if (placeholder != null)
 				placeholder.enabled = _text.Length == 0;
 		}
@@ -242,7 +193,7 @@ namespace UnityEngine.UI
 					return;
 				}
 				else if (c >= ' ' || c == '\n' || c == '\r')
-					Insert(c == '\r' ? '\n' : c);
+					Replace(c == '\r' ? "\n" : c.ToString());
 			}
 		}
 
@@ -255,13 +206,6 @@ namespace UnityEngine.UI
 				caretPositionInternal = Math.Min(_text.Length, caretPositionInternal + after);
 			}
 			Replace("");
-		}
-
-		private void Insert(char c)
-		{
-			var start = Math.Min(caretPositionInternal, caretSelectPositionInternal);
-			if (IsValid(_text.Substring(0, start), start, c) && (characterLimit <= 0 || _text.Length < characterLimit || caretPositionInternal != caretSelectPositionInternal))
-				Replace(c.ToString());
 		}
 
 		private void Replace(string value)
