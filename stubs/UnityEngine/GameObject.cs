@@ -50,7 +50,6 @@ namespace UnityEngine
 
 		public bool activeInHierarchy => _activeSelf && !_destroyed && (_transform?.parent == null || _transform.parent.gameObject.activeInHierarchy);
 
-		public Scene scene => new Scene(Root._scene);
 
 		private GameObject Root => _transform == null ? this : _transform.root.gameObject;
 

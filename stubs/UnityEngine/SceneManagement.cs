@@ -27,7 +27,6 @@ namespace UnityEngine.SceneManagement
 			_data = data;
 		}
 
-		public string name => _data?.Name;
 
 		public GameObject[] GetRootGameObjects() => _data?.Roots.ToArray() ?? new GameObject[0];
 	}
