@@ -14,14 +14,6 @@ namespace UnityEngine
 		internal bool _live;
 		internal SceneData _scene;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
-		public GameObject(string name) : this(name, Type.EmptyTypes)
-		{
-		}
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -45,7 +37,6 @@ namespace UnityEngine
 		{
 			_activeSelf = other._activeSelf;
 			layer = other.layer;
-			tag = other.tag;
 			hideFlags = other.hideFlags;
 		}
 
@@ -55,13 +46,10 @@ namespace UnityEngine
 
 		public int layer { get; set; }
 
-		public string tag { get; set; } = "Untagged";
-
 		public bool activeSelf => _activeSelf;
 
 		public bool activeInHierarchy => _activeSelf && !_destroyed && (_transform?.parent == null || _transform.parent.gameObject.activeInHierarchy);
 
-		public Scene scene => new Scene(Root._scene);
 
 		private GameObject Root => _transform == null ? this : _transform.root.gameObject;
 
@@ -77,9 +65,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs Awake/OnEnable or OnDisable where this object's activity in the scene changed, then for its children.</summary>
-		internal void RefreshActive()
+		internal void RefreshActive(bool destroying = false)
 		{
-			var live = !_destroyed && InScene && activeInHierarchy;
+			var live = !destroying && !_destroyed && InScene && activeInHierarchy;
 			if (live == _live)
 			{
 				return;
@@ -105,7 +93,7 @@ namespace UnityEngine
 			}
 			foreach (var child in _transform.Children.ToArray())
 			{
-				child.gameObject.RefreshActive();
+				child.gameObject.RefreshActive(destroying);
 			}
 		}
 
@@ -115,29 +103,13 @@ namespace UnityEngine
 			{
 				return;
 			}
-			Deactivate();
+			RefreshActive(true);
 			var parent = _transform.parent;
 			DestroyTree();
 			_transform.Attach(null, null);
 			if (parent != null)
 			{
 				SendMessageToComponents(parent.gameObject, "OnTransformChildrenChanged");
-			}
-		}
-
-		private void Deactivate()
-		{
-			if (_live)
-			{
-				_live = false;
-				foreach (var c in _components.ToArray())
-				{
-					(c as Behaviour)?.Deactivate();
-				}
-			}
-			foreach (var child in _transform.Children.ToArray())
-			{
-				child.gameObject.Deactivate();
 			}
 		}
 
@@ -237,12 +209,6 @@ namespace UnityEngine
 			return default;
 		}
 
-		public bool TryGetComponent<T>(out T component)
-		{
-			component = GetComponent<T>();
-			return component != null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();
@@ -315,19 +281,6 @@ namespace UnityEngine
 				}
 			}
 			return default;
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var list = new List<T>();
-			for (var t = _transform; t != null; t = t.parent)
-			{
-				if (includeInactive || t.gameObject.activeInHierarchy)
-				{
-					t.gameObject.Collect(list);
-				}
-			}
-			return list.ToArray();
 		}
 
 		/// <summary>An active object of a loaded scene by name, or by path ("Root/Child", "/Root/Child").</summary>

@@ -27,8 +27,6 @@ namespace UnityEngine
 
 		internal virtual void SetName(string value) => _name = value ?? "";
 
-		public int GetInstanceID() => _id;
-
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && !IsAlive(this);
@@ -59,7 +57,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
+		public static void DestroyImmediate(Object obj)
 		{
 			if (IsAlive(obj))
 			{
@@ -78,15 +76,10 @@ namespace UnityEngine
 			}
 		}
 
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (var o in FindObjectsOfType(type))
-			{
-				return o;
-			}
-			return null;
+			var found = FindObjectsOfType(typeof(T));
+			return found.Length > 0 ? (T)found[0] : null;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
@@ -119,27 +112,11 @@ namespace UnityEngine
 
 		// Instantiate
 
-		public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
+		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
 
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null, null);
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, position, rotation);
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, false, position, rotation);
-
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, null);
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position, rotation);
-
-		private static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+		private static Object Clone(Object original, Transform parent)
 		{
 			if (!IsAlive(original))
 			{
@@ -155,26 +132,14 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>();
 			var clone = CloneTree(go, map);
 			clone.name = go.name + "(Clone)";
-			Place(clone, go, parent, worldStays, position, rotation);
+			Place(clone, parent);
 			return map[original];
 		}
 
 		/// <summary>Places a cloned tree under parent (or as a root of the scene, by default the active one) and wakes it.</summary>
-		internal static GameObject Place(GameObject clone, GameObject original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation, SceneData scene = null)
+		internal static GameObject Place(GameObject clone, Transform parent, SceneData scene = null)
 		{
-			var t = clone.transform;
-			var o = original.transform;
-			t.Attach(parent, scene ?? SceneManager.ActiveData);
-			if (position.HasValue)
-			{
-				t.position = position.Value;
-				t.rotation = rotation.Value;
-			}
-			else if (worldStays)
-			{
-				t.position = o.position;
-				t.rotation = o.rotation;
-			}
+			clone.transform.Attach(parent, scene ?? SceneManager.ActiveData);
 			clone.RefreshActive();
 			return clone;
 		}

@@ -6,7 +6,6 @@ namespace UnityEngine
 	internal sealed class SceneData
 	{
 		public string Name;
-		public bool Loaded = true;
 		public readonly List<GameObject> Roots = new List<GameObject>();
 	}
 }
@@ -28,11 +27,6 @@ namespace UnityEngine.SceneManagement
 			_data = data;
 		}
 
-		public string name => _data?.Name;
-
-		public bool isLoaded => _data != null && _data.Loaded;
-
-		public bool IsValid() => _data != null;
 
 		public GameObject[] GetRootGameObjects() => _data?.Roots.ToArray() ?? new GameObject[0];
 	}
@@ -112,7 +106,7 @@ namespace UnityEngine.SceneManagement
 			foreach (var root in roots)
 			{
 				var map = new Dictionary<Object, Object>();
-				Object.Place(Object.CloneTree(root, map), root, null, false, null, null, data);
+				Object.Place(Object.CloneTree(root, map), null, data);
 			}
 		}
 
@@ -132,7 +126,6 @@ namespace UnityEngine.SceneManagement
 			{
 				Object.DestroyImmediate(root);
 			}
-			scene.Loaded = false;
 			_scenes.Remove(scene);
 			if (_active == scene)
 			{
