@@ -41,6 +41,7 @@ namespace Brabedex.Tests
 			Environment.SetEnvironmentVariable("SKETCHTOOL_DOCUMENT", null);
 			Environment.SetEnvironmentVariable("SKETCHTOOL_DELAY", null);
 			File.Delete(_document);
+			InstallTool();
 			base.Dispose();
 		}
 
@@ -48,8 +49,12 @@ namespace Brabedex.Tests
 		private static void InstallTool([CallerFilePath] string source = "")
 		{
 			var tool = SketchConstants.SketchtoolPath;
+			var stub = Path.Combine(Path.GetDirectoryName(source), "../../stubs/sketchtool/sketchtool");
+			// Left as it is when installed already: a copy over a running tool fails.
+			if (File.Exists(tool) && File.ReadAllText(tool) == File.ReadAllText(stub))
+				return;
 			Directory.CreateDirectory(Path.GetDirectoryName(tool));
-			File.Copy(Path.Combine(Path.GetDirectoryName(source), "../../stubs/sketchtool/sketchtool"), tool, true);
+			File.Copy(stub, tool, true);
 		}
 
 		private void Open(params string[] layers)
