@@ -1,3 +1,4 @@
+// Plain stand-in for the system's file dialogs (a host service): questions asked on the console.
 using System;
 using System.Threading.Tasks;
 
