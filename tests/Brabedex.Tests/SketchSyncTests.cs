@@ -169,6 +169,18 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
+		public void OnlySelectedArtboardsWithNoneSelectedShowsThatNoneIs()
+		{
+			Open(Box);
+			File.WriteAllText(_document, File.ReadAllText(_document).Replace("\"Selected\":true", "\"Selected\":false"));
+			ShowDialog();
+			Click(_dialog, "ViewStack/ImportView/OnlySelectedArtboardsToggle/Box");
+			Sync();
+			Assert.Equal(Messages.Dialogs.NoSketchArtboardsSelected, ErrorShown);
+			Assert.Null(Item<ItemBase>("A1"));
+		}
+
+		[Fact]
 		public void AToolThatReturnsNoDataShowsIt()
 		{
 			Environment.SetEnvironmentVariable("SKETCHTOOL_DOCUMENT", _document + ".closed");
