@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 
 namespace Assets.Brabedex.Scripts.WorkspaceItems
@@ -24,12 +25,16 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		/// </summary>
 		public string EnsureUniqueName(string name)
 		{
-			if (!Contains(name))
-			{
-				return name;
-			}
+			return Contains(name) ? NumberedName(name, Contains) : name;
+		}
+
+		/// <summary>
+		/// The name with the first number from 2 that is not taken.
+		/// </summary>
+		public static string NumberedName(string name, Func<string, bool> isTaken)
+		{
 			var number = 2;
-			while (Contains(name + " " + number))
+			while (isTaken(name + " " + number))
 			{
 				number++;
 			}

@@ -1,6 +1,7 @@
 using System.Linq;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
 using Assets.Brabedex.Scripts.UI;
+using Assets.Brabedex.Scripts.WorkspaceItems;
 using Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem;
 
 namespace Assets.Brabedex.Scripts.CopyPaste.TransferObjects
@@ -26,12 +27,7 @@ namespace Assets.Brabedex.Scripts.CopyPaste.TransferObjects
 		/// </summary>
 		public string RenameNewSymbol(Workspace workspace)
 		{
-			var number = 2;
-			while (workspace.Symbols.Contains(CurrentSymbol.Name + " " + number))
-			{
-				number++;
-			}
-			NewSymbol.Name = CurrentSymbol.Name + " " + number;
+			NewSymbol.Name = ItemNames.NumberedName(CurrentSymbol.Name, workspace.Symbols.Contains);
 			NewSymbol.GetSymbol().Root.ItemName = NewSymbol.Name;
 			return NewSymbol.Name;
 		}
