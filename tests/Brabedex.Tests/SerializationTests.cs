@@ -9,6 +9,8 @@ using Assets.Brabedex.Scripts.Serialization.Items;
 using Assets.Brabedex.Scripts.Serialization.Json;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
 using Assets.Brabedex.Scripts.UI;
+using Assets.Brabedex.Scripts.UI.ActionsParts;
+using Assets.Brabedex.Scripts.UI.ActionsParts.Transitions;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem;
 using Brabedex.Scripts.Serialization;
@@ -47,11 +49,13 @@ namespace Brabedex.Tests
 			_workspace.Symbols.AddSymbol(new SymbolData {Name = "Button"}, out var button);
 			var pressed = button.CreateArtboard();
 			button.Root.AddChild(pressed, false);
-			AddArtboard();
-			var card = AddRectangle(new Vector2(30, 0));
+			AddRectangle(new Vector2(5, 6), pressed);
+			var second = AddArtboard();
+			var card = AddRectangle(new Vector2(30, 40), Artboard);
 			card.ItemName = "Card";
 			card.Color = Blue;
 			card.Width = 120;
+			new ArtboardTransition(card, second, new PropertyTransition {Duration = 0.8f}).Add();
 			var instance = SymbolItem.Instantiate(_workspace, button.Data);
 			_workspace.Current.GetArtboard(1).AddChild(instance, false);
 			instance.ForceLoadArtboard(pressed);
@@ -89,7 +93,12 @@ namespace Brabedex.Tests
 			Assert.Equal("Card", card.ItemName);
 			Assert.Equal(Blue, (Color) card.Color);
 			Assert.Equal(new Vector2(120, 100), card.SizeAbs);
-			Assert.Equal(0, card.X);
+			Assert.Equal(new Vector2(30, 40), new Vector2(card.X, card.Y));
+			var transition = (ArtboardTransition) card.Actions.Single();
+			Assert.Same(workspace.Current.GetArtboard(1), transition.Target);
+			Assert.Equal(0.8f, transition.Transition.Duration);
+			var face = (Item) button.GetArtboard(1).GetChild(0);
+			Assert.Equal(new Vector2(5, 6), new Vector2(face.X, face.Y));
 			var instance = (SymbolItem) workspace.Current.GetArtboard(1).GetChild(0);
 			Assert.Same(button.Data, instance.SymbolData);
 			Assert.Same(button.GetArtboard(1), instance.Artboard);
@@ -160,21 +169,25 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
-		public void PasteSkipsIgnoredPropertiesAndKeepsThePositionUnlessAsked()
+		public void PasteSkipsIgnoredPropertiesAndMovesAReusedItemOnlyWhenAsked()
 		{
 			var artboard = _workspace.Current.GetArtboard(0);
 			var rectangle = AddRectangle(new Vector2(30, 0));
 			rectangle.SketchId = "layer-1";
 			var data = RoundTrip((ItemBaseData) rectangle.Serialize(null));
-			var config = new DeserializationConfig();
-			config.IgnoreProperty(ItemProperty.SketchId);
+			rectangle.X = 50;
+			DeserializationConfig Reusing() => new DeserializationConfig(new Dictionary<string, ItemBase> {{"Rectangle", rectangle}}, new List<string> {"SketchId"});
 
-			var pasted = (Item) data.Paste(_workspace.Current, artboard, 0, config);
-			Assert.Same(pasted, artboard.GetChild(0));
+			var config = Reusing();
+			Assert.Same(rectangle, data.Paste(_workspace.Current, artboard, 0, config));
+			Assert.Equal(50, rectangle.X);
+			var pasted = (Item) data.Paste(_workspace.Current, artboard, 2, config);
 			Assert.Null(pasted.SketchId);
-			Assert.Equal(0, pasted.X);
+			Assert.Equal(30, pasted.X);
+			config = Reusing();
 			config.RestorePositionInArtboard = true;
-			Assert.Equal(30, ((Item) data.Paste(_workspace.Current, artboard, 2, config)).X);
+			data.Paste(_workspace.Current, artboard, 0, config);
+			Assert.Equal(30, rectangle.X);
 		}
 
 		[Fact]
