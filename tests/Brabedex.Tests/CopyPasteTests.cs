@@ -9,6 +9,7 @@ using Assets.Brabedex.Scripts.Serialization.Symbols;
 using Assets.Brabedex.Scripts.TextWorkspaceItem;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.UI.ActionsParts;
+using Assets.Brabedex.Scripts.UI.ActionsParts.Transitions;
 using Assets.Brabedex.Scripts.UI.SymbolsList;
 using Assets.Brabedex.Scripts.UndoRedo.Actions;
 using Assets.Brabedex.Scripts.WorkspaceItems;
@@ -47,36 +48,47 @@ namespace Brabedex.Tests
 
 		private static string NewPng(int width, int height) => WritePng(Path.Combine(Originals, Path.GetRandomFileName() + ".png"), width, height);
 
-		private SymbolItem AddInstance(SymbolData symbol)
+		private SymbolItem AddInstance(SymbolData symbol, Artboard artboard = null)
 		{
 			var instance = SymbolItem.Instantiate(_workspace, symbol);
-			Artboard.AddChild(instance, false);
+			(artboard ?? Artboard).AddChild(instance, false);
 			instance.ForceLoadArtboard(symbol.GetSymbol().GetArtboard(0));
 			return instance;
 		}
 
+		private static SymbolItem Nested(ItemBase instance) => (SymbolItem) ((SymbolItem) instance).SymbolData.GetSymbol().GetArtboard(0).GetChild(0);
+
 		[Theory]
 		[InlineData(ConflictingSymbolsAction.Replace)]
 		[InlineData(ConflictingSymbolsAction.Rename)]
-		public void ItemsWithASymbolInstancePasteIntoADocumentWithAnotherVersionOfTheSymbol(ConflictingSymbolsAction action)
+		public void ItemsWithANestedSymbolInstancePasteIntoANewDocumentAndOneWithAnotherVersionOfTheSymbol(ConflictingSymbolsAction action)
 		{
 			_workspace.Symbols.AddSymbol(new SymbolData {Name = "Button", Version = 2}, out var button);
-			AddRectangle(button.GetArtboard(0), "Face");
+			AddRectangle(button.GetArtboard(0), "Face", 5, 6);
+			_workspace.Symbols.AddSymbol(new SymbolData {Name = "Badge"}, out var badge);
+			AddInstance(button.Data, badge.GetArtboard(0)).X = 15;
 			var card = AddRectangle(Artboard, "Card", 30, 40);
-			Select(card, AddInstance(button.Data));
+			Select(card, AddInstance(badge.Data));
 			var text = _workspace.CopyPaste.Copy();
 
-			Reopen().Symbols.AddSymbol(new SymbolData {Name = "Button", Version = 1}, out var old);
+			var nested = Nested(Reopen().CopyPaste.Paste(text, action).GetPastedItems()[1]);
+			Assert.Same(_workspace.Symbols.FindByName("Button"), nested.SymbolData);
+			Assert.Equal(15, nested.X);
+			_workspace.Undo();
+
+			_workspace.Symbols.AddSymbol(new SymbolData {Name = "Button", Version = 1}, out var old);
 			var oldInstance = AddInstance(old.Data);
 			var pasted = _workspace.CopyPaste.Paste(text, action).GetPastedItems();
 
-			Assert.Equal(new[] {"Card", "Button"}, pasted.Select(i => i.ItemName));
+			Assert.Equal(new[] {"Card", "Badge"}, pasted.Select(i => i.ItemName));
 			Assert.True(pasted.SequenceEqual(_workspace.Selection.Items));
 			Assert.True(pasted.All(i => i.Parent == Artboard));
 			Assert.Equal(new Vector2(30, 40), new Vector2(((Item) pasted[0]).X, ((Item) pasted[0]).Y));
-			var symbol = ((SymbolItem) pasted[1]).SymbolData;
+			var symbol = Nested(pasted[1]).SymbolData;
 			Assert.Equal(2, symbol.Version);
-			Assert.Equal("Face", symbol.GetSymbol().GetArtboard(0).GetChild(0).ItemName);
+			var face = (Item) symbol.GetSymbol().GetArtboard(0).GetChild(0);
+			Assert.Equal("Face", face.ItemName);
+			Assert.Equal(new Vector2(5, 6), new Vector2(face.X, face.Y));
 			var replace = action == ConflictingSymbolsAction.Replace;
 			Assert.Equal(replace ? "Button" : "Button 2", symbol.Name);
 			Assert.Same(replace ? symbol : old.Data, _workspace.Symbols.FindByName("Button"));
@@ -100,6 +112,7 @@ namespace Brabedex.Tests
 
 			var image = (Item) _workspace.CopyPaste.PasteImage(NewPng(640, 480)).GetPastedItems().Single();
 			Assert.Equal(new Vector2(640, 480), image.SizeAbs);
+			Assert.Equal("Rectangle", image.ItemName);
 			Assert.Equal(Color.white, (Color) image.Color);
 			Assert.NotNull(image.Image.sprite);
 			Assert.Same(image, _workspace.Selection.Items.Single());
@@ -140,12 +153,15 @@ namespace Brabedex.Tests
 			var group = AddRectangle(Artboard, "Group", 10, 10);
 			AddRectangle(group, "Icon");
 			AddRectangle(group, "Label");
+			AddRectangle(Artboard, "Solo", 200, 300);
 			var second = AddArtboard();
-			Select(group);
+			Select(group, Artboard.GetChild(1));
 			var duplicate = new DuplicateCommand(_workspace);
 			_workspace.ExecuteCommand(duplicate);
-			var copy = duplicate.Duplicates.Single().PastedItem;
-			Assert.Same(copy, Artboard.GetChild(1));
+			var copies = duplicate.Duplicates.Select(d => (Item) d.PastedItem).ToList();
+			Assert.Equal(new[] {new Vector2(10, 10), new Vector2(200, 300)}, copies.Select(c => new Vector2(c.X, c.Y)));
+			var copy = copies[0];
+			Assert.Same(copy, Artboard.GetChild(2));
 			copy.GetChild(1).ItemName = "Label 2";
 
 			var holder = new ItemPositionHolder(copy);
@@ -157,7 +173,31 @@ namespace Brabedex.Tests
 
 			_workspace.Undo();
 			Assert.False(second.HasChildren);
-			Assert.Equal(1, Artboard.ChildrenCount);
+			Assert.Equal(2, Artboard.ChildrenCount);
+			_workspace.Redo();
+			Assert.Same(second, copy.Parent);
+			Assert.Equal(new Vector2(200, 300), new Vector2(copies[1].X, copies[1].Y));
+		}
+
+		[Fact]
+		public void PastedItemKeepsItsTransitionWhileTheTargetIsAnotherArtboardOfTheSymbol()
+		{
+			var item = AddRectangle(Artboard, "Button", 20, 30);
+			var second = AddArtboard();
+			new ArtboardTransition(item, second, new PropertyTransition {Duration = 0.8f}).Add();
+			var text = _workspace.CopyPaste.Copy();
+
+			var pasted = _workspace.CopyPaste.Paste(text, ConflictingSymbolsAction.Rename).GetPastedItems().Single();
+			var transition = (ArtboardTransition) pasted.Actions.Single();
+			Assert.Same(second, transition.Target);
+			Assert.Equal(0.8f, transition.Transition.Duration);
+			_workspace.Undo();
+			_workspace.Redo();
+			Assert.Same(transition, pasted.Actions.Single());
+
+			Select(second);
+			Assert.Empty(_workspace.CopyPaste.Paste(text, ConflictingSymbolsAction.Rename).GetPastedItems().Single().Actions);
+			Assert.Empty(Reopen().CopyPaste.Paste(text, ConflictingSymbolsAction.Rename).GetPastedItems().Single().Actions);
 		}
 
 		[Fact]

@@ -7,7 +7,8 @@ using Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem;
 namespace Assets.Brabedex.Scripts.CopyPaste.TransferObjects
 {
 	/// <summary>
-	/// A pasted symbol whose name the document has for another symbol. Both must be built.
+	/// A pasted symbol whose name the document has for another symbol; the new one is built when
+	/// it is added.
 	/// </summary>
 	public class ConflictingSymbol
 	{
@@ -28,7 +29,6 @@ namespace Assets.Brabedex.Scripts.CopyPaste.TransferObjects
 		public string RenameNewSymbol(Workspace workspace)
 		{
 			NewSymbol.Name = ItemNames.NumberedName(CurrentSymbol.Name, workspace.Symbols.Contains);
-			NewSymbol.GetSymbol().Root.ItemName = NewSymbol.Name;
 			return NewSymbol.Name;
 		}
 

@@ -30,10 +30,6 @@ namespace Assets.Brabedex.Scripts.CopyPaste.TransferObjects
 			_action = action;
 			_conflicts = conflicts;
 			_data = data;
-			foreach (var symbolData in _data.Symbols.Values)
-			{
-				symbolData.Initialize(workspace);
-			}
 			
 			// Symbols are split once into conflicting and non-conflicting ones. The conflicts list
 			// must hold the same symbol instances as data.Symbols.
@@ -41,44 +37,74 @@ namespace Assets.Brabedex.Scripts.CopyPaste.TransferObjects
 				.Where(s => !_conflicts.Contains(c => c.NewSymbol == s)).ToList();
 		}
 
+		/// <summary>
+		/// Each pasted symbol is built when it is added, under its pasted name and after the pasted
+		/// symbols that its artboards show, so that its instances find them.
+		/// </summary>
 		public void Execute(bool wasUndone)
-		{
-			AddNonConflictingSymbols();
-			switch (_action)
-			{
-				case ConflictingSymbolsAction.Replace:
-					ReplaceSymbols();
-					break;
-				case ConflictingSymbolsAction.Rename:
-					RenameSymbols(wasUndone);
-					break;
-			}
-		}
-
-		private void RenameSymbols(bool wasUndone)
 		{
 			// New names are chosen and references updated only once; on redo the renamed symbols
 			// are simply added again.
-			if (!wasUndone)
+			if (_action == ConflictingSymbolsAction.Rename && !wasUndone)
 			{
-				// Maps each current name to its new name, so that pasted symbol items and nested
-				// symbol artboards point at the renamed symbol.
-				var map = new Dictionary<string, string>();
-				foreach (var conflictingSymbol in _conflicts)
-				{
-					var newName = conflictingSymbol.RenameNewSymbol(_workspace);
-					// Add throws if two conflicts share a current name.
-					map.Add(conflictingSymbol.CurrentSymbol.Name, newName);
-				}
-
-				UpdateSymbolItems(map);
+				RenameSymbols();
 			}
+			// Only symbols added by this run are recorded, so undo never removes a symbol that
+			// existed before.
+			_addedNonConflictingSymbols.Clear();
+			foreach (var symbol in GetNestedFirst())
+			{
+				if (_nonConflictingSymbols.Contains(symbol))
+				{
+					AddNonConflictingSymbol(symbol);
+				}
+				else if (_action == ConflictingSymbolsAction.Replace)
+				{
+					_conflicts.Find(c => c.NewSymbol == symbol).ReplaceCurrentSymbol();
+				}
+				else
+				{
+					_workspace.Symbols.AddSymbol(symbol, out _);
+				}
+			}
+		}
 
-			//add renamed symbols
+		private List<SymbolData> GetNestedFirst()
+		{
+			var visited = new HashSet<SymbolData>();
+			var order = new List<SymbolData>();
+			void Visit(SymbolData symbol)
+			{
+				if (symbol == null || !visited.Add(symbol))
+				{
+					return;
+				}
+				foreach (var item in symbol.Artboards.OfType<SymbolItemData>())
+				{
+					Visit(_data.Symbols.Values.FirstOrDefault(s => s.Name == item.SymbolName));
+				}
+				order.Add(symbol);
+			}
+			foreach (var symbol in _data.Symbols.Values)
+			{
+				Visit(symbol);
+			}
+			return order;
+		}
+
+		private void RenameSymbols()
+		{
+			// Maps each current name to its new name, so that pasted symbol items and nested
+			// symbol artboards point at the renamed symbol.
+			var map = new Dictionary<string, string>();
 			foreach (var conflictingSymbol in _conflicts)
 			{
-				_workspace.Symbols.AddSymbol(conflictingSymbol.NewSymbol, out _);
+				var newName = conflictingSymbol.RenameNewSymbol(_workspace);
+				// Add throws if two conflicts share a current name.
+				map.Add(conflictingSymbol.CurrentSymbol.Name, newName);
 			}
+
+			UpdateSymbolItems(map);
 		}
 
 		private void UpdateSymbolItems(Dictionary<string, string> namesMap)
@@ -110,27 +136,13 @@ namespace Assets.Brabedex.Scripts.CopyPaste.TransferObjects
 			}
 		}
 
-		private void AddNonConflictingSymbols()
+		private void AddNonConflictingSymbol(SymbolData symbol)
 		{
-			// Only symbols added by this run are recorded, so undo never removes a symbol that
-			// existed before.
-			_addedNonConflictingSymbols.Clear();
-			foreach (var symbol in _nonConflictingSymbols)
+			// A symbol that already exists by name is skipped and not tracked.
+			if (!_workspace.Symbols.Contains(symbol.Name))
 			{
-				// A symbol that already exists by name is skipped and not tracked.
-				if (!_workspace.Symbols.Contains(symbol.Name))
-				{
-					_workspace.Symbols.AddSymbol(symbol, out _);
-					_addedNonConflictingSymbols.Add(symbol);
-				}
-			}
-		}
-
-		private void ReplaceSymbols()
-		{
-			foreach (var conflictingSymbol in _conflicts)
-			{
-				conflictingSymbol.ReplaceCurrentSymbol();
+				_workspace.Symbols.AddSymbol(symbol, out _);
+				_addedNonConflictingSymbols.Add(symbol);
 			}
 		}
 
