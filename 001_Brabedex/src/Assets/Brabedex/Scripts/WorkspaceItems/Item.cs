@@ -19,6 +19,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		[SerializeField] private Image _image;
 		[SerializeField] private CanvasGroup _canvasGroup;
 		private string _mediaFile;
+		private bool _isUsingMedia;
 
 		public Transform Content => _content;
 		public Image Image => _image;
@@ -35,14 +36,11 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 			get { return _mediaFile; }
 			set
 			{
-				ReleaseMedia();
+				UseMedia(false);
 				_mediaFile = value;
 				var resource = Workspace is UI.Workspace workspace ? workspace.MediaManager.GetResourceById(value) : null;
 				Media = resource != null ? new ItemMedia(resource) : null;
-				if (resource != null)
-				{
-					resource.UseCount++;
-				}
+				UseMedia(!IsRemoved);
 				if (_image != null)
 				{
 					_image.sprite = (resource as ImageResource)?.GetSprite();
@@ -51,18 +49,31 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 			}
 		}
 
-		private void ReleaseMedia()
+		private bool IsRemoved => Workspace != null && Workspace.RemovedItems != null && transform.IsChildOf(Workspace.RemovedItems);
+
+		/// <summary>
+		/// The item counts as a use of its media while it is in the document: not taken out among
+		/// the removed items (kept for undo) nor destroyed.
+		/// </summary>
+		private void UseMedia(bool use)
 		{
-			if (Media != null)
+			if (Media != null && use != _isUsingMedia)
 			{
-				Media.Resource.UseCount--;
+				_isUsingMedia = use;
+				Media.Resource.UseCount += use ? 1 : -1;
 			}
+		}
+
+		protected override void OnTransformParentChanged()
+		{
+			base.OnTransformParentChanged();
+			UseMedia(!IsRemoved);
 		}
 
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
-			ReleaseMedia();
+			UseMedia(false);
 		}
 
 		/// <summary>
