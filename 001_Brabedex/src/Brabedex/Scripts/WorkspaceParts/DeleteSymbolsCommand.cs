@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
@@ -16,13 +15,11 @@ namespace Brabedex.Scripts.WorkspaceParts
 
 		public DeleteSymbolsCommand(Workspace workspace, List<SymbolData> symbols) : base(workspace)
 		{
-			var symbolsLeft = workspace.Symbols.Symbols.Except(symbols).ToList();
-			if (symbols.Any(s => s == workspace.Current.Data || symbolsLeft.Any(l => workspace.Symbols.Relations.IsParentOf(l, s))))
-			{
-				throw new InvalidOperationException("The current symbol and symbols in use cannot be deleted");
-			}
-			_symbols = symbols.ToList();
+			var symbolsLeft = workspace.Symbols.Symbols.Except(symbols).Append(workspace.Current.Data).ToList();
+			_symbols = symbols.Where(s => !symbolsLeft.Contains(s) && !symbolsLeft.Any(l => workspace.Symbols.Relations.IsParentOf(l, s))).ToList();
 		}
+
+		public bool IsEmpty => _symbols.Count == 0;
 
 		protected override void DoExecute()
 		{

@@ -29,7 +29,11 @@ namespace Brabedex.Scripts.WorkspaceParts
 
 		public void DeleteSymbols(List<SymbolData> symbols)
 		{
-			_workspace.ExecuteCommand(new DeleteSymbolsCommand(_workspace, symbols));
+			var command = new DeleteSymbolsCommand(_workspace, symbols);
+			if (!command.IsEmpty)
+			{
+				_workspace.ExecuteCommand(command);
+			}
 		}
 	}
 }
