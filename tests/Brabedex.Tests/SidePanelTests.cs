@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Brabedex.Scripts.Commands.RectangleCommands;
 using Assets.Brabedex.Scripts.Library;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
+using Assets.Brabedex.Scripts.UI.SymbolsList;
 using Assets.Externals.Telriren.UnityUtils.Symbols.List;
 using Assets.Externals.Telriren.UnityUtils.Testing.Extensions;
 using Assets.Externals.Telriren.UnityUtils.Symbols.WorkspaceItem;
@@ -98,7 +100,10 @@ namespace Brabedex.Tests
 			Assert.Equal(new[] {"Button"}, Rows("ViewStack/Library/List"));
 			search.text = "";
 
+			Artboard.AddChild(SymbolItem.Instantiate(_workspace, _workspace.Symbols.FindByName("Button")), false);
 			Click(Row("ViewStack/Library/List", "Card"));
+			// With Button, in use in Main, and Main, which is open.
+			Object.FindObjectOfType<SymbolsListView>().SelectedIndicies = new List<int> {1, 2, 3};
 			Press(KeyCode.Delete);
 			Assert.Equal(new[] {"Avatar", "Button", "Main"}, Rows("ViewStack/Library/List"));
 			_workspace.Undo();
@@ -162,7 +167,14 @@ namespace Brabedex.Tests
 			var row = Find("ViewStack/Assets/SearchTree").Cast<Transform>().Single(t => t.gameObject.activeSelf);
 			var name = row.Find("InputField").GetComponent<InputField>();
 			Assert.Equal("photo.png", name.text);
-			Assert.Equal("1", row.Find("UseCountText").GetComponent<Text>().text);
+			var useCount = row.Find("UseCountText").GetComponent<Text>();
+			Assert.Equal("1", useCount.text);
+			_workspace.CopyPaste.Paste(_workspace.CopyPaste.Copy(), ConflictingSymbolsAction.Rename);
+			Assert.Equal("2", useCount.text);
+			_workspace.Undo();
+			Assert.Equal("1", useCount.text);
+			_workspace.Redo();
+			Assert.Equal("2", useCount.text);
 			image.DisplayName = "Photo";
 			Assert.Equal("Photo", name.text);
 

@@ -47,6 +47,7 @@ namespace Brabedex.Tests
 			var lower = AddRectangle();
 			var upper = AddRectangle(new Vector2(10, 20));
 			AssertOrder(Artboard, lower, upper);
+			Assert.Equal(new[] {"Rectangle", "Rectangle 2"}, new[] {lower.ItemName, upper.ItemName});
 			Assert.Equal((375 - 100) / 2f, lower.X);
 			Assert.Equal(20, upper.Y);
 			Assert.Equal(-20, upper.RectTransform.anchoredPosition.y);
