@@ -99,13 +99,13 @@ namespace Brabedex.Tests
 		[Fact]
 		public void ClearUnselectsAndRunSelectedSkipsUnselected()
 		{
-			OpenRunner();
+			OpenRunner(runner => runner.AddComponent<SceneTests>());
 			Click(Find<Button>("ClearButton"));
 			Assert.Equal(TestingMessages.SelectAll, Find<Button>("ClearButton").GetComponentInChildren<Text>().text);
 			Click(_rows[1].GetComponentInChildren<Toggle>());
 			Assert.True(_rows[1].Test.IsEnabled);
 			Run("RunSelectedButton");
-			Assert.Equal(new[] { "DefaultTest:FailTest None", "DefaultTest:PassTest Success" }, Labels);
+			Assert.Equal(new[] { "DefaultTest:FailTest None", "DefaultTest:PassTest Success", "SceneTests:SceneIsOpen None", "SceneTests:Throws None" }, Labels);
 		}
 
 		public class SceneTests : TestBehaviour

@@ -99,6 +99,11 @@ namespace Brabedex.Tests
 			Assert.Equal(new[] { "Blank", "IPhone X", "IPhone X Persp.", "Samsung S9", "Samsung S9 Persp.", "16x9", "16x9 Perspective" },
 				Toggles.Select(t => t.Label.text));
 			Assert.Equal(new[] { true, false, false, false, false, false, false }, Toggles.Select(t => t.Toggle.isOn));
+			foreach (var toggle in Toggles.Reverse())
+			{
+				Click(toggle);
+				Assert.Same(toggle.Data, _dialog.GetComponent<ExportVideoTemplateSelector>().CurrentTemplate);
+			}
 
 			Save(Path.Combine(_folder, "prototype.avi"));
 			Assert.Equal(Messages.Dialogs.VideoHasBeenSaved, Shown("Message"));

@@ -1,7 +1,9 @@
-// Stand-in for Unity's Mask, RectMask2D, LayoutElement, ContentSizeFitter and ScrollRect. Masks clip raycasts to their
-// rect (GraphicRaycaster); a ContentSizeFitter sizes its rect to the preferred size (a LayoutElement's preferred size
-// when set, else a Text's) when enabled and at every LateUpdate; a ScrollRect maps normalized positions to its
-// content's position inside the viewport (no scrolling by wheel or drag).
+// Stand-in for Unity's Mask, RectMask2D, LayoutElement, ContentSizeFitter, VerticalLayoutGroup and ScrollRect. Masks
+// clip raycasts to their rect (GraphicRaycaster); a ContentSizeFitter sizes its rect to the preferred size (a
+// LayoutElement's preferred size when set, else a Text's) when enabled and at every LateUpdate; a VerticalLayoutGroup
+// at every LateUpdate stacks its active children from its top in sibling order at its full width, each keeping its
+// height (as Unity does with childControlHeight and childForceExpandHeight off, as every layout sets them); a
+// ScrollRect maps normalized positions to its content's position inside the viewport (no scrolling by wheel or drag).
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -50,6 +52,28 @@ namespace UnityEngine.UI
 				: text != null ? text.preferredWidth : 0;
 			if (rt.rect.width != size)
 				rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size);
+		}
+	}
+
+	public class VerticalLayoutGroup : UIBehaviour
+	{
+		public bool childControlHeight = true;
+		public bool childForceExpandHeight = true;
+
+		protected virtual void LateUpdate()
+		{
+			var width = ((RectTransform) transform).rect.width;
+			var top = 0f;
+			foreach (var child in transform.Children)
+			{
+				if (!(child is RectTransform rt) || !child.gameObject.activeInHierarchy)
+					continue;
+				var height = rt.sizeDelta.y;
+				rt.anchorMin = rt.anchorMax = new Vector2(0, 1);
+				rt.sizeDelta = new Vector2(width, height);
+				rt.anchoredPosition = new Vector2(width * rt.pivot.x, -top - height * (1 - rt.pivot.y));
+				top += height;
+			}
 		}
 	}
 
