@@ -63,6 +63,26 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
+		public void TransparentMaskingRectangleKeepsItsColourAndFollowsRadiusAndColour()
+		{
+			var rectangle = AddRectangle(50, 50);
+			rectangle.AddChild(AddRectangle(), false);
+			rectangle.Color = Color.clear;
+			rectangle.MaskChildren = true;
+			var mask = rectangle.GetComponent<RectangleMask>();
+			Assert.IsType<RectMask2D>(mask.Mask);
+			rectangle.Radius = 12;
+			var stencil = Assert.IsType<Mask>(mask.Mask);
+			rectangle.Rotation = 10;
+			PlayerLoop.RunFrame();
+			Assert.Equal(Color.clear, (Color) rectangle.Color);
+			Assert.False(stencil.showMaskGraphic);
+			rectangle.Color = Color.red;
+			Assert.True(stencil.showMaskGraphic);
+			Assert.Equal(Color.red, rectangle.MaskImage.color);
+		}
+
+		[Fact]
 		public void SwitchingTheMaskOffRemovesIt()
 		{
 			Artboard.MaskChildren = false;

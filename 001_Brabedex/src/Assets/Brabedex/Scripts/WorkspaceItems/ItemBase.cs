@@ -27,6 +27,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 		[SerializeField] private RectTransform _childrenContainer;
 		private bool _isHidden;
+		private SerializableColor? _color;
 		private ItemActions _actions;
 
 		public event Action<ItemBase, ItemProperty> PropertyChangeEvent;
@@ -82,15 +83,19 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 		[ItemProperty(false)]
 		public string SketchId { get; set; }
 
+		/// <summary>
+		/// The colour last set, else the graphic's: a mask may draw its stencil colour into the graphic.
+		/// </summary>
 		[ItemProperty]
 		public virtual SerializableColor Color
 		{
-			get { return GraphicContent != null ? GraphicContent.color : UnityEngine.Color.clear; }
+			get { return _color ?? (GraphicContent != null ? GraphicContent.color : UnityEngine.Color.clear); }
 			set
 			{
 				if (GraphicContent != null)
 				{
 					GraphicContent.color = value;
+					_color = value;
 				}
 				DispatchPropertyChange(ItemProperty.Color);
 			}

@@ -31,6 +31,11 @@ namespace Brabedex.Scripts.Effects.Masking
         {
             base.Awake();
             _maskItem = GetComponent<T>();
+            _maskItem.PropertyChangeEvent += (item, property) =>
+            {
+                if (property == ItemProperty.Radius || property == ItemProperty.Color)
+                    RefreshMask();
+            };
             RefreshMask();
         }
 
