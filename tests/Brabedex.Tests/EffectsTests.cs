@@ -114,6 +114,8 @@ namespace Brabedex.Tests
 			var shadow = rectangle.GetComponentInChildren<RectangleShadow>();
 			Assert.Equal(new Vector3(3, -4, 0), shadow.transform.localPosition);
 			Assert.Equal(new Vector2(50, 40), shadow.RectTransform.rect.size);
+			rectangle.Anchor = new Vector2(0.5f, 0.5f);
+			Assert.Equal(new Vector2(3, -4), (Vector2) shadow.transform.localPosition + shadow.RectTransform.rect.center - rectangle.RectTransform.rect.center);
 			rectangle.Width = 70;
 			Assert.Equal(70, shadow.RectTransform.rect.width);
 			rectangle.IsShadowEnabled = false;

@@ -112,9 +112,7 @@ namespace Brabedex.Scripts.Effects.Shadow
             // Compensates for the pivot moving away from the default anchor, so that the grown
             // shadow stays centred on the item.
             var blurAdjust = BlurOffset.Multiply(WorkspaceConstants.DefaultAnchor - _anchor);
-            RectTransform.SetLocalPositionXY((Vector2) Item.Content.localPosition +
-                                             (_position - offset).Multiply(WorkspaceConstants.AxisDirection) -
-                                             blurAdjust);
+            RectTransform.SetLocalPositionXY((_position - offset).Multiply(WorkspaceConstants.AxisDirection) - blurAdjust);
         }
 
         public override void OnResize()
