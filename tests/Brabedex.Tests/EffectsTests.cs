@@ -63,6 +63,26 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
+		public void TransparentMaskingRectangleKeepsItsColourAndFollowsRadiusAndColour()
+		{
+			var rectangle = AddRectangle(50, 50);
+			rectangle.AddChild(AddRectangle(), false);
+			rectangle.Color = Color.clear;
+			rectangle.MaskChildren = true;
+			var mask = rectangle.GetComponent<RectangleMask>();
+			Assert.IsType<RectMask2D>(mask.Mask);
+			rectangle.Radius = 12;
+			var stencil = Assert.IsType<Mask>(mask.Mask);
+			rectangle.Rotation = 10;
+			PlayerLoop.RunFrame();
+			Assert.Equal(Color.clear, (Color) rectangle.Color);
+			Assert.False(stencil.showMaskGraphic);
+			rectangle.Color = Color.red;
+			Assert.True(stencil.showMaskGraphic);
+			Assert.Equal(Color.red, rectangle.MaskImage.color);
+		}
+
+		[Fact]
 		public void SwitchingTheMaskOffRemovesIt()
 		{
 			Artboard.MaskChildren = false;
@@ -94,6 +114,8 @@ namespace Brabedex.Tests
 			var shadow = rectangle.GetComponentInChildren<RectangleShadow>();
 			Assert.Equal(new Vector3(3, -4, 0), shadow.transform.localPosition);
 			Assert.Equal(new Vector2(50, 40), shadow.RectTransform.rect.size);
+			rectangle.Anchor = new Vector2(0.5f, 0.5f);
+			Assert.Equal(new Vector2(3, -4), (Vector2) shadow.transform.localPosition + shadow.RectTransform.rect.center - rectangle.RectTransform.rect.center);
 			rectangle.Width = 70;
 			Assert.Equal(70, shadow.RectTransform.rect.width);
 			rectangle.IsShadowEnabled = false;
