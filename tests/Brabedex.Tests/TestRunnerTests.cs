@@ -62,12 +62,15 @@ namespace Brabedex.Tests
 		public void RunNotSuccessRerunsOnlyTheFailed()
 		{
 			OpenRunner();
-			Run("RunAllButton");
 			var runs = new int[2];
 			_rows[0].Test.StateChangeEvent += t => runs[0]++;
 			_rows[1].Test.StateChangeEvent += t => runs[1]++;
+			Click(Find<Button>("RunAllButton"));
+			// Locked during the run: each test runs once.
 			Run("RunNotSuccessButton");
-			Assert.Equal(new[] { 2, 0 }, runs);
+			Assert.Equal(new[] { 2, 2 }, runs);
+			Run("RunNotSuccessButton");
+			Assert.Equal(new[] { 4, 2 }, runs);
 			Assert.Equal(new[] { "DefaultTest:FailTest Fail: Huj", "DefaultTest:PassTest Success" }, Labels);
 		}
 

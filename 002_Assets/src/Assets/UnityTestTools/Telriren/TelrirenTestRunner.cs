@@ -54,6 +54,7 @@ namespace Assets.UnityTestTools.Telriren
 				_inverseSelectionButton.Button.interactable = !_isRunning;
 				_stopButton.interactable = _isRunning;
 				_runAllButton.interactable = !_isRunning;
+				_runNotSuccessButton.interactable = !_isRunning;
 				_runSelectedButton.interactable = !_isRunning;
 				_searchInput.interactable = !_isRunning;
 			}
