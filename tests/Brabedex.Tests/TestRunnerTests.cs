@@ -168,8 +168,13 @@ namespace Brabedex.Tests
 			PlayerLoop.RunFrame();
 			Type("XInputField", "120");
 			Type("YInputField", "45");
-			PlayerLoop.Wait(new TestClicker { Button = MouseButton.Left }.SimulateClick(Find<Button>("MoveButton")));
+			var move = Find<Button>("MoveButton");
+			var clicks = 0;
+			move.onClick.AddListener(() => clicks++);
+			PlayerLoop.Wait(new TestClicker { Button = MouseButton.Left }.SimulateClick(move));
 			Assert.Equal(new Vector3(120, 45, 0), Input.mousePosition);
+			PlayerLoop.Wait(new TestClicker { Button = MouseButton.Left, Offset = new Vector2(0, 300) }.SimulateClick(move));
+			Assert.Equal(1, clicks);
 			var test = Find<Button>("TestButton");
 			Click(test, new Vector2(30, 10));
 			Assert.Equal((Vector3)test.gameObject.GetClickPosition(), Input.mousePosition);

@@ -26,13 +26,13 @@ namespace Assets.Externals.Telriren.UnityUtils.Testing.Extensions
 
 		/// <summary>
 		/// Moves the mouse to the object's click position plus the offset; gives the object hit there
-		/// (the object itself when nothing is hit) and the position.
+		/// (null when nothing is hit) and the position.
 		/// </summary>
 		public static async Task<Tuple<GameObject, Vector2>> MoveMouseToPosition(this GameObject gameObject, Vector2 offset)
 		{
 			var position = gameObject.GetClickPosition() + offset;
 			await MoveMouseToPosition(position);
-			return Tuple.Create(GetClickTarget(position) ?? gameObject, position);
+			return Tuple.Create(GetClickTarget(position), position);
 		}
 
 		public static async Task MoveMouseToPosition(Vector2 position)
