@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Externals.Telriren.UnityUtils.Testing;
 using Assets.Telriren.UnityUtils.UnityConstants;
 using UnityEngine;
 
@@ -16,11 +17,11 @@ namespace Assets.Telriren.UnityUtils.UnityExtensions
 		}
 
 		/// <summary>
-		/// Whether the button went down in this frame.
+		/// Whether the button went down in this frame, or a simulated press of it lasts.
 		/// </summary>
 		public static bool IsDown(this MouseButton button)
 		{
-			return Input.GetMouseButtonDown((int) button);
+			return Input.GetMouseButtonDown((int) button) || TestsMousePress.IsPressed(button);
 		}
 
 		/// <summary>
