@@ -23,7 +23,7 @@ namespace Player
 
 			Application.targetFrameRate = BrabedexConstants.TargetFramerate;
 			Debug.Log("Brabedex " + BrabedexConstants.VersionString + ": opening " + BrabedexConstants.MainScene);
-			PlayerLoop.RunFrames(0);
+			PlayerLoop.Install();
 			SceneManager.LoadScene(BrabedexConstants.MainScene);
 
 			var clock = Stopwatch.StartNew();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Assets.Brabedex.Scripts.Building;
@@ -50,9 +51,8 @@ namespace Brabedex.Tests
 
 		private static void OnWorker(Action action)
 		{
-			var worker = new Thread(action.Invoke);
-			worker.Start();
-			worker.Join();
+			// Its own thread; an exception fails the test instead of ending the process.
+			Task.Factory.StartNew(action, CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default).Wait();
 		}
 
 		private static void Press(KeyCode key, bool pressed = true)
@@ -186,7 +186,11 @@ namespace Brabedex.Tests
 		public void WorkerCallsRunOnMainThread()
 		{
 			bool? onMain = null;
-			MainThread.Execute(() => { });
+			// As in a new process, where no main thread is seen yet: the start opens Main and, asked
+			// to quit, runs no frame.
+			typeof(MainThread).GetField("_context", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Application.Quit();
+			OnWorker(() => Player.Program.Main(new string[0]));
 			OnWorker(() => ((Action) (() => onMain = MainThread.IsMainThread)).InvokeInMainThread());
 			Assert.Null(onMain);
 			PlayerLoop.RunFrame();
