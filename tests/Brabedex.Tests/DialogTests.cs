@@ -133,7 +133,13 @@ namespace Brabedex.Tests
 
 			Restart();
 			Assert.Equal(DpiFactor * 1.25f, Object.FindObjectOfType<CanvasScaler>().scaleFactor, 4);
-			Assert.Equal("125%", TextOf(OpenSettings(), "InterfaceScaleNumericStepper/Input"));
+			dialog = OpenSettings();
+			Assert.Equal("125%", TextOf(dialog, "InterfaceScaleNumericStepper/Input"));
+			Click(dialog, "InterfaceScaleNumericStepper/Input");
+			Input.SetInputString("-50%\n");
+			PlayerLoop.RunFrame();
+			Assert.Equal("50%", TextOf(dialog, "InterfaceScaleNumericStepper/Input"));
+			Assert.Equal(DpiFactor * 0.5f, Object.FindObjectOfType<CanvasScaler>().scaleFactor, 4);
 			Assert.Empty(Errors);
 		}
 
@@ -150,7 +156,13 @@ namespace Brabedex.Tests
 			PlayerLoop.RunFrame();
 			Assert.Equal(1920, BrabedexData.Instance.MaxVideoResolution);
 			Restart();
-			Assert.Equal("1920", TextOf(OpenSettings(), "VideoResolutionNumericStepper/Input"));
+			dialog = OpenSettings();
+			Assert.Equal("1920", TextOf(dialog, "VideoResolutionNumericStepper/Input"));
+			Click(dialog, "VideoResolutionNumericStepper/Input");
+			Input.SetInputString("0\n");
+			PlayerLoop.RunFrame();
+			Assert.Equal("100", TextOf(dialog, "VideoResolutionNumericStepper/Input"));
+			Assert.Equal(100, BrabedexData.Instance.MaxVideoResolution);
 		}
 
 		[Fact]

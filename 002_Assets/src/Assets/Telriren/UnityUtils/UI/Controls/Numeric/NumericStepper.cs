@@ -8,7 +8,7 @@ namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 {
 	/// <summary>
 	/// A number typed in an InputField, optionally stepped by `UpButton` and `DownButton` children.
-	/// The value is kept at or below Max; text that is not a number is replaced by the last value
+	/// The value is kept between Min and Max; text that is not a number is replaced by the last value
 	/// when the edit ends.
 	/// </summary>
 	public class NumericStepper : RectTransformBehaviour
@@ -17,6 +17,7 @@ namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 
 		private InputField _input;
 		private float? _value;
+		[SerializeField] private float? _min;
 		private float? _max;
 		private float? _endValue;
 		private bool _isSettingText;
@@ -40,6 +41,22 @@ namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 				Initialize();
 				SetValue(value);
 				EndChange();
+			}
+		}
+
+		/// <summary>
+		/// Lower limit of Value; null means no limit.
+		/// </summary>
+		public float? Min
+		{
+			get { return _min; }
+			set
+			{
+				_min = value;
+				if (_value != null && Clamp(_value) != _value)
+				{
+					Value = _value;
+				}
 			}
 		}
 
@@ -105,6 +122,10 @@ namespace Assets.Telriren.UnityUtils.UI.Controls.Numeric
 
 		private float? Clamp(float? value)
 		{
+			if (value != null && _min != null && value < _min)
+			{
+				return _min;
+			}
 			return value != null && _max != null && value > _max ? _max : value;
 		}
 
