@@ -62,12 +62,15 @@ namespace Brabedex.Tests
 		public void RunNotSuccessRerunsOnlyTheFailed()
 		{
 			OpenRunner();
-			Run("RunAllButton");
 			var runs = new int[2];
 			_rows[0].Test.StateChangeEvent += t => runs[0]++;
 			_rows[1].Test.StateChangeEvent += t => runs[1]++;
+			Click(Find<Button>("RunAllButton"));
+			// Locked during the run: each test runs once.
 			Run("RunNotSuccessButton");
-			Assert.Equal(new[] { 2, 0 }, runs);
+			Assert.Equal(new[] { 2, 2 }, runs);
+			Run("RunNotSuccessButton");
+			Assert.Equal(new[] { 4, 2 }, runs);
 			Assert.Equal(new[] { "DefaultTest:FailTest Fail: Huj", "DefaultTest:PassTest Success" }, Labels);
 		}
 
@@ -165,8 +168,13 @@ namespace Brabedex.Tests
 			PlayerLoop.RunFrame();
 			Type("XInputField", "120");
 			Type("YInputField", "45");
-			PlayerLoop.Wait(new TestClicker { Button = MouseButton.Left }.SimulateClick(Find<Button>("MoveButton")));
+			var move = Find<Button>("MoveButton");
+			var clicks = 0;
+			move.onClick.AddListener(() => clicks++);
+			PlayerLoop.Wait(new TestClicker { Button = MouseButton.Left }.SimulateClick(move));
 			Assert.Equal(new Vector3(120, 45, 0), Input.mousePosition);
+			PlayerLoop.Wait(new TestClicker { Button = MouseButton.Left, Offset = new Vector2(0, 300) }.SimulateClick(move));
+			Assert.Equal(1, clicks);
 			var test = Find<Button>("TestButton");
 			Click(test, new Vector2(30, 10));
 			Assert.Equal((Vector3)test.gameObject.GetClickPosition(), Input.mousePosition);
