@@ -95,7 +95,7 @@ namespace Brabedex.Tests
 		private string ErrorShown => _workspace.Dialogs.ErrorDialog.isActiveAndEnabled ? _workspace.Dialogs.ErrorDialog.transform.Find("Message").GetComponent<Text>().text : null;
 
 		[Fact]
-		public void SyncsTheOpenDocumentAtTheScaleFactorAndUndoRemovesIt()
+		public void SyncsTheOpenDocumentAtTheScaleFactor()
 		{
 			Open(Box, Title, Card);
 			Environment.SetEnvironmentVariable("SKETCHTOOL_DELAY", "0.05");
@@ -126,21 +126,16 @@ namespace Brabedex.Tests
 			Assert.True(mask.MaskChildren);
 			Assert.Equal(new Vector2(480, 240), Item<Rectangle>("P1").Media.Size);
 			Assert.Equal(Color.white, (Color) mask.Color);
-
-			_workspace.Undo();
-			Assert.Null(Item<ItemBase>("A1"));
-			Assert.DoesNotContain(_workspace.Current.Root, i => i.SketchId != null);
-			Assert.Equal(new Vector2(375, 667), _workspace.Current.DefaultArtboard.Size);
 			Assert.Empty(Errors);
 		}
 
 		[Fact]
-		public void SyncingAgainUpdatesItemsBySketchIdAndRemovesTheGoneOnes()
+		public void SyncingAgainUpdatesItemsBySketchIdAndRemovesTheGoneOnesWithoutUndoSteps()
 		{
 			Open(Box, Title, Card);
 			Sync();
 			var box = Item<Rectangle>("R1");
-			var title = Item<TextItem>("T1");
+			Assert.False(_workspace.CanUndo);
 
 			Open(Box.Replace("\"Box\"", "\"Big box\"").Replace("\"x\":100", "\"x\":150"), Card);
 			Sync();
@@ -150,12 +145,7 @@ namespace Brabedex.Tests
 			Assert.Equal(new Vector2(150, 50), box.Media.Size);
 			Assert.Null(Item<ItemBase>("T1"));
 			Assert.Single(_workspace.Current.Root, i => i.SketchId == "A1");
-
-			_workspace.Undo();
-			Assert.Equal("Box", box.ItemName);
-			Assert.Equal(100, box.Width);
-			Assert.Equal(new Vector2(100, 50), box.Media.Size);
-			Assert.Same(title, Item<TextItem>("T1"));
+			Assert.False(_workspace.CanUndo);
 			Assert.Empty(Errors);
 		}
 
