@@ -159,15 +159,30 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
-		public void OnlySelectedArtboardsWithNoneSelectedShowsThatNoneIs()
+		public void OnlySelectedArtboardsKeepsTheOthersAndWithNoneSelectedShowsThatNoneIs()
 		{
-			Open(Box);
-			File.WriteAllText(_document, File.ReadAllText(_document).Replace("\"Selected\":true", "\"Selected\":false"));
+			void OpenWithProfile(params string[] layers)
+			{
+				Open(layers);
+				var profile = """,{"Id":"A2","Name":"Profile","Type":"Artboard","Size":{"x":320,"y":480},"Children":[""" + Card + "]}]}";
+				File.WriteAllText(_document, File.ReadAllText(_document)[..^2] + profile);
+			}
+			OpenWithProfile(Box, Title);
+			Sync();
+			var card = Item<Rectangle>("G1");
+
+			OpenWithProfile(Box);
 			ShowDialog();
 			Click(_dialog, "ViewStack/ImportView/OnlySelectedArtboardsToggle/Box");
 			Sync();
+			Assert.Null(Item<ItemBase>("T1"));
+			Assert.Equal("Profile", Item<Artboard>("A2").ItemName);
+			Assert.Same(card, Item<Rectangle>("G1"));
+
+			File.WriteAllText(_document, File.ReadAllText(_document).Replace("\"Selected\":true", "\"Selected\":false"));
+			Sync();
 			Assert.Equal(Messages.Dialogs.NoSketchArtboardsSelected, ErrorShown);
-			Assert.Null(Item<ItemBase>("A1"));
+			Assert.NotNull(Item<ItemBase>("R1"));
 		}
 
 		[Fact]

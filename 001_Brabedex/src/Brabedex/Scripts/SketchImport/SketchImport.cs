@@ -89,6 +89,8 @@ namespace Brabedex.Scripts.SketchImport
         private void RunImportCommand(SketchContext settings, SketchLayer data)
         {
             var command = new ImportFromSketchCommand(_workspace, data, settings.ResizeArtboards, settings.Path, settings.ScaleFactor);
+            if (settings.OnlySelectedArtboards)
+                command.KeepUnexportedArtboards();
             // The command is not persistent, so it is passed with persistentExecute set to false.
             _workspace.ExecuteCommand(command, persistentExecute: false);
         }

@@ -60,6 +60,16 @@ namespace Brabedex.Scripts.SyncImport
 		/// </summary>
 		public abstract string ImportFolder { get; }
 
+		/// <summary>
+		/// For an export of only the selected artboards: removes only items inside the exported
+		/// artboards, so the synced artboards that were not selected stay as they are.
+		/// </summary>
+		public void KeepUnexportedArtboards()
+		{
+			var exported = _processors.OfType<UpdateSyncItemProcessor>().Select(p => p.Item).ToList();
+			_processors.RemoveAll(p => p is RemoveSyncItemProcessor remove && !exported.Contains(remove.Item.ParentArtboard));
+		}
+
 		public abstract void ApplyItemProperties(ItemBase item, ISyncNode layer, ISyncNode parentLayer);
 
 		protected abstract bool IsMask(ISyncNode layer, ISyncNode parentLayer);
