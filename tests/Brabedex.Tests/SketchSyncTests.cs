@@ -204,25 +204,29 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
-		public void ACancelledSyncImportsNothing()
+		public void ACancelledSyncImportsNothingAndASyncRightAfterItGoesToItsEnd()
 		{
 			Open(Box, Title, Card);
 			Environment.SetEnvironmentVariable("SKETCHTOOL_DELAY", "0.1");
-			var start = DateTime.Now;
+			var temp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Brabedex"));
+			var before = temp.GetDirectories().Select(d => d.Name).ToList();
 			ShowDialog();
 			Click(_dialog, "ButtonsBackground/SyncButton");
-			WaitFor(() => ProgressText.text.StartsWith("Processing Sketch item:\n"));
+			WaitFor(() => ProgressText.text.StartsWith("Processing Sketch item:\n3/"));
 			Click(_dialog, "ButtonsBackground/CancelButton");
 			Assert.False(_dialog.gameObject.activeSelf);
+			var cancelled = Assert.Single(temp.GetDirectories(), d => !before.Contains(d.Name));
 
-			var temp = Path.Combine(Path.GetTempPath(), "Brabedex");
-			string Exported() => Directory.GetFiles(temp, "export.json", SearchOption.AllDirectories).FirstOrDefault(f => File.GetLastWriteTime(f) >= start);
-			WaitFor(() => Exported() != null);
-			Directory.Delete(Path.GetDirectoryName(Exported()), true);
-			PlayerLoop.RunFrames(10);
-			Assert.Null(Item<ItemBase>("A1"));
-			Assert.False(_workspace.CanUndo);
+			// The next run is slower, so the cancelled one ends while it goes on.
+			Open(Box.Replace("\"Box\"", "\"Button 2\""), Title, Card);
+			Environment.SetEnvironmentVariable("SKETCHTOOL_DELAY", "0.2");
+			Sync();
+			Assert.Equal("Button 2", Item<Rectangle>("R1").ItemName);
 			Assert.Null(ErrorShown);
+
+			// The cancelled run imported nothing: its export is left in place.
+			Assert.True(File.Exists(Path.Combine(cancelled.FullName, "export.json")));
+			cancelled.Delete(true);
 		}
 	}
 }

@@ -63,7 +63,7 @@ namespace Brabedex.Scripts.SketchImport.UI
 				_context = context;
 
 				await ProcessImport(context);
-				if (isActiveAndEnabled)
+				if (_context == context && isActiveAndEnabled)
 					Workspace.Dialogs.Hide();
 			}
 			catch(Exception)
