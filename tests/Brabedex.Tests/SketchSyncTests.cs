@@ -95,7 +95,7 @@ namespace Brabedex.Tests
 		private string ErrorShown => _workspace.Dialogs.ErrorDialog.isActiveAndEnabled ? _workspace.Dialogs.ErrorDialog.transform.Find("Message").GetComponent<Text>().text : null;
 
 		[Fact]
-		public void SyncsTheOpenDocumentAtTheScaleFactorAndUndoRemovesIt()
+		public void SyncsTheOpenDocumentAtTheScaleFactor()
 		{
 			Open(Box, Title, Card);
 			Environment.SetEnvironmentVariable("SKETCHTOOL_DELAY", "0.05");
@@ -126,21 +126,16 @@ namespace Brabedex.Tests
 			Assert.True(mask.MaskChildren);
 			Assert.Equal(new Vector2(480, 240), Item<Rectangle>("P1").Media.Size);
 			Assert.Equal(Color.white, (Color) mask.Color);
-
-			_workspace.Undo();
-			Assert.Null(Item<ItemBase>("A1"));
-			Assert.DoesNotContain(_workspace.Current.Root, i => i.SketchId != null);
-			Assert.Equal(new Vector2(375, 667), _workspace.Current.DefaultArtboard.Size);
 			Assert.Empty(Errors);
 		}
 
 		[Fact]
-		public void SyncingAgainUpdatesItemsBySketchIdAndRemovesTheGoneOnes()
+		public void SyncingAgainUpdatesItemsBySketchIdAndRemovesTheGoneOnesWithoutUndoSteps()
 		{
 			Open(Box, Title, Card);
 			Sync();
 			var box = Item<Rectangle>("R1");
-			var title = Item<TextItem>("T1");
+			Assert.False(_workspace.CanUndo);
 
 			Open(Box.Replace("\"Box\"", "\"Big box\"").Replace("\"x\":100", "\"x\":150"), Card);
 			Sync();
@@ -150,12 +145,7 @@ namespace Brabedex.Tests
 			Assert.Equal(new Vector2(150, 50), box.Media.Size);
 			Assert.Null(Item<ItemBase>("T1"));
 			Assert.Single(_workspace.Current.Root, i => i.SketchId == "A1");
-
-			_workspace.Undo();
-			Assert.Equal("Box", box.ItemName);
-			Assert.Equal(100, box.Width);
-			Assert.Equal(new Vector2(100, 50), box.Media.Size);
-			Assert.Same(title, Item<TextItem>("T1"));
+			Assert.False(_workspace.CanUndo);
 			Assert.Empty(Errors);
 		}
 
@@ -169,15 +159,30 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
-		public void OnlySelectedArtboardsWithNoneSelectedShowsThatNoneIs()
+		public void OnlySelectedArtboardsKeepsTheOthersAndWithNoneSelectedShowsThatNoneIs()
 		{
-			Open(Box);
-			File.WriteAllText(_document, File.ReadAllText(_document).Replace("\"Selected\":true", "\"Selected\":false"));
+			void OpenWithProfile(params string[] layers)
+			{
+				Open(layers);
+				var profile = """,{"Id":"A2","Name":"Profile","Type":"Artboard","Size":{"x":320,"y":480},"Children":[""" + Card + "]}]}";
+				File.WriteAllText(_document, File.ReadAllText(_document)[..^2] + profile);
+			}
+			OpenWithProfile(Box, Title);
+			Sync();
+			var card = Item<Rectangle>("G1");
+
+			OpenWithProfile(Box);
 			ShowDialog();
 			Click(_dialog, "ViewStack/ImportView/OnlySelectedArtboardsToggle/Box");
 			Sync();
+			Assert.Null(Item<ItemBase>("T1"));
+			Assert.Equal("Profile", Item<Artboard>("A2").ItemName);
+			Assert.Same(card, Item<Rectangle>("G1"));
+
+			File.WriteAllText(_document, File.ReadAllText(_document).Replace("\"Selected\":true", "\"Selected\":false"));
+			Sync();
 			Assert.Equal(Messages.Dialogs.NoSketchArtboardsSelected, ErrorShown);
-			Assert.Null(Item<ItemBase>("A1"));
+			Assert.NotNull(Item<ItemBase>("R1"));
 		}
 
 		[Fact]
@@ -199,25 +204,29 @@ namespace Brabedex.Tests
 		}
 
 		[Fact]
-		public void ACancelledSyncImportsNothing()
+		public void ACancelledSyncImportsNothingAndASyncRightAfterItGoesToItsEnd()
 		{
 			Open(Box, Title, Card);
 			Environment.SetEnvironmentVariable("SKETCHTOOL_DELAY", "0.1");
-			var start = DateTime.Now;
+			var temp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Brabedex"));
+			var before = temp.GetDirectories().Select(d => d.Name).ToList();
 			ShowDialog();
 			Click(_dialog, "ButtonsBackground/SyncButton");
-			WaitFor(() => ProgressText.text.StartsWith("Processing Sketch item:\n"));
+			WaitFor(() => ProgressText.text.StartsWith("Processing Sketch item:\n3/"));
 			Click(_dialog, "ButtonsBackground/CancelButton");
 			Assert.False(_dialog.gameObject.activeSelf);
+			var cancelled = Assert.Single(temp.GetDirectories(), d => !before.Contains(d.Name));
 
-			var temp = Path.Combine(Path.GetTempPath(), "Brabedex");
-			string Exported() => Directory.GetFiles(temp, "export.json", SearchOption.AllDirectories).FirstOrDefault(f => File.GetLastWriteTime(f) >= start);
-			WaitFor(() => Exported() != null);
-			Directory.Delete(Path.GetDirectoryName(Exported()), true);
-			PlayerLoop.RunFrames(10);
-			Assert.Null(Item<ItemBase>("A1"));
-			Assert.False(_workspace.CanUndo);
+			// The next run is slower, so the cancelled one ends while it goes on.
+			Open(Box.Replace("\"Box\"", "\"Button 2\""), Title, Card);
+			Environment.SetEnvironmentVariable("SKETCHTOOL_DELAY", "0.2");
+			Sync();
+			Assert.Equal("Button 2", Item<Rectangle>("R1").ItemName);
 			Assert.Null(ErrorShown);
+
+			// The cancelled run imported nothing: its export is left in place.
+			Assert.True(File.Exists(Path.Combine(cancelled.FullName, "export.json")));
+			cancelled.Delete(true);
 		}
 	}
 }
