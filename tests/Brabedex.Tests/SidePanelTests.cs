@@ -230,7 +230,7 @@ namespace Brabedex.Tests
 			Click(toggle);
 			Input.SetKey(KeyCode.LeftAlt, true);
 			Click(toggle);
-			Assert.Equal(3, Rows("ViewStack/Hierarchy").Length);
+			Assert.Equal(new[] {"Artboard", "Rectangle", "Rectangle 2"}, Rows("ViewStack/Hierarchy"));
 		}
 	}
 }
