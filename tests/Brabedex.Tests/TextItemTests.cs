@@ -117,12 +117,15 @@ namespace Brabedex.Tests
 			var item = AddText();
 			item.Align = TextAnchor.UpperRight;
 			Type(item, "Hello");
+			var lower = AddText();
+			lower.Align = TextAnchor.LowerRight;
+			Type(lower, "Hello");
 			var fitting = AddText();
 			fitting.Resize(fitting.TextSize);
 			var changes = new List<ItemProperty>();
 			fitting.PropertyChangeEvent += (_, property) => changes.Add(property);
 			var right = RightEdge(item);
-			Select(item, fitting);
+			Select(item, fitting, lower);
 
 			_workspace.ExecuteCommand(new AdjustSizeCommand(_workspace));
 
@@ -130,10 +133,12 @@ namespace Brabedex.Tests
 			Assert.Equal(new Vector2(37, 16), item.SizeAbs);
 			Assert.True(item.IsSizeJust);
 			Assert.Equal(right, RightEdge(item), 3);
+			Assert.Equal(right, RightEdge(lower), 3);
 			Assert.Empty(changes);
 			_workspace.Undo();
 			Assert.Equal(new Vector2(100, 20), item.SizeAbs);
 			Assert.Equal(right, RightEdge(item), 3);
+			Assert.Equal(right, RightEdge(lower), 3);
 		}
 
 		[Fact]
@@ -175,6 +180,14 @@ namespace Brabedex.Tests
 			Assert.Equal(14, item.Input.textComponent.fontSize);
 			Assert.Equal(1, scaleObject.localScale.x);
 			Assert.Equal(14, scaler.BaseFontSize);
+
+			// 0.58 is nearest 1.2^-3: bases 14 and 13 both give 8, and 13 is drawn at 13 / 8.
+			_workspace.ScrollableContainer.Zoom = 0.58f / canvasScale;
+			PlayerLoop.RunFrame();
+			scaler.BaseFontSize = 13;
+			Assert.Equal(8, item.Input.textComponent.fontSize);
+			Assert.Equal(1.625f, scaleObject.localScale.x, 4);
+			Assert.Equal(100, ((RectTransform) item.Input.transform).rect.width * 1.625f, 3);
 		}
 
 		[Fact]

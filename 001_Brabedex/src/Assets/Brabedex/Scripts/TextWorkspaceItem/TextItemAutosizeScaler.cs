@@ -68,7 +68,9 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem
                 {
                     _baseFontSize = value;
                     // The real font size is recomputed before the text component learns the new
-                    // base.
+                    // base; it is forgotten first, so the scale follows the new base even when the
+                    // rounded size stays.
+                    _fontSize = 0;
                     UpdateRealFontSize();
                     _text.BaseFontSize = value;
                 }

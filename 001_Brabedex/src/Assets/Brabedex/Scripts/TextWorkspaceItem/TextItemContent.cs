@@ -224,6 +224,7 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem
                     UIVertex uiVertex = m_CursorVerts[i];
                     uiVertex.position.x += roundingOffset.x;
                     uiVertex.position.y += roundingOffset.y;
+                    m_CursorVerts[i] = uiVertex;
                 }
             }
 

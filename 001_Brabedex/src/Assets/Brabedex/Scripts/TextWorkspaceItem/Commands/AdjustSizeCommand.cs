@@ -25,8 +25,8 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem.Commands
 		}
 
 		/// <summary>
-		/// Indexed by (int)Item.Align, so the enum must map left, center and right to 0, 1 and 2 in
-		/// that order. Each entry is the top point of that edge.
+		/// Indexed by the column of Item.Align, (int)Item.Align % 3, so the enum must map left, center
+		/// and right to 0, 1 and 2 in each row. Each entry is the top point of that edge.
 		/// </summary>
 		private static readonly Vector2[] AlignAnchors = {new Vector2(0f, 1f), new Vector2(0.5f, 1f), new Vector2(1f, 1f)};
 		
@@ -62,7 +62,7 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem.Commands
 			{
 				// The anchor matching the text alignment stays fixed on screen, so a resize grows
 				// away from the aligned edge.
-				var alignAnchor = AlignAnchors[(int) Item.Align];
+				var alignAnchor = AlignAnchors[(int) Item.Align % 3];
 				
 				// Width and Height are set inside the scope so the anchor position is restored
 				// after both have changed.
