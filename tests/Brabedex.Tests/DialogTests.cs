@@ -209,6 +209,15 @@ namespace Brabedex.Tests
 			Input.SetMousePosition(Vector3.zero);
 			PlayerLoop.RunFrame();
 			Assert.False(Notice.IsOpen);
+
+			// A message shown while the notice is open gets its own five seconds.
+			Notice.Show("First", false);
+			PlayerLoop.RunFrames(240);
+			Notice.Show("Second", false);
+			PlayerLoop.RunFrames(120);
+			Assert.True(Notice.IsOpen);
+			PlayerLoop.RunFrames(200);
+			Assert.False(Notice.IsOpen);
 		}
 
 		[Fact]

@@ -133,6 +133,9 @@ namespace Brabedex.Scripts.Notification
         public void Show(string text, bool undoEnabled)
         {
             IsOpen = true;
+            // A message shown while the view is already open gets the full ShowTime too.
+            _hideScheduler.Enabled = true;
+            _hideScheduler.Reset();
             _text.text = text;
             if (_undoButton != null)
             {
