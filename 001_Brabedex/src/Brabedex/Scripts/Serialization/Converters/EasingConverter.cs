@@ -34,8 +34,9 @@ namespace Brabedex.Scripts.Serialization.Converters
 		{
 			if (data.IsString)
 			{
-				// Enum.Parse throws on an unknown name instead of returning a failure.
-				EasingPreset preset = (EasingPreset) Enum.Parse(typeof(EasingPreset), data.AsString);
+				// An unknown name is a failure of this value, not an exception.
+				if (!Enum.TryParse(data.AsString, out EasingPreset preset))
+					return fsResult.Fail("Unknown easing preset " + data.AsString);
                 // Returns the shared easing for the preset.
                 instance = Easings.GetEasing(preset);
 				return fsResult.Success;

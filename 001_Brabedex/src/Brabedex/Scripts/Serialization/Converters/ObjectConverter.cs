@@ -20,7 +20,7 @@ namespace Brabedex.Scripts.Serialization.Converters
             // An empty object is written as null instead of its fields.
             if (instance is ISerializableObject so && so.IsEmpty)
             {
-                serialized = null;
+                serialized = fsData.Null;
                 return fsResult.Success;
             }
             else
