@@ -155,9 +155,8 @@ namespace Brabedex.Tests
 			var rendered = Directory.GetFiles(Path.GetTempPath(), "brabedex-*.mp4");
 			// Even root may not create files in /sys.
 			Save("/sys/framed.mp4");
-			// The rendered file stays when saving fails.
-			foreach (var file in Directory.GetFiles(Path.GetTempPath(), "brabedex-*.mp4").Except(rendered))
-				File.Delete(file);
+			// The rendered file is deleted when saving fails too.
+			Assert.Empty(Directory.GetFiles(Path.GetTempPath(), "brabedex-*.mp4").Except(rendered));
 
 			Assert.Equal(Messages.Dialogs.Errors.ErrorWhileSavingVideoFile, Shown("ErrorText"));
 			Assert.Null(Shown("Message"));

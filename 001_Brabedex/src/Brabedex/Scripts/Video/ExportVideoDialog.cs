@@ -217,10 +217,16 @@ namespace Brabedex.Scripts.Video
 				await WaitFrames(StartRenderWaitFrames);
 				var resultFile = await _templateRenderer.RenderTemplate(Settings.Size);
 
-				await SaveFinalFile(resultFile, fileName);
-				// The rendered intermediate file is deleted once the final file is written; if
-				// saving throws, this line is not reached.
-				System.IO.File.Delete(resultFile);
+				try
+				{
+					await SaveFinalFile(resultFile, fileName);
+				}
+				finally
+				{
+					// The rendered intermediate file is deleted once the final file is written or
+					// saving has failed.
+					System.IO.File.Delete(resultFile);
+				}
 				SaveButton.interactable = true;
 				_loading.Hide();
 				HideMessages();

@@ -27,8 +27,8 @@ namespace Assets.Brabedex.Scripts.Test
 			// match it, or CopyTexture fails.
 			_spriteTexture = new Texture2D(_renderCamera.targetTexture.width, _renderCamera.targetTexture.height, TextureFormat.ARGB32, false);
 			var rect = _spriteTexture.Rect();
-			// A pivot at the rect center and 100 pixels per unit.
-			_sprite = Sprite.Create(_spriteTexture, rect, rect.center, 100, 0, SpriteMeshType.FullRect);
+			// A pivot at the center (the pivot is normalized) and 100 pixels per unit.
+			_sprite = Sprite.Create(_spriteTexture, rect, new Vector2(0.5f, 0.5f), 100, 0, SpriteMeshType.FullRect);
 			
 			_renderImage.sprite = _sprite;
 		}

@@ -38,8 +38,8 @@ namespace Assets.Brabedex.Scripts.Test
 		{
 			SetRenderObjectsActive(true);
 			
-			// The temporary texture must be released below, and the camera's target cleared before
-			// that happens.
+			// The temporary texture must be released below, also when writing fails, and the
+			// camera's target cleared before that happens.
 			var rt = RenderTexture.GetTemporary(Size, Size);
 			rt.Create();
 			
@@ -62,12 +62,18 @@ namespace Assets.Brabedex.Scripts.Test
 			var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "RasterizedImages/huj.png");
 
 			var bytes = tex.EncodeToPNG();
+			Destroy(tex);
 			
-			File.WriteAllBytes(path, bytes);
-			
-			_renderCamera.targetTexture = null;
-			RenderTexture.ReleaseTemporary(rt);
-			SetRenderObjectsActive(false);
+			try
+			{
+				File.WriteAllBytes(path, bytes);
+			}
+			finally
+			{
+				_renderCamera.targetTexture = null;
+				RenderTexture.ReleaseTemporary(rt);
+				SetRenderObjectsActive(false);
+			}
 		}
 
 		private void SetRenderObjectsActive(bool value)
