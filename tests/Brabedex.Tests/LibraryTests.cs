@@ -133,6 +133,8 @@ namespace Brabedex.Tests
 			Assert.Same(bar.transform.Find("Thumb").gameObject, scene.Get("Thumb"));
 			Assert.Same(bar, scene.GetComponentInChildren<LoadingBar>(bar.name));
 			Assert.Equal("Thumb", canvas.Get<Image>("Thumb").name);
+			NewLoadingBar();
+			Assert.Same(bar, scene.Get<LoadingBar>());
 			bar.gameObject.SetActive(false);
 			Assert.Null(canvas.GetVisible<Image>());
 		}

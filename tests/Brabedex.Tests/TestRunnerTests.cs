@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Assets.Brabedex.Scripts.Test;
 using Assets.Externals.Telriren.UnityUtils.Testing;
@@ -94,6 +95,8 @@ namespace Brabedex.Tests
 			Assert.Equal(TestState.Running, _rows[0].Test.State);
 			Click(Find<Button>("StopButton"));
 			Assert.False(_runner.IsRunning);
+			// The run buttons stay locked until the stopped run has ended.
+			Click(Find<Button>("RunAllButton"));
 			Assert.True(PlayerLoop.RunUntil(() => _rows[0].Test.State != TestState.Running, 1000));
 			PlayerLoop.RunFrames(100);
 			Assert.Equal(new[] { "DefaultTest:FailTest Fail: Huj", "DefaultTest:PassTest None" }, Labels);
@@ -147,6 +150,42 @@ namespace Brabedex.Tests
 			Assert.Equal("boom", tests.Tests[1].FailMessage);
 			Assert.Null(Object.FindObjectOfType<RotationTest>());
 			Assert.Contains(Log, l => l == "Exception in SceneTests:Throws");
+		}
+
+		public class BrokenTests : SceneTests
+		{
+			public bool SetupThrows;
+
+			[TestMethod]
+			public Task Hangs() => new TaskCompletionSource<bool>().Task;
+
+			public override Task Setup(MethodInfo method) => SetupThrows ? throw new InvalidOperationException("no setup") : Task.CompletedTask;
+		}
+
+		[Fact]
+		public void TestThatDoesNotEndFailsAtTheTimeout()
+		{
+			BrokenTests tests = null;
+			OpenRunner(runner => tests = runner.AddComponent<BrokenTests>());
+			_runner.Timeout = 0.5f;
+			Run("RunAllButton");
+			Assert.Equal(TestState.Fail, tests.Tests.Single(t => t.Method.Name == "Hangs").State);
+		}
+
+		[Fact]
+		public void FailingSetupEndsTheRunLoggedAndUnlocksTheRunner()
+		{
+			OpenRunner(runner =>
+			{
+				var tests = runner.AddComponent<BrokenTests>();
+				tests.SceneName = "RotationTest";
+				tests.SetupThrows = true;
+			});
+			Run("RunNotSuccessButton");
+			Assert.Null(Object.FindObjectOfType<RotationTest>());
+			Assert.Null(_runner.CurrentTest);
+			Assert.True(_runner.GetComponentInChildren<CanvasGroup>().interactable);
+			Assert.Contains(Errors, e => e.StartsWith("InvalidOperationException: no setup"));
 		}
 
 		[Theory]

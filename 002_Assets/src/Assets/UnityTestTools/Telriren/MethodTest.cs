@@ -93,7 +93,11 @@ namespace Assets.UnityTestTools.Telriren
 			State = TestState.Running;
 			try
 			{
-				await ExecuteTestMethod();
+				var test = ExecuteTestMethod();
+				// A test that has not ended within the timeout, in seconds, fails.
+				if (await Task.WhenAny(test, TestBehaviour.Wait(timeout)) != test)
+					throw new TimeoutException("The test did not end in " + timeout + " s");
+				await test;
 				// A test that returns normally still fails if an exception was logged while it
 				// ran.
 				State = HasDelayedError ? TestState.Fail : TestState.Success;
@@ -119,7 +123,7 @@ namespace Assets.UnityTestTools.Telriren
 		private Task ExecuteTestMethod()
 		{
 			// Test methods must take no parameters and return a Task. A void method gives null,
-			// and awaiting it throws.
+			// and Run then fails the test.
 			var testReturnValue = (Task)Method.Invoke(Test, new object[] { });
 
 			return testReturnValue;

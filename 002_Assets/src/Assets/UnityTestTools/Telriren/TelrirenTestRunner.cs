@@ -109,7 +109,9 @@ namespace Assets.UnityTestTools.Telriren
 
 		private void Stop()
 		{
-			IsRunning = false;
+			// The run loops stop at their next check; the run buttons stay locked until they have.
+			_isRunning = false;
+			_stopButton.interactable = false;
 		}
 
 		private void OnInverseSelection()
@@ -144,33 +146,38 @@ namespace Assets.UnityTestTools.Telriren
 		{
 			// Ignores the selection, but the test must still be visible and must not have
 			// succeeded yet.
-			RunTests(true, test => test.State != TestState.Success);
+			RunTests(true, test => test.State != TestState.Success).LogExceptions();
 		}
 
 		private async Task RunTests(bool ignoreSelection, Predicate<MethodTest> predicate = null)
 		{
 			IsRunning = true;
-			foreach (var behaviour in _testBehaviours)
+			try
 			{
-				if (behaviour.Tests.IsEmpty())
+				foreach (var behaviour in _testBehaviours)
 				{
-					continue;
-				}
+					if (behaviour.Tests.IsEmpty())
+					{
+						continue;
+					}
 
-				// A behaviour's scene is loaded only when at least one of its tests will run.
-				if (behaviour.Tests.Contains(test => ShouldRunTest(ignoreSelection, test, predicate)))
-				{
-					await RunBehaviourTests(behaviour, ignoreSelection, predicate);
-				}
+					// A behaviour's scene is loaded only when at least one of its tests will run.
+					if (behaviour.Tests.Contains(test => ShouldRunTest(ignoreSelection, test, predicate)))
+					{
+						await RunBehaviourTests(behaviour, ignoreSelection, predicate);
+					}
 
-				// Stop can be triggered during an await, so this is checked after every behaviour.
-				if (!IsRunning)
-				{
-					break;
+					// Stop can be triggered during an await, so this is checked after every behaviour.
+					if (!IsRunning)
+					{
+						break;
+					}
 				}
 			}
-
-			IsRunning = false;
+			finally
+			{
+				IsRunning = false;
+			}
 		}
 
 		private async Task RunBehaviourTests(TestBehaviour behaviour, bool ignoreSelection, Predicate<MethodTest> predicate = null)
@@ -181,36 +188,47 @@ namespace Assets.UnityTestTools.Telriren
 			_canvasGroup.blocksRaycasts = false;
 			_canvasGroup.alpha = CanvasDisabledAlpha;
 			await behaviour.LoadScene().LogExceptions();
-			// One frame is awaited so the loaded scene can initialise before the first setup runs.
-			await NextFrame();
-			foreach (var test in behaviour.Tests)
+			try
 			{
-				if (!IsRunning)
+				// One frame is awaited so the loaded scene can initialise before the first setup runs.
+				await NextFrame();
+				foreach (var test in behaviour.Tests)
 				{
-					break;
-				}
+					if (!IsRunning)
+					{
+						break;
+					}
 
-				if (ShouldRunTest(ignoreSelection, test, predicate))
-				{
-					// CurrentTest is set only for the duration of the test, so logged exceptions
-					// are attributed to that test alone.
-					CurrentTest = test;
-					await behaviour.Setup(test.Method);
-					await test.Run(Timeout);
-					await behaviour.TearDown(test.Method);
-					CurrentTest = null;
-				}
+					if (ShouldRunTest(ignoreSelection, test, predicate))
+					{
+						// CurrentTest is set only for the duration of the test, so logged exceptions
+						// are attributed to that test alone.
+						CurrentTest = test;
+						try
+						{
+							await behaviour.Setup(test.Method);
+							await test.Run(Timeout);
+							await behaviour.TearDown(test.Method);
+						}
+						finally
+						{
+							CurrentTest = null;
+						}
+					}
 
-				if (!IsRunning)
-				{
-					break;
+					if (!IsRunning)
+					{
+						break;
+					}
 				}
 			}
-
-			await behaviour.UnloadScene();
-			_canvasGroup.alpha = 1;
-			_canvasGroup.interactable = true;
-			_canvasGroup.blocksRaycasts = true;
+			finally
+			{
+				await behaviour.UnloadScene();
+				_canvasGroup.alpha = 1;
+				_canvasGroup.interactable = true;
+				_canvasGroup.blocksRaycasts = true;
+			}
 		}
 
 		private IEnumerable<MethodTest> GetAllTests()
@@ -226,9 +244,11 @@ namespace Assets.UnityTestTools.Telriren
 
 		private void OnLogReceived(string condition, string stacktrace, LogType type)
 		{
-			if (type == LogType.Exception && CurrentTest != null)
+			// Read once: the main thread may end the test meanwhile.
+			var test = CurrentTest;
+			if (type == LogType.Exception && test != null)
 			{
-				CurrentTest.FailDelayed(condition, stacktrace);
+				test.FailDelayed(condition, stacktrace);
 			}
 		}
 

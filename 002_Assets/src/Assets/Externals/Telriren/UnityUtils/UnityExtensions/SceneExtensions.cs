@@ -134,9 +134,8 @@ namespace Assets.Externals.Telriren.UnityUtils.UnityExtensions
 					if (predicate.IsNullOrTrue(component))
 					{
 						result = component;
-						// This break exits only the inner loop, so a match in a later root object
-						// overwrites an earlier one.
-						break;
+						// The first match, checking root objects in scene order, is returned.
+						return result;
 					}
 				}
 			}
