@@ -67,6 +67,8 @@ namespace Brabedex.Tests
 				Assert.Empty(Errors);
 			}
 			Assert.ThrowsAny<Exception>(() => process.TryCancel());
+			// Streams that are not redirected are not read.
+			PlayerLoop.Wait(new CancelableProcess(new ProcessStartInfo("true") { UseShellExecute = false }).Run());
 		}
 
 		[Fact]

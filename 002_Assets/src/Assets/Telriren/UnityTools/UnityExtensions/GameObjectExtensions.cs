@@ -13,7 +13,7 @@ namespace Assets.Telriren.UnityTools.UnityExtensions {
         }
 
         public static bool HasComponent<T>(this GameObject gameObject) {
-            return gameObject.GetComponent<T>() != null;
+            return gameObject.GetComponent(typeof(T)) != null;
         }
 
         public static Rigidbody2D Rigidbody2D(this GameObject gameObject) {

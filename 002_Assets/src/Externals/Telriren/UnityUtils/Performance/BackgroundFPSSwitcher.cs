@@ -62,9 +62,9 @@ namespace Externals.Telriren.UnityUtils.Performance
             if (!Application.isEditor)
             {
                 Application.targetFrameRate = IsFpsLimited ? BackgroundFPS : ForegroundFPS;
-                // Vsync is turned back on in the foreground, and then it, not ForegroundFPS,
-                // controls the frame rate.
-                QualitySettings.vSyncCount = IsFpsLimited ? 0 : 1;
+                // Vsync is turned back on in the foreground unless ForegroundFPS is set, which
+                // takes effect only with vsync off.
+                QualitySettings.vSyncCount = IsFpsLimited || ForegroundFPS > 0 ? 0 : 1;
             }
             OnPauseChanged();
         }

@@ -62,20 +62,25 @@ namespace Externals.Telriren.UnityUtils.Threading
         {
             Task<string> outputRead = null;
             Task<string> errorRead = null;
-            // Output can only be read when the streams are redirected, which requires
-            // UseShellExecute to be false.
+            // A stream can only be read when it is redirected, which requires UseShellExecute to
+            // be false.
             if (!_startInfo.UseShellExecute)
             {
                 // Both streams are read asynchronously before waiting, so a full pipe buffer
                 // cannot keep the process from exiting.
-                outputRead = _process.StandardOutput.ReadToEndAsync();
-                errorRead = _process.StandardError.ReadToEndAsync();
+                if (_startInfo.RedirectStandardOutput)
+                    outputRead = _process.StandardOutput.ReadToEndAsync();
+                if (_startInfo.RedirectStandardError)
+                    errorRead = _process.StandardError.ReadToEndAsync();
             }
 
             _process.WaitForExit();
 
             if (_isCanceled)
+            {
+                _process.Close();
                 return;
+            }
 
             if (outputRead != null && !outputRead.Result.IsEmpty())
                 Debug.Log(outputRead.Result);

@@ -53,7 +53,7 @@ namespace Assets.Brabedex.Scripts.UI.Controls {
 
         private void RestartInfinite() {
             Initialize();
-            _tweener.Stop();
+            _tweener.Stop(Loading);
             // Thumb becomes half the track and slides from just left of it to just past its right
             // edge: a 200-wide track sends x from -100 to 200 every 2 seconds.
             Thumb.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, InfiniteSizeMult * Bounds.rect.width);
