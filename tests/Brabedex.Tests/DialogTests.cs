@@ -70,6 +70,14 @@ namespace Brabedex.Tests
 
 		private static bool Enabled(Component dialog, string path) => dialog.transform.Find(path).GetComponent<Button>().interactable;
 
+		// Clicks into the field and types the text in one frame.
+		private static void Type(Component dialog, string path, string text)
+		{
+			Click(dialog, path);
+			Input.SetInputString(text);
+			PlayerLoop.RunFrame();
+		}
+
 		private static SettingsDialog OpenSettings()
 		{
 			var dialog = Dialogs.GetComponentInChildren<SettingsDialog>(true);
@@ -135,9 +143,7 @@ namespace Brabedex.Tests
 			Assert.Equal(DpiFactor * 1.25f, Object.FindObjectOfType<CanvasScaler>().scaleFactor, 4);
 			dialog = OpenSettings();
 			Assert.Equal("125%", TextOf(dialog, "InterfaceScaleNumericStepper/Input"));
-			Click(dialog, "InterfaceScaleNumericStepper/Input");
-			Input.SetInputString("-50%\n");
-			PlayerLoop.RunFrame();
+			Type(dialog, "InterfaceScaleNumericStepper/Input", "-50%\n");
 			Assert.Equal("50%", TextOf(dialog, "InterfaceScaleNumericStepper/Input"));
 			Assert.Equal(DpiFactor * 0.5f, Object.FindObjectOfType<CanvasScaler>().scaleFactor, 4);
 			Assert.Empty(Errors);
@@ -147,9 +153,7 @@ namespace Brabedex.Tests
 		public void VideoResolutionIsSavedWhenItsEditEnds()
 		{
 			var dialog = OpenSettings();
-			Click(dialog, "VideoResolutionNumericStepper/Input");
-			Input.SetInputString("1920");
-			PlayerLoop.RunFrame();
+			Type(dialog, "VideoResolutionNumericStepper/Input", "1920");
 			Assert.Equal(1280, BrabedexData.Instance.MaxVideoResolution);
 
 			Input.SetInputString("\n");
@@ -158,9 +162,7 @@ namespace Brabedex.Tests
 			Restart();
 			dialog = OpenSettings();
 			Assert.Equal("1920", TextOf(dialog, "VideoResolutionNumericStepper/Input"));
-			Click(dialog, "VideoResolutionNumericStepper/Input");
-			Input.SetInputString("0\n");
-			PlayerLoop.RunFrame();
+			Type(dialog, "VideoResolutionNumericStepper/Input", "0\n");
 			Assert.Equal("100", TextOf(dialog, "VideoResolutionNumericStepper/Input"));
 			Assert.Equal(100, BrabedexData.Instance.MaxVideoResolution);
 		}
