@@ -100,6 +100,7 @@ namespace Assets.UnityTestTools.Telriren
 				await test;
 				// A test that returns normally still fails if an exception was logged while it
 				// ran.
+				FailMessage = _delayedError;
 				State = HasDelayedError ? TestState.Fail : TestState.Success;
 			}
 			catch (Exception exception)
