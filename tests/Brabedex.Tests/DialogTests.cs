@@ -237,7 +237,7 @@ namespace Brabedex.Tests
 		public void NoticeMovesDownWhileTheSymbolPathShows()
 		{
 			var panel = Object.FindObjectOfType<NotificationPanel>().transform;
-			var path = _workspace.SymbolsContoller.Path;
+			var path = _workspace.SymbolsController.Path;
 			var top = panel.localPosition.y;
 			var main = path.Symbols.ToList();
 			path.Set(main.Concat(main).ToList());

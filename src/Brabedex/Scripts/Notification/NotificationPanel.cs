@@ -31,7 +31,7 @@ namespace Brabedex.Scripts.Notification
         protected override void Start()
         {
             base.Start();
-            Workspace.SymbolsContoller.Path.ChangeEvent += OnPathChange;
+            Workspace.SymbolsController.Path.ChangeEvent += OnPathChange;
             Workspace.CommandsChangeEvent += OnCommandChange;
         }
 
@@ -45,9 +45,9 @@ namespace Brabedex.Scripts.Notification
         private void OnPathChange()
         {
             var position = _initialPosition;
-            if (Workspace.SymbolsContoller.Path.IsVisible)
+            if (Workspace.SymbolsController.Path.IsVisible)
             {
-                position.y -= Workspace.SymbolsContoller.Path.RectTransform.rect.size.y;
+                position.y -= Workspace.SymbolsController.Path.RectTransform.rect.size.y;
             }
 
             // Only Y moves; x is left untouched.

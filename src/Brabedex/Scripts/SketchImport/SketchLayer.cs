@@ -55,7 +55,7 @@ namespace Brabedex.Scripts.SketchImport
 		public float Width;
 		public float Height;
 
-		public Vector2 Postion => new Vector2(X, Y);
+		public Vector2 Position => new Vector2(X, Y);
 		public Vector2 Size => new Vector2(Width, Height);
 	}
 }

@@ -57,7 +57,7 @@ namespace Brabedex.Scripts.SketchImport
                 item.Height = frame.Height;
                 // Layer origin relative to the frame, normalized to 0..1. Example: origin (10,20),
                 // frame at (0,0) sized 100x40 gives (0.1,0.5).
-                var localLayerOrigin = (layer.Origin - frame.Postion) / frame.Size;
+                var localLayerOrigin = (layer.Origin - frame.Position) / frame.Size;
                 // matching anchors on y axis
                 item.Anchor = new Vector2(localLayerOrigin.x, 1 - localLayerOrigin.y);
 

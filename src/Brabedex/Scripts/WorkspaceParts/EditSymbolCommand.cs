@@ -19,19 +19,19 @@ namespace Brabedex.Scripts.WorkspaceParts
 		{
 			_symbol = symbol;
 			_oldSymbol = workspace.Current.Data;
-			_oldPath = workspace.SymbolsContoller.Path.Symbols.ToList();
+			_oldPath = workspace.SymbolsController.Path.Symbols.ToList();
 		}
 
 		protected override void DoExecute()
 		{
 			Workspace.SetCurrent(_symbol);
-			Workspace.SymbolsContoller.Path.Open(_symbol);
+			Workspace.SymbolsController.Path.Open(_symbol);
 		}
 
 		protected override void DoUndo()
 		{
 			Workspace.SetCurrent(_oldSymbol);
-			Workspace.SymbolsContoller.Path.Set(_oldPath);
+			Workspace.SymbolsController.Path.Set(_oldPath);
 		}
 	}
 }

@@ -89,7 +89,7 @@ namespace Assets.Brabedex.Scripts.Constants
 		/// <summary>
 		/// Bound on key down, so holding Tab toggles transitions only once.
 		/// </summary>
-		public static readonly Assets.Telriren.UnityUtils.InputProcessing.KeyCombination ToggleTrasitions = new Assets.Telriren.UnityUtils.InputProcessing.KeyCombination(UnityEngine.KeyCode.Tab, Assets.Telriren.UnityUtils.InputProcessing.KeyState.Down);
+		public static readonly Assets.Telriren.UnityUtils.InputProcessing.KeyCombination ToggleTransitions = new Assets.Telriren.UnityUtils.InputProcessing.KeyCombination(UnityEngine.KeyCode.Tab, Assets.Telriren.UnityUtils.InputProcessing.KeyState.Down);
 		public static readonly KeyCode[] SnapAnchorKeys = new KeyCode[]{KeyCode.LeftShift, KeyCode.RightShift};
 		/// <summary>
 		/// The four flags after the key are modifier switches; only the fourth is set for plain
@@ -103,10 +103,10 @@ namespace Assets.Brabedex.Scripts.Constants
 {
 new Assets.Telriren.UnityUtils.InputProcessing.KeyCombination(UnityEngine.KeyCode.Z, false, false, true, true)};
 		/// <summary>
-		/// Group and Unroup share G and differ only in the third modifier flag.
+		/// Group and Ungroup share G and differ only in the third modifier flag.
 		/// </summary>
 		public static readonly Assets.Telriren.UnityUtils.InputProcessing.KeyCombination Group = new Assets.Telriren.UnityUtils.InputProcessing.KeyCombination(UnityEngine.KeyCode.G, false, false, false, true);
-		public static readonly Assets.Telriren.UnityUtils.InputProcessing.KeyCombination Unroup = new Assets.Telriren.UnityUtils.InputProcessing.KeyCombination(UnityEngine.KeyCode.G, false, false, true, true);
+		public static readonly Assets.Telriren.UnityUtils.InputProcessing.KeyCombination Ungroup = new Assets.Telriren.UnityUtils.InputProcessing.KeyCombination(UnityEngine.KeyCode.G, false, false, true, true);
 		public static readonly Assets.Telriren.UnityUtils.InputProcessing.KeyCombination SelectAll = new Assets.Telriren.UnityUtils.InputProcessing.KeyCombination(UnityEngine.KeyCode.A, false, false, false, true);
 		public static readonly Assets.Telriren.UnityUtils.InputProcessing.KeyCombination Duplicate = new Assets.Telriren.UnityUtils.InputProcessing.KeyCombination(UnityEngine.KeyCode.D, false, false, false, true);
 		public static readonly Assets.Telriren.UnityUtils.InputProcessing.KeyCombination LayerDown = new Assets.Telriren.UnityUtils.InputProcessing.KeyCombination(UnityEngine.KeyCode.LeftBracket, false, false, false, true);

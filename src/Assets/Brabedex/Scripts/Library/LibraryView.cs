@@ -51,7 +51,7 @@ namespace Assets.Brabedex.Scripts.Library
             // Editing the symbol already open is skipped.
             if (symbol != Workspace.Current.Data)
             {
-                Workspace.SymbolsContoller.RunEditSymbolCommand(symbol);
+                Workspace.SymbolsController.RunEditSymbolCommand(symbol);
             }
         }
 
@@ -59,7 +59,7 @@ namespace Assets.Brabedex.Scripts.Library
         {
             if (ControlsConstants.DeleteKeys.IsAnyKeyDown() && !_listView.SelectedItems.IsEmpty())
             {
-                Workspace.SymbolsContoller.DeleteSymbols(_listView.SelectedItems);
+                Workspace.SymbolsController.DeleteSymbols(_listView.SelectedItems);
             }
           
             if (ControlsConstants.CancelKey.IsDown() && !_listView.SelectedItems.IsEmpty())

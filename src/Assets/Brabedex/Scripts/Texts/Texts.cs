@@ -266,16 +266,16 @@ namespace Assets.Brabedex.Scripts.Texts
 			/// rebuilt.
 			/// </summary>
 			public const string CantChangeLayersOrderInBindingMode = "Can't change layers order while in binding mode";
-			public const string CantCreateArtboardWhileInindigMode = "Can't create artboard while in binding mode";
-			public const string CantCreateSymbolWhileInBindigMode = "Can't create symbol while in binding mode";
+			public const string CantCreateArtboardWhileInBindingMode = "Can't create artboard while in binding mode";
+			public const string CantCreateSymbolWhileInBindingMode = "Can't create symbol while in binding mode";
 			public const string ToEnableScrollXHasBeenAddedToAGroup = "To enable scroll {0} has been added to a group";
 			public const string ToEnableScrollItemsHaveBeenAddedToAGroup = "To enable scroll items have been added to a group";
 			
 			public static readonly string ConflictingObjectRenamedToX = "Conflicting object has been renamed to {0}";
 			public static readonly string ConflictingActionRenamedToX = "Conflicting action has been renamed to {0}";
 			public static readonly string TextHasBeenRenamedTo = "Text item has been renamed to \"{0}\"";
-			public static readonly string ResouceFileXWasReplaced = "Resource file \"{0}\" has been replaced with a new version";
-			public static readonly string MultipleResoucesWasReplaced = "Multiple resource files were replaced";
+			public static readonly string ResourceFileXWasReplaced = "Resource file \"{0}\" has been replaced with a new version";
+			public static readonly string MultipleResourcesWereReplaced = "Multiple resource files were replaced";
 
 			public const string ObjectXIsNotInteractableMakeItInteractableToAllowTransitions = "Object {0} is not interactable. Toggle \"interactable\" on, in order to allow transitions";
 			public const string SymbolSetAsNonInteractableInternalTransitionsWillNotExecute = "Symbol instance set as not interactable. Internal transitions will not execute";
@@ -302,7 +302,7 @@ namespace Assets.Brabedex.Scripts.Texts
 			public static readonly string Tap3FingersToExit = "Tap with 3 fingers to exit";
 			public static readonly string DisconnectedFromX = "Disconnected from {0}";
 			public static readonly string Disconnected = "Disconnected from Brabedex app";
-			public static readonly string NetworkErrorOccured = "A network error has occurred. Disconnecting";
+			public static readonly string NetworkErrorOccurred = "A network error has occurred. Disconnecting";
 			/// <summary>
 			/// {0} is the amount loaded and {1} the total, both in megabytes.
 			/// </summary>

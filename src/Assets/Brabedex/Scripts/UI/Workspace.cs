@@ -37,7 +37,7 @@ namespace Assets.Brabedex.Scripts.UI
 		public SelectionManager Selection { get; } = new SelectionManager();
 		public PropertiesChanger PropertiesChanger { get; } = new PropertiesChanger();
 		public SymbolsCollection Symbols { get; private set; }
-		public SymbolsController SymbolsContoller { get; private set; }
+		public SymbolsController SymbolsController { get; private set; }
 		public MediaManager MediaManager { get; } = new MediaManager();
 		public Symbol Current { get; private set; }
 		public WorkspaceCopyPaste CopyPaste => new WorkspaceCopyPaste(this);
@@ -66,7 +66,7 @@ namespace Assets.Brabedex.Scripts.UI
 			base.Awake();
 			Symbols = new SymbolsCollection(this);
 			Preview = new Preview(this);
-			SymbolsContoller = new SymbolsController(this, _symbolPath);
+			SymbolsController = new SymbolsController(this, _symbolPath);
 			_commands.ChangeEvent += command => CommandsChangeEvent.Dispatch(command);
 			NewDocument();
 		}
@@ -77,7 +77,7 @@ namespace Assets.Brabedex.Scripts.UI
 			main.Properties.ArtboardSize = _artboardSize;
 			Symbols.AddSymbol(main, out _);
 			SetCurrent(main);
-			SymbolsContoller.Path.Set(new[] {main});
+			SymbolsController.Path.Set(new[] {main});
 		}
 
 		/// <summary>
