@@ -63,11 +63,11 @@ namespace Brabedex.Scripts.Serialization
             symbolData.Artboards = artboardsRootData;
             artboardsRootData.Children.Add(artboardData);
 
-            var childArtboard = new RectangleData();
+            var rectangleData = new RectangleData();
             // A white color with all four channels at 255.
-            childArtboard.PropertyValues.Add("Color", new SerializableColor(255, 255, 255, 255));
-            childArtboard.PropertyValues.Add("Width", 317);
-            artboardData.Children.Add(childArtboard);
+            rectangleData.PropertyValues.Add("Color", new SerializableColor(255, 255, 255, 255));
+            rectangleData.PropertyValues.Add("Width", 317);
+            artboardData.Children.Add(rectangleData);
 
             return symbolData;
         }

@@ -58,7 +58,7 @@ namespace Brabedex.Scripts.Settings
         {
         }
 
-        private void OnScaleChange(NumericStepper obj)
+        private void OnScaleChange(NumericStepper stepper)
         {
             BrabedexData.Instance.InterfaceScale = (float)_interfaceScaleNumericStepper.Value;
             // Save runs before the scale is applied, so the stored value is already current when
@@ -67,7 +67,7 @@ namespace Brabedex.Scripts.Settings
             _dpiAdjuster.ApplyScaleFactor();
         }
 
-        private void OnVideoResolutionChange(NumericStepper obj)
+        private void OnVideoResolutionChange(NumericStepper stepper)
         {
             BrabedexData.Instance.MaxVideoResolution = (float)_videoResolutionNumericStepper.Value;
             BrabedexData.Instance.Save();

@@ -43,10 +43,10 @@ namespace Brabedex.Scripts.Utils
 			index += direction;
 			for (; MathExtensions.IsBetween(index, 0, list.Count - 1); index += direction)
 			{
-				var previousItem = list[index];
-				if (predicate(previousItem))
+				var item = list[index];
+				if (predicate(item))
 				{
-					result = previousItem;
+					result = item;
 					break;
 				}
 			}

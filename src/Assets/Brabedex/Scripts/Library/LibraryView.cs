@@ -42,8 +42,8 @@ namespace Assets.Brabedex.Scripts.Library
         private void RefreshSymbols()
         {
             // Rebuilds the whole list sorted by name on every symbol change.
-            var filtered = Workspace.Symbols.Symbols.OrderBy(s => s.Name);
-             _searchListView.DataSource = new ObservableList<SymbolData>(filtered, true);
+            var sorted = Workspace.Symbols.Symbols.OrderBy(s => s.Name);
+            _searchListView.DataSource = new ObservableList<SymbolData>(sorted, true);
         }
 
         public void EditSymbol(SymbolData symbol)

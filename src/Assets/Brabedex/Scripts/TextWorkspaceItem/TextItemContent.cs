@@ -276,27 +276,24 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem
 
         private void GenerateHighlight(VertexHelper vbo, Vector2 roundingOffset)
         {
-            var adjustedSelect = Mathf.Max(0, caretPositionInternal - m_DrawStart);
-            var adjustedPos = Mathf.Max(0, caretSelectPositionInternal - m_DrawStart);
+            var startChar = Mathf.Max(0, caretPositionInternal - m_DrawStart);
+            var endChar = Mathf.Max(0, caretSelectPositionInternal - m_DrawStart);
 
             // Orders the two ends so iteration runs forward whichever way the selection was made.
-            if (adjustedSelect > adjustedPos)
+            if (startChar > endChar)
             {
-                var temp = adjustedSelect;
-                adjustedSelect = adjustedPos;
-                adjustedPos = temp;
+                var temp = startChar;
+                startChar = endChar;
+                endChar = temp;
             }
             // Makes the end inclusive. For example, a selection between 3 and 7 covers characters
             // 3 to 6.
-            adjustedPos -= 1;
+            endChar -= 1;
 
             var generator = m_TextComponent.cachedTextGenerator;
 
             if (generator.lineCount <= 0)
                 return;
-
-            var startChar = adjustedSelect;
-            var endChar = adjustedPos;
 
             var currentLineIndex = DetermineCharacterLine(startChar, generator);
             var lineEndCharIdx = GetLineEndPosition(generator, currentLineIndex);

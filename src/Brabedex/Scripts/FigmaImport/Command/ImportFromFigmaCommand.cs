@@ -74,13 +74,13 @@ namespace Brabedex.Scripts.FigmaImport.Command
         {
             // Picks the most frequent frame size, not the largest one. Ties go to whichever group
             // MaxBy returns.
-            var biggest = _file.Frames.Select(f => f.size)
+            var mostFrequentSize = _file.Frames.Select(f => f.size)
                 .GroupBy(s => s).MaxBy(g => g.Count())!.Value.Element;
 
             var symbol = Workspace.Current;
             _resizeArtboardsCommand = new ResizeArtboardsCommand(Workspace, symbol,
                 new SizeAndOffset(symbol.Properties.ArtboardSize, symbol.Properties.ArtboardChildrenOffset),
-                new SizeAndOffset(biggest.Key, symbol.Properties.ArtboardChildrenOffset), Vector2.zero);
+                new SizeAndOffset(mostFrequentSize.Key, symbol.Properties.ArtboardChildrenOffset), Vector2.zero);
             _resizeArtboardsCommand.SetKeepSelection(false);
         }
 

@@ -13,7 +13,7 @@ namespace Brabedex.Scripts.FigmaImport.Command
         /// Line separator character in the imported text. It is turned into '\n' so the text item
         /// breaks lines.
         /// </summary>
-        private const char NewLine = '\u2028';
+        private const char LineSeparator = '\u2028';
 
         public TextImporter(ImportFromFigmaCommand command, FigmaImporterBase parent, Node node, Node frame) : base(
             command, parent, node, frame)
@@ -28,7 +28,7 @@ namespace Brabedex.Scripts.FigmaImport.Command
         protected override ItemBase CreateItem()
         {
             var text = TextItem.Instantiate(Command.Workspace, null);
-            text.Text = Node.characters.Replace(NewLine, '\n');
+            text.Text = Node.characters.Replace(LineSeparator, '\n');
             text.Font = Node.style.fontFamily;
             // Font size is rounded to a whole number, so 13.6 becomes 14.
             text.FontSize = (int) Node.style.fontSize.Round();

@@ -181,7 +181,7 @@ namespace Brabedex.Scripts.Movement.Scrolling
 
                 // Position before the inertial move, used to measure real speed if bounds
                 // correction happens.
-                var gonePosition = _content.localPosition;
+                var positionBeforeMove = _content.localPosition;
 
                 MoveBySpeed();
 
@@ -192,7 +192,7 @@ namespace Brabedex.Scripts.Movement.Scrolling
                     // Because eq will be compared with epsilon
                     if (!boundsOffset.FuzzyEqualsZero() && _speed != Vector2.zero)
                     {
-                        FixSpeed(gonePosition, boundsOffset);
+                        FixSpeed(positionBeforeMove, boundsOffset);
                     }
                 }
             }

@@ -20,8 +20,8 @@ namespace Assets.Brabedex.Scripts.UndoRedo.Items
 			{
 				return new InsertPosition(parent, parent.GetChild(0));
 			}
-			var top = group.First();
-			return new InsertPosition(parent, top.PreviousSibling);
+			var first = group.First();
+			return new InsertPosition(parent, first.PreviousSibling);
 		}
 
 		protected override bool DeselectedItemMatches(ItemBase selectedItem, ItemBase deselectedItem)
