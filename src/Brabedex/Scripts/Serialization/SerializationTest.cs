@@ -28,8 +28,7 @@ namespace Brabedex.Scripts.Serialization
         private void TestColor()
         {
             SerializableColor color = new SerializableColor();
-            string serializeToText = BrabedexJsonUtil.SerializeToText(color);
-            _inputField.text = serializeToText;
+            _inputField.text = BrabedexJsonUtil.SerializeToText(color);
         }
 
         /// <summary>
@@ -45,8 +44,7 @@ namespace Brabedex.Scripts.Serialization
 
             data.Root = CreateSymbol();
 
-            string serializeToText = BrabedexJsonUtil.SerializeToText(data);
-            _inputField.text = serializeToText;
+            _inputField.text = BrabedexJsonUtil.SerializeToText(data);
         }
 
         /// <summary>

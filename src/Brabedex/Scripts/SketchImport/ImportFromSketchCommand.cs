@@ -73,7 +73,7 @@ namespace Brabedex.Scripts.SketchImport
         {
             base.SetMask(parent, mask, layer);
             var sketchLayer = (SketchLayer)layer;
-            mask.Color = (SerializableColor)(sketchLayer.HasEnabledFill ? Color.white : WorkspaceConstants.GroupColor);
+            mask.Color = sketchLayer.HasEnabledFill ? Color.white : WorkspaceConstants.GroupColor;
 
             if (sketchLayer.NoFill)
                 AddError(SyncError.MaskWithNoHasEnabledFill);
@@ -109,7 +109,7 @@ namespace Brabedex.Scripts.SketchImport
 
             item.Text = layer.TextData.Text;
 
-            item.Color = (SerializableColor)layer.Color.Value;
+            item.Color = layer.Color.Value;
         }
     }
 }

@@ -145,8 +145,7 @@ namespace Brabedex.Scripts.Video
 			}
 			
 			// A set TestCaptureFile skips the save dialog and is used once, then cleared.
-			var savePath = TestCaptureFile ?? await BrabedexFileDialog.SaveFile(fileName, extension);
-			fileName = savePath;
+			fileName = TestCaptureFile ?? await BrabedexFileDialog.SaveFile(fileName, extension);
 			TestCaptureFile = null;
 
 			if (fileName != null)

@@ -239,7 +239,7 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem
             Resizer = GetComponentInChildren<InputFieldResizer>();
             RaycastContent = Image;
             // The setter writes to Input, so Input must be found first.
-            Color = (SerializableColor) DefaultColor;
+            Color = DefaultColor;
         }
 
         protected override void OnRectTransformDimensionsChange()

@@ -128,7 +128,7 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem
             // Snaps PixelSize to a power of 1.2 so the font changes only in steps. For example,
             // PixelSize 1.5 gives log 2.22, rounded to 2, then 1.44, and 1.44 x 14 rounds to a
             // font of 20.
-            var log = (float) Mathf.Log(PixelSize, ScaleStep).Round();
+            var log = Mathf.Log(PixelSize, ScaleStep).Round();
             float pixelSize = Mathf.Pow(ScaleStep, log);
             FontSize = (int)(pixelSize * BaseFontSize).Round();
         }

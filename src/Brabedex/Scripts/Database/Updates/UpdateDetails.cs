@@ -56,8 +56,7 @@ namespace Brabedex.Scripts.Database.Updates
 
 		private static void Add (float version, string details)
 		{
-			UpdateDetails me = new UpdateDetails (version, details);
-			AllUpdates.Add (version, me);
+			AllUpdates.Add (version, new UpdateDetails (version, details));
 		}
 
 		/// <summary>

@@ -109,7 +109,7 @@ namespace Brabedex.Scripts.SketchImport.ItemProcessors
 
             // Layers without graphics are filled with the group colour.
             if (!Layer.HasGraphics)
-                rectangle.Color = (SerializableColor)WorkspaceConstants.GroupColor;
+                rectangle.Color = WorkspaceConstants.GroupColor;
 
             return rectangle;
         }
@@ -122,7 +122,7 @@ namespace Brabedex.Scripts.SketchImport.ItemProcessors
             Command.ApplyItemProperties(artboard, Layer, ParentLayer);
 
             if (Layer.Color != null)
-                artboard.Color = (SerializableColor)Layer.Color.Value;
+                artboard.Color = Layer.Color.Value;
 
             return artboard;
         }

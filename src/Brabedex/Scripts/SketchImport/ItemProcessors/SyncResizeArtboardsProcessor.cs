@@ -26,9 +26,9 @@ namespace Brabedex.Scripts.SketchImport.ItemProcessors
                 .GroupBy(g => g)
                 .MaxBy(g => g.Count());
 
-            var previousSizeAndOffset = new SizeAndOffset(previousArtboardsSize.Value.Element.Key, (Vector2)workspace.Current.Properties.ArtboardChildrenOffset);
+            var previousSizeAndOffset = new SizeAndOffset(previousArtboardsSize.Value.Element.Key, workspace.Current.Properties.ArtboardChildrenOffset);
 
-            var currentSizeAndOffset = new SizeAndOffset((Vector2)workspace.Current.Properties.ArtboardSize, (Vector2)workspace.Current.Properties.ArtboardChildrenOffset);
+            var currentSizeAndOffset = new SizeAndOffset(workspace.Current.Properties.ArtboardSize, workspace.Current.Properties.ArtboardChildrenOffset);
 
             _resizeCommand = new ResizeArtboardsCommand(workspace, workspace.Current, currentSizeAndOffset, previousSizeAndOffset, Vector2.zero);
             // Selection is not kept during the resize.

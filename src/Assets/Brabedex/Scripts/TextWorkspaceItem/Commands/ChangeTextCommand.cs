@@ -58,9 +58,7 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem.Commands
 				newName = newName.Substring(0, TextNameLength).Trim();
 			}
 
-			newName = item.ParentArtboard.Names.EnsureUniqueName(newName);
-
-			return newName;
+			return item.ParentArtboard.Names.EnsureUniqueName(newName);
 		}
 
 		protected override void DoExecute()
