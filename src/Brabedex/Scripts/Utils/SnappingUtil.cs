@@ -41,7 +41,7 @@ namespace Brabedex.Scripts.Utils
 		{
 			T result = default(T);
 			index += direction;
-			for (; MathExtensions.IsBetween(index, 0, list.Count - 1); index += direction)
+			for (; index.IsBetween(0, list.Count - 1); index += direction)
 			{
 				var item = list[index];
 				if (predicate(item))

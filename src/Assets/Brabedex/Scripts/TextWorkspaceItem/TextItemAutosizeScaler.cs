@@ -5,7 +5,6 @@ using Telriren.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Telriren.UnityUtils.UnityExtensions;
-using UnityEngine.UI;
 
 namespace Assets.Brabedex.Scripts.TextWorkspaceItem
 {
@@ -79,21 +78,17 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem
 
         public void RefreshSize()
         {
-            {
-                // Dividing by the scale makes the input fill the item after scaling. For example,
-                // SizeAbs 100 at scale 0.7 gives a local size of about 142.9.
-                var selfSize = _item.SizeAbs/_scaleObject.localScale.x;
-                ((RectTransform) _item.Input.transform).SetSizeWithCurrentAnchors(selfSize);
-                _item.Input.textComponent.rectTransform.SetSizeWithCurrentAnchors(selfSize);
-            }
+            // Dividing by the scale makes the input fill the item after scaling. For example,
+            // SizeAbs 100 at scale 0.7 gives a local size of about 142.9.
+            var selfSize = _item.SizeAbs/_scaleObject.localScale.x;
+            ((RectTransform) _item.Input.transform).SetSizeWithCurrentAnchors(selfSize);
+            _item.Input.textComponent.rectTransform.SetSizeWithCurrentAnchors(selfSize);
         }
 
         protected override void OnEnable()
         {
-            {
-                base.OnEnable();
-                RefreshSize();
-            }
+            base.OnEnable();
+            RefreshSize();
         }
 
         protected override void Awake()

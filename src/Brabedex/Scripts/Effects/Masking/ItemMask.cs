@@ -22,7 +22,7 @@ namespace Brabedex.Scripts.Effects.Masking
         /// transparent. The graphic is then hidden via showMaskGraphic.
         /// </summary>
         private const float MaskedZeroAlpha = 1f;
-        private static readonly Color MaskedColor = Color.green.Change(null, null, null, MaskedZeroAlpha);
+        private static readonly Color MaskedColor = Color.green.Change(a: MaskedZeroAlpha);
         private T _maskItem;
         public UIBehaviour? Mask { get; private set; }
         private readonly Flag _isJustEnabled = new Flag(true);
@@ -140,7 +140,7 @@ namespace Brabedex.Scripts.Effects.Masking
             // RectMask2D only clips axis-aligned rectangles, so rotation, a non-rectangular shape
             // or a flipped scale fall back to the stencil Mask.
             if (_maskItem.IsMaskEnabled)
-                if (MathExtensions.FuzzyEqualsZero(GlobalRotation) && !_maskItem.IsNonRectMask && !IsScaleInverted)
+                if (GlobalRotation.FuzzyEqualsZero() && !_maskItem.IsNonRectMask && !IsScaleInverted)
                     return typeof(RectMask2D);
                 else
                     return typeof(Mask);

@@ -27,7 +27,6 @@ namespace Brabedex.Scripts.SketchImport.UI
             _scaleFactorComboBox = this.GetComponentInChildren<ButtonComboBox>("ScaleFactorCombobox", true);
 			_onlySelectedArtboardsToggle = this.GetComponentInChildren<ToggleParts>("OnlySelectedArtboardsToggle", true);
 			_rasterizeTextsToggle = this.GetComponentInChildren<ToggleParts>("RasterizeTextsToggle", true);
-			_scaleFactorComboBox = this.GetComponentInChildren<ButtonComboBox>("ScaleFactorCombobox", true);
 			_resizeArtboardsToggle = this.GetComponentInChildren<ToggleParts>("ResizeArtboardsToggle", true);
 		}
 

@@ -83,7 +83,7 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem.Commands
 		{
 			if (_renameCommand != null)
 			{
-				_renameCommand?.Undo();
+				_renameCommand.Undo();
 				// Clearing the flag lets a later text change rename the item again.
 				Item.WasRenamed = false;
 			}
