@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading.Tasks;
 using Assets.Externals.Telriren.UnityUtils.Dialogs;
 using Assets.Externals.Telriren.UnityUtils.Utils;
@@ -124,7 +125,7 @@ namespace Brabedex.Scripts.Video
 			{
 				await DoSaveFile();
 			}
-			catch (System.IO.IOException)  // Not enough space
+			catch (IOException)  // Not enough space
 			{
 				ShowError(Messages.Errors.ErrorWhileSavingFile);
 			}
@@ -141,7 +142,7 @@ namespace Brabedex.Scripts.Video
 			{
 				// Suggests the workspace file name with the video extension; stays null when no
 				// file is open.
-				fileName = System.IO.Path.ChangeExtension(System.IO.Path.GetFileName(_modalDialogs.Root.Workspace.FileManager.CurrentFile), extension);
+				fileName = Path.ChangeExtension(Path.GetFileName(_modalDialogs.Root.Workspace.FileManager.CurrentFile), extension);
 			}
 			
 			// A set TestCaptureFile skips the save dialog and is used once, then cleared.
@@ -151,7 +152,7 @@ namespace Brabedex.Scripts.Video
 			if (fileName != null)
 			{
 				// Forces the chosen extension even if the user typed another one.
-				fileName = System.IO.Path.ChangeExtension(fileName, extension);
+				fileName = Path.ChangeExtension(fileName, extension);
 				await RenderAndSaveFile(fileName);
 			}
 		}
@@ -177,7 +178,7 @@ namespace Brabedex.Scripts.Video
 			{
 				ShowError(Messages.Dialogs.Errors.ErrorWhileSavingVideoFile);
 			}
-			catch (System.IO.IOException) // No disk space available for writing
+			catch (IOException) // No disk space available for writing
 			{
 				ShowError(Messages.Dialogs.Errors.ErrorWhileSavingVideoFile);
 			}
@@ -224,7 +225,7 @@ namespace Brabedex.Scripts.Video
 				{
 					// The rendered intermediate file is deleted once the final file is written or
 					// saving has failed.
-					System.IO.File.Delete(resultFile);
+					File.Delete(resultFile);
 				}
 				SaveButton.interactable = true;
 				_loading.Hide();

@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Assets.Externals.Telriren.UnityUtils.Dialogs;
+using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Texts;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Telriren.UnityTools.Behaviour;
@@ -50,7 +52,7 @@ namespace Brabedex.Scripts.Video
 			_modalDialogs = GetComponentInParent<ModalDialogs>();
 			_settings = this.GetComponent<ExportVideoSettings>("Settings");
 			_dialog = GetComponent<ExportVideoDialog>();
-			_template.IsWatermarkVisible = Assets.Brabedex.Scripts.Constants.DebugConstants.IsWatermarkVisible;
+			_template.IsWatermarkVisible = DebugConstants.IsWatermarkVisible;
 		}
 
 		/// <summary>
@@ -181,7 +183,7 @@ namespace Brabedex.Scripts.Video
 				{
 					ShowError(ex.Message);
 				}
-				catch (System.Exception)
+				catch (Exception)
 				{
 					ShowError(Messages.Dialogs.UnknownErrorWhileOpeningTemplate);
 				}

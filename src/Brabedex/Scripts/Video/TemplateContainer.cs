@@ -57,7 +57,7 @@ namespace Brabedex.Scripts.Video
 				var n = ReadNumbers(data.Folder);
 				size = new Vector2(n[0], n[1]);
 				screen = new Rect(n[2], n[3], n[4], n[5]);
-				frame = System.IO.Path.Combine(data.Folder, "Frame.png");
+				frame = Path.Combine(data.Folder, "Frame.png");
 				if (File.Exists(frame))
 				{
 					var texture = new Texture2D(2, 2);
@@ -78,7 +78,7 @@ namespace Brabedex.Scripts.Video
 
 		private static float[] ReadNumbers(string folder)
 		{
-			var file = System.IO.Path.Combine(folder, "Template.txt");
+			var file = Path.Combine(folder, "Template.txt");
 			var n = File.Exists(file)
 				? File.ReadAllText(file).Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
 					.Select(s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : -1).ToArray()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Serialization.Symbols;
@@ -65,7 +66,7 @@ namespace Assets.Brabedex.Scripts.Library
             if (ControlsConstants.CancelKey.IsDown() && !_listView.SelectedItems.IsEmpty())
             {
                 // Cancel clears the list selection by assigning an empty index list.
-                _listView.SelectedIndicies = new System.Collections.Generic.List<int>();
+                _listView.SelectedIndicies = new List<int>();
             }
         }
     }

@@ -16,8 +16,6 @@ using Externals.Telriren.UnityUtils.UnityExtensions;
 using Assets.Telriren.UnityUtils.Architecture;
 using Assets.Brabedex.Scripts.Serialization;
 using Assets.Telriren.UnityUtils.UnityExtensions;
-using Assets.Brabedex.Scripts.Serialization.Items;
-using Brabedex.Scripts.Serialization;
 using Brabedex.Scripts.Serialization.Items;
 using Brabedex.Scripts.TextWorkspaceItem.UI.Resizer;
 using UnityEngine;
@@ -35,7 +33,7 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem
         /// Makes a copy of the prefab and attaches it to the given workspace. The parent is
         /// optional.
         /// </summary>
-        public static TextItem Instantiate(global::Brabedex.Scripts.WorkspaceParts.WorkspaceBase workspace, Transform parent = null)
+        public static TextItem Instantiate(WorkspaceBase workspace, Transform parent = null)
         {
             var item = ResourcesSingleton<TextItem>.Instantiate(parent);
             item.Workspace = workspace;

@@ -8,6 +8,7 @@ using Assets.Externals.Telriren.UnityUtils.Dialogs;
 using Assets.Externals.Telriren.UnityUtils.Symbols;
 using Assets.Telriren.UnityTools.UnityExtensions;
 using Brabedex.Scripts.Commands;
+using Brabedex.Scripts.SketchImport;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Brabedex.Scripts.WorkspaceParts;
 using UnityEngine;
@@ -42,7 +43,7 @@ namespace Assets.Brabedex.Scripts.UI
 		public Symbol Current { get; private set; }
 		public WorkspaceCopyPaste CopyPaste => new WorkspaceCopyPaste(this);
 		public ModalDialogs Dialogs => transform.root.GetComponentInChildren<ModalDialogs>(true);
-		public global::Brabedex.Scripts.SketchImport.SketchImport SketchImport => GetComponent<global::Brabedex.Scripts.SketchImport.SketchImport>();
+		public SketchImport SketchImport => GetComponent<SketchImport>();
 		public Preview Preview { get; private set; }
 		public FileManager FileManager { get; } = new FileManager();
 

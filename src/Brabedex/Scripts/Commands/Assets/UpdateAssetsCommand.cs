@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Brabedex.Scripts.Media;
@@ -11,7 +12,7 @@ namespace Brabedex.Scripts.Commands.Assets
 	public class UpdateAssetsCommand : Command
 	{
 		private readonly List<MediaResource> _resources;
-		private List<(byte[], System.DateTime?)> _old;
+		private List<(byte[], DateTime?)> _old;
 
 		public UpdateAssetsCommand(Workspace workspace, List<MediaResource> resources) : base(workspace)
 		{

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Externals.Telriren.UnityUtils.Symbols;
@@ -189,7 +190,7 @@ namespace Brabedex.Scripts.FigmaImport.Command
             if (node.type == FigmaTypes.Text) return new TextImporter(this, parent, node, frame);
             // Any node type not handled above aborts the whole import from the constructor, before
             // anything is executed.
-            throw new System.NotImplementedException("No importer for type " + node.type);
+            throw new NotImplementedException("No importer for type " + node.type);
         }
 
         public ArtboardImporter? GetArtboard(string id)

@@ -1,3 +1,4 @@
+using System;
 using Assets.Telriren.UnityTools.UnityExtensions;
 using Assets.Telriren.UnityUtils.Extensions;
 using Assets.Telriren.UnityUtils.Geometry;
@@ -232,7 +233,7 @@ namespace Brabedex.Scripts.Movement.Scrolling
                 // The return speed grows with distance but is never below the minimum. For
                 // example, a 5-unit offset with multiplier 8 gives 40, so the speed is raised to
                 // 60.
-                var resultSpeed = System.Math.Max(offset.magnitude * _offBoundsMult, _minOffBoundsReturnSpeed);
+                var resultSpeed = Math.Max(offset.magnitude * _offBoundsMult, _minOffBoundsReturnSpeed);
 
                 Content.localPosition = ((Vector2) Content.localPosition).StepTo(toPosition, resultSpeed * Time.deltaTime);
             }

@@ -213,7 +213,7 @@ namespace Brabedex.Scripts.Serialization.Converters
 			if ((key == null) || (value == null))
 			{
 				// if the key/value is null, we can't use .Add(object, object), so we have to manually add the key/value pair with the appropriate dictionary/key storage types
-				var iCollectionType = fsReflectionUtility.GetInterface(dictionary.GetType(), typeof(System.Collections.Generic.ICollection<>));
+				var iCollectionType = fsReflectionUtility.GetInterface(dictionary.GetType(), typeof(ICollection<>));
 				// That warning is ignored by the caller.
 				if (iCollectionType == null)
 				{

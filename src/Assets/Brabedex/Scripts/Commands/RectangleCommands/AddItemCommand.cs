@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Assets.Brabedex.Scripts.CopyPaste;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
@@ -48,7 +49,7 @@ namespace Assets.Brabedex.Scripts.Commands.RectangleCommands
 				Item.Y = position.y;
 			}
 			_isAdded = true;
-			Workspace.Selection.SelectItems(new System.Collections.Generic.List<ItemBase> {Item});
+			Workspace.Selection.SelectItems(new List<ItemBase> {Item});
 		}
 
 		protected override void DoUndo()

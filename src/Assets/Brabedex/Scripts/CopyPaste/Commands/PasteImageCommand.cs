@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using Assets.Externals.Telriren.UnityUtils.Extensions;
 using Assets.Brabedex.Scripts.Commands.RectangleCommands;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
+using UnityEngine;
 
 namespace Assets.Brabedex.Scripts.CopyPaste.Commands
 {
@@ -14,7 +16,7 @@ namespace Assets.Brabedex.Scripts.CopyPaste.Commands
 		private MediaResource _image;
 		public PasteImageCommand(Workspace workspace, MediaResource image) : base(workspace, workspace.SelectedArtboard, null)
 		{
-			Item.Color = UnityEngine.Color.white;
+			Item.Color = Color.white;
 			_image = image;
 		}
 
@@ -34,7 +36,7 @@ namespace Assets.Brabedex.Scripts.CopyPaste.Commands
 			}
 		}
 		
-		public System.Collections.Generic.List<ItemBase> GetPastedItems()
+		public List<ItemBase> GetPastedItems()
 		{
 			return ((ItemBase)Item).ToOneItemList();
 		}
