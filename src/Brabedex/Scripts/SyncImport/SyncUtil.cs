@@ -1,4 +1,5 @@
 using System.IO;
+using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.WorkspaceItems;
 using Brabedex.Scripts.SyncImport.Data;
 using UnityEngine;
@@ -12,7 +13,7 @@ namespace Brabedex.Scripts.SyncImport
 		/// </summary>
 		public static string ImagePath(SyncCommandBase command, ISyncNode layer)
 		{
-			return Path.Combine(command.ImportPath, layer.Id + ".png");
+			return Path.Combine(command.ImportPath, layer.Id + BrabedexFileConstants.PNGExtension);
 		}
 
 		/// <summary>

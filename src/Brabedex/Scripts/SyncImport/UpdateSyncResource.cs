@@ -1,4 +1,5 @@
 using System.IO;
+using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.Media;
 using Assets.Brabedex.Scripts.UI;
 using Assets.Brabedex.Scripts.WorkspaceItems;
@@ -26,7 +27,7 @@ namespace Brabedex.Scripts.SyncImport
 				return;
 			}
 			_manager = workspace.MediaManager;
-			var file = command.ImportFolder + "/" + layer.Id + ".png";
+			var file = command.ImportFolder + "/" + layer.Id + BrabedexFileConstants.PNGExtension;
 			var path = _manager.GetFullPath(file);
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			var source = SyncUtil.ImagePath(command, layer);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Assets.Brabedex.Scripts.Constants;
 using Assets.Brabedex.Scripts.CopyPaste;
 using Assets.Brabedex.Scripts.CopyPaste.Commands;
 using Assets.Brabedex.Scripts.CopyPaste.TransferObjects;
@@ -117,8 +118,8 @@ namespace Brabedex.Scripts.WorkspaceParts
 		{
 			var manager = _workspace.MediaManager;
 			var extension = Path.GetExtension(data.ResourceFileName).ToLowerInvariant();
-			var resource = extension == ".svg" ? new SVGResource(manager, data)
-				: extension == ".png" || extension == ".jpg" || extension == ".jpeg" ? new ImageResource(manager, data)
+			var resource = extension == BrabedexFileConstants.SVGExtension ? new SVGResource(manager, data)
+				: extension == BrabedexFileConstants.PNGExtension || extension == ".jpg" || extension == ".jpeg" ? new ImageResource(manager, data)
 				: new MediaResource(manager, data);
 			manager.AddResource(resource);
 			return resource;

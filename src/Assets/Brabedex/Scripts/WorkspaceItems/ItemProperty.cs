@@ -21,7 +21,7 @@ namespace Assets.Brabedex.Scripts.WorkspaceItems
 
 	/// <summary>
 	/// Marks an item member kept in the document and listed in ItemBase.Properties. The arguments
-	/// (animated by transitions, its editor, shared, how it is animated) are not read yet.
+	/// (animated by transitions, its editor, shared, how it is animated) are not read.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Property)]
 	public class ItemPropertyAttribute : Attribute
