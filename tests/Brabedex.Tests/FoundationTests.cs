@@ -146,7 +146,7 @@ namespace Brabedex.Tests
 		{
 			var a = "a";
 			var b = "b";
-			ObjectUtil.Replace(ref a, ref b);
+			ObjectUtil.Swap(ref a, ref b);
 			Assert.Equal("ba", a + b);
 
 			NullableEditorFloat none = (float?) null;

@@ -267,10 +267,10 @@ namespace Assets.UnityTestTools.Telriren
 			_testItem.gameObject.SetActive(false);
 			// Every ITestBehaviour on this object must be a TestBehaviour, otherwise the cast
 			// throws.
-			foreach (TestBehaviour test in GetComponents<ITestBehaviour>())
+			foreach (TestBehaviour behaviour in GetComponents<ITestBehaviour>())
 			{
-				_testBehaviours.Add(test);
-				foreach (var methodTest in test.Tests)
+				_testBehaviours.Add(behaviour);
+				foreach (var methodTest in behaviour.Tests)
 				{
 					var testItem = Instantiate(_testItem.gameObject, _testItem.transform.parent).GetComponent<TestItem>();
 					testItem.gameObject.SetActive(true);

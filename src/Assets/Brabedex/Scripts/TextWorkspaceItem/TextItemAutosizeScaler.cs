@@ -55,7 +55,7 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem
                 // Converts from canvas pixels to units by undoing the CanvasScaler factor.
                 size /= _canvasScaler.scaleFactor;
             }
-            return size.Ceililng();
+            return size.Ceiling();
         }
 
         public int BaseFontSize

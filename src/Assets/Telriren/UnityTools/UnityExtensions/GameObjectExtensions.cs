@@ -74,13 +74,13 @@ namespace Assets.Telriren.UnityTools.UnityExtensions {
         /// </summary>
         public static bool IsChildHasFocus(this GameObject gameObject){
             var result = false;
-            var tmp = EventSystem.current.currentSelectedGameObject;
-            while(tmp != null) {
-                if(tmp == gameObject) {
+            var current = EventSystem.current.currentSelectedGameObject;
+            while(current != null) {
+                if(current == gameObject) {
                     result = true;
                     break;
                 }
-                tmp = tmp.transform.parent?.gameObject;
+                current = current.transform.parent?.gameObject;
             }
             return result;
         }

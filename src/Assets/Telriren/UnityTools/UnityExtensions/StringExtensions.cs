@@ -42,7 +42,7 @@ namespace Assets.Telriren.UnityTools.UnityExtensions
         /// <summary>
         /// The text before the first occurrence of the symbol, or all of it when there is none.
         /// </summary>
-        public static string SubsringUntil(this string value, char symbol)
+        public static string SubstringUntil(this string value, char symbol)
         {
             var index = value.IndexOf(symbol);
             return index < 0 ? value : value.Substring(0, index);

@@ -50,8 +50,8 @@ namespace Assets.Telriren.UnityUtils.InputProcessing
 		{
 			get
 			{
-				var key = _state == KeyState.Down ? Input.GetKeyDown(_key) : Input.GetKey(_key);
-				return key
+				var isKeyPressed = _state == KeyState.Down ? Input.GetKeyDown(_key) : Input.GetKey(_key);
+				return isKeyPressed
 					&& ControlKeys.IsAnyKey() == _control
 					&& AltKeys.IsAnyKey() == _alt
 					&& ShiftKeys.IsAnyKey() == _shift

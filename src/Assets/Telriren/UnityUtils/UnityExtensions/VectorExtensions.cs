@@ -132,7 +132,7 @@ namespace Assets.Telriren.UnityUtils.UnityExtensions
 		/// <summary>
 		/// Rounds each part up.
 		/// </summary>
-		public static Vector2 Ceililng(this Vector2 vector)
+		public static Vector2 Ceiling(this Vector2 vector)
 		{
 			return new Vector2((float) Math.Ceiling(vector.x), (float) Math.Ceiling(vector.y));
 		}

@@ -50,7 +50,7 @@ namespace Assets.Brabedex.Scripts.TextWorkspaceItem.Commands
 		/// </summary>
 		private string GetNewName(TextItem item)
 		{
-			var newName = Item.Text.Trim().SubsringUntil(NewLine);
+			var newName = Item.Text.Trim().SubstringUntil(NewLine);
 
 			if (newName.Length > TextNameLength)
 			{

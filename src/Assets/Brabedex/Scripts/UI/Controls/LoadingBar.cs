@@ -17,7 +17,7 @@ namespace Assets.Brabedex.Scripts.UI.Controls {
         private const int Loading = 1;
         private const int ShowHide = 2;
         private const float InfiniteSizeMult = 0.5f;
-        private const float InifinitePeriod = 2;
+        private const float InfinitePeriod = 2;
         private bool _isInfinite;
         private Tweener _tweener;
         private CanvasGroup _canvasGroup;
@@ -59,7 +59,7 @@ namespace Assets.Brabedex.Scripts.UI.Controls {
             Thumb.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, InfiniteSizeMult * Bounds.rect.width);
             Thumb.SetLocalPosition(x: -Thumb.rect.width);
             var to = Thumb.localPosition.Add(x: Bounds.rect.width + Thumb.rect.width);
-            _tweener.RepeatForever(InifinitePeriod, Loading, null)
+            _tweener.RepeatForever(InfinitePeriod, Loading, null)
                 .Tween(TransformProperties.LocalPosition, to, Telriren2D.Effects.Tween.Easing.Cubic.EaseInOut)
                 .SetAfter(TransformProperties.LocalPosition, Thumb.localPosition);
         }

@@ -5,7 +5,7 @@ namespace Assets.Externals.Telriren.UnityUtils.Utils
 		/// <summary>
 		/// Swaps the two references, which makes a = old b and b = old a.
 		/// </summary>
-		public static void Replace<T>(ref T a, ref T b)
+		public static void Swap<T>(ref T a, ref T b)
 		{
 			var temp = a;
 			a = b;

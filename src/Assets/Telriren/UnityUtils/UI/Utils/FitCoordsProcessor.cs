@@ -28,10 +28,10 @@ namespace Assets.Telriren.UnityUtils.UI.Utils
 			var size = RectTransform.rect.size;
 			if (!_fit || size.x <= 0 || size.y <= 0)
 				return;
-			var parent = ((RectTransform)transform.parent).rect;
-			var scale = Mathf.Min(parent.width / size.x, parent.height / size.y);
+			var parentRect = ((RectTransform)transform.parent).rect;
+			var scale = Mathf.Min(parentRect.width / size.x, parentRect.height / size.y);
 			transform.localScale = new Vector3(scale, scale, 1);
-			transform.localPosition = parent.center - RectTransform.rect.center * scale;
+			transform.localPosition = parentRect.center - RectTransform.rect.center * scale;
 		}
 	}
 }

@@ -39,7 +39,7 @@ namespace Externals.Telriren.UnityUtils.UI.TextInput
             AdjustTextSize();
         }
 
-        private void OnTextChanged(string arg0) => AdjustTextSize();
+        private void OnTextChanged(string text) => AdjustTextSize();
 
         private void AdjustTextSize()
         {
