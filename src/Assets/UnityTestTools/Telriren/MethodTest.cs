@@ -125,9 +125,7 @@ namespace Assets.UnityTestTools.Telriren
 		{
 			// Test methods must take no parameters and return a Task. A void method gives null,
 			// and Run then fails the test.
-			var testReturnValue = (Task)Method.Invoke(Test, new object[] { });
-
-			return testReturnValue;
+			return (Task)Method.Invoke(Test, new object[] { });
 		}
 
 		public void Fail(string message)

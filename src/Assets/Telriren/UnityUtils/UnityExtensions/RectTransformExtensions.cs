@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace Assets.Telriren.UnityUtils.UnityExtensions
@@ -66,8 +67,8 @@ namespace Assets.Telriren.UnityUtils.UnityExtensions
 		{
 			transform.SetSizeWithCurrentAnchors(size.Abs());
 			var scale = transform.localScale;
-			scale.x = size.x < 0 ? -System.Math.Abs(scale.x) : System.Math.Abs(scale.x);
-			scale.y = size.y < 0 ? -System.Math.Abs(scale.y) : System.Math.Abs(scale.y);
+			scale.x = size.x < 0 ? -Math.Abs(scale.x) : Math.Abs(scale.x);
+			scale.y = size.y < 0 ? -Math.Abs(scale.y) : Math.Abs(scale.y);
 			transform.localScale = scale;
 		}
 	}

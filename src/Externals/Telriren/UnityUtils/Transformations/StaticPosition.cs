@@ -35,8 +35,7 @@ namespace Externals.Telriren.UnityUtils.Transformations
                 return;
             }
 
-            var position = Container.TransformPoint(InitialPosition);
-            SetPosition(position);
+            SetPosition(Container.TransformPoint(InitialPosition));
         }
 
         protected virtual void SetPosition(Vector3 position)

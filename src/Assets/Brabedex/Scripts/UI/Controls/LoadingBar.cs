@@ -1,6 +1,7 @@
 using Assets.Telriren.UnityTools.UnityExtensions;
 using UnityEngine;
 using UnityEngine.UI;
+using Telriren2D.Effects.Tween.Easing;
 using Telriren2D.Effects.Tweening;
 using Telriren2D.Effects.Tweening.Properties;
 using Assets.Telriren.UnityUtils.Extensions;
@@ -60,7 +61,7 @@ namespace Assets.Brabedex.Scripts.UI.Controls {
             Thumb.SetLocalPosition(x: -Thumb.rect.width);
             var to = Thumb.localPosition.Add(x: Bounds.rect.width + Thumb.rect.width);
             _tweener.RepeatForever(InfinitePeriod, Loading, null)
-                .Tween(TransformProperties.LocalPosition, to, Telriren2D.Effects.Tween.Easing.Cubic.EaseInOut)
+                .Tween(TransformProperties.LocalPosition, to, Cubic.EaseInOut)
                 .SetAfter(TransformProperties.LocalPosition, Thumb.localPosition);
         }
 

@@ -4,9 +4,6 @@ namespace Assets.Externals.Telriren.UnityUtils.Testing
 {
 	public static class MouseSimulation
 	{
-		/// <summary>
-		/// This constant is private and used nowhere in this class.
-		/// </summary>
 		const float ScaleFactor = 1.25f;
 
 		/// <summary>

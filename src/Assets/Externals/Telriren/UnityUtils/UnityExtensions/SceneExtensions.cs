@@ -64,8 +64,7 @@ namespace Assets.Externals.Telriren.UnityUtils.UnityExtensions
 		public static T GetVisible<T>(this Component component) where T : Component
 		{
 			// Only components whose objects are active in the hierarchy count.
-			Predicate<T> predicate = c => c.gameObject.activeInHierarchy;
-			return Get(component, predicate);
+			return Get<T>(component, c => c.gameObject.activeInHierarchy);
 		}
 
 		public static List<T> GetAll<T>(this Component component, Predicate<T> predicate) where T : Component
@@ -115,7 +114,6 @@ namespace Assets.Externals.Telriren.UnityUtils.UnityExtensions
 		/// </summary>
 		public static T Get<T>(this Scene scene, Predicate<T> predicate = null, bool includeInactive = false)
 		{
-			T result = default(T);
 			foreach (var rootGameObject in scene.GetRootGameObjects())
 			{
 				foreach (var transform in rootGameObject.transform.DeepChildren())
@@ -133,14 +131,13 @@ namespace Assets.Externals.Telriren.UnityUtils.UnityExtensions
 
 					if (predicate.IsNullOrTrue(component))
 					{
-						result = component;
 						// The first match, checking root objects in scene order, is returned.
-						return result;
+						return component;
 					}
 				}
 			}
 
-			return result;
+			return default(T);
 		}
 
 		public static GameObject Get(this Scene scene, string name)

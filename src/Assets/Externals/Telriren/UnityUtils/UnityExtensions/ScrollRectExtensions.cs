@@ -24,10 +24,8 @@ namespace Assets.Externals.Telriren.UnityUtils.UnityExtensions
 
 		public static void Scroll(this ScrollRect rect, float offset, Axis axis)
 		{
-			var position = Vector2.zero;
 			// The other axis stays zero, so only one direction scrolls.
-			position = position.Set(offset, axis);
-			rect.Scroll(position);
+			rect.Scroll(Vector2.zero.Set(offset, axis));
 		}
 	}
 }

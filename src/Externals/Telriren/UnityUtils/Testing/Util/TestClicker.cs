@@ -79,9 +79,7 @@ namespace Externals.Telriren.UnityUtils.Testing.Util
         /// </summary>
         public async Task SimulatePress(GameObject gameObject)
         {
-            var result = await MoveToPosition(gameObject);
-            var position = result.Item2;
-            var target = result.Item1;
+            var (target, position) = await MoveToPosition(gameObject);
 
             using (new TestsMousePress(Button))
             {
